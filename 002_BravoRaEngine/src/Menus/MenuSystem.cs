@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+
+using Microsoft.Xna.Framework.Graphics;
+
+using BravoRa.Engine.Menus.GameScreens;
+using BravoRa.Stream;
+using BravoRa.Engine.Globals;
+
+namespace BravoRa.Engine.Menus
+{
+    public class MenuSystem
+    {
+        private Color _backColor = Color.TransparentBlack;
+        public Color backColor
+        {
+            get
+            {
+                return _backColor;
+            }
+
+            set
+            {
+                _backColor = value;
+            }
+        }
+
+        //Declarations
+        public List<GameScreen> gameScreens = new List<GameScreen>();
+
+        /// <summary>
+        /// Screens are matched by engine state in list order, so only the first screen registered
+        /// for a state is ever updated or drawn.
+        /// </summary>
+        public MenuSystem()
+        {
+            gameScreens.Add(new SorryScreen(Enums_Engine.EngineState.NOT_SUPPORTED));
+            gameScreens.Add(new OpeningCreditScreen(Enums_Engine.EngineState.CREDIT_SCREEN));
+            gameScreens.Add(new TitleScreen(Enums_Engine.EngineState.TITLE_SCREEN));
+            gameScreens.Add(new Cera1(Enums_Engine.EngineState.INSTRUCT_1));
+            gameScreens.Add(new Cera2(Enums_Engine.EngineState.INSTRUCT_2));
+            gameScreens.Add(new Cera3(Enums_Engine.EngineState.INSTRUCT_3));
+            gameScreens.Add(new Cera4(Enums_Engine.EngineState.INSTRUCT_4));
+            gameScreens.Add(new Cera5(Enums_Engine.EngineState.INSTRUCT_5));
+            gameScreens.Add(new InstructionScreen(Enums_Engine.EngineState.INSTRUCTION_SCREEN));
+            gameScreens.Add(new LoadingScreen(Enums_Engine.EngineState.LOAD_LEVEL));
+            gameScreens.Add(new PauseScreen(Enums_Engine.EngineState.GAME_PAUSE));
+            gameScreens.Add(new GameOverScreen(Enums_Engine.EngineState.FINALIZE_G2LSTUFF));
+        }
+
+        /// <summary>
+        /// Updates at most one screen, the first whose state matches; if no screen matches, nothing
+        /// runs.
+        /// </summary>
+        public virtual void Update(ObjectLib.ObjectLibrary objectLibrary)
+        {
+            for (int i = 0; i < gameScreens.Count; i++)
+            {
+                if (Statics_Engine.SystemSettings.gameState == gameScreens[i].GetEngineState())
+                {
+                    gameScreens[i].Update(objectLibrary);
+                    break;
+                }
+            }
+        }
+
+        public virtual void Draw(SpriteBatch spriteBatch, Utilities.ScreenSaver screenSaver)
+        {
+            Statics_Stream.RenderSettings.graphics.GraphicsDevice.Clear(backColor);
+            Statics_Stream.RenderSettings.graphics.GraphicsDevice.Viewport = Statics_Stream.RenderSettings.defaultViewport;
+            // Immediate sort mode is required so the anti-burn shader pass, begun after this call,
+            // applies to sprites as they are drawn.
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
+
+            //anti burn
+            if (Statics_Engine.SystemSettings.screenSaverTimer.ElapsedMilliseconds > Statics_Engine.SystemSettings.ANTI_BURN_TIMER)
+            {
+                screenSaver.AntiBurnScreenSaverBegin(spriteBatch);
+            }
+            for (int i = 0; i < gameScreens.Count; i++)
+            {
+                if (Statics_Engine.SystemSettings.gameState == gameScreens[i].GetEngineState())
+                {
+                    gameScreens[i].Draw(spriteBatch);
+                    break;
+                }
+            }
+            // The timer is read again here; if it crossed the threshold during drawing, End would
+            // run without a matching Begin.
+            if (Statics_Engine.SystemSettings.screenSaverTimer.ElapsedMilliseconds > Statics_Engine.SystemSettings.ANTI_BURN_TIMER)
+            {
+                screenSaver.AntiBurnScreenSaverEnd(spriteBatch);
+            }
+            spriteBatch.End();
+        }
+    }
+}
