@@ -12,6 +12,7 @@ using BravoRa.App.ChallengeSet;
 using BravoRa.Engine.Compiler;
 using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
+using BravoRa.Game.Globals;
 using BravoRa.Engine.EventControl;
 using CSTextEditor;
 using BravoRa.Stream;
@@ -70,7 +71,7 @@ namespace BravoRa.App
         public void Load_OnLevelChange(EventArgs e) // DO NOT REMOVE THE EVENTARGS, THIS WILL BREAK THE UCAD eventhandler!
         {
             // resetText sets this back to false unless the challenge number is -1.
-            Statics_Engine.GameSettings.isProblemFinished = true;
+            Statics_Game.GameSettings.isProblemFinished = true;
             resetText();
         }
 
@@ -79,13 +80,13 @@ namespace BravoRa.App
         private void LoadChallenges()
         {
             challengeList = new List<ChallengeAbstract>();
-            // Only ids 0, 1 and 2 map to a challenge class, and other ids are skipped. The list
+            // Only ids 1, 2 and 3 map to a challenge class, and other ids are skipped. The list
             // follows XML node order and is indexed by currentChallengeNumber, so the node order
             // must match the level indices. A missing or non-numeric id throws.
             for (int i = 0; i < XML.ChallengeNodes.Count; i++)
             {
-                if (int.Parse(XML.ChallengeNodes[i].Attributes["id"].Value) == 0)
-                    challengeList.Add(new Challenge0(XML.ChallengeNodes[i]));
+                if (int.Parse(XML.ChallengeNodes[i].Attributes["id"].Value) == 3)
+                    challengeList.Add(new Challenge3(XML.ChallengeNodes[i]));
                 if (int.Parse(XML.ChallengeNodes[i].Attributes["id"].Value) == 1)
                     challengeList.Add(new Challenge1(XML.ChallengeNodes[i]));
                 if (int.Parse(XML.ChallengeNodes[i].Attributes["id"].Value) == 2)
@@ -93,10 +94,10 @@ namespace BravoRa.App
             }
             // The level index must fall inside challengeList, or the scaffolding lookup below
             // throws.
-            Statics_Engine.GameSettings.currentChallengeNumber = Statics_Engine.levelIndex;
-            codeTextBox.Text = challengeList[Statics_Engine.GameSettings.currentChallengeNumber].GetScaffolding();
+            Statics_Game.GameSettings.currentChallengeNumber = Statics_Engine.levelIndex;
+            codeTextBox.Text = challengeList[Statics_Game.GameSettings.currentChallengeNumber].GetScaffolding();
             InstructionControl.dialogTextBoxPointer.Text += 
-                challengeList[Statics_Engine.GameSettings.currentChallengeNumber].challengeDialogue[challengeList[Statics_Engine.GameSettings.currentChallengeNumber].dialogueCounter] 
+                challengeList[Statics_Game.GameSettings.currentChallengeNumber].challengeDialogue[challengeList[Statics_Game.GameSettings.currentChallengeNumber].dialogueCounter] 
                     + "\r\n";
         }
 
@@ -191,20 +192,20 @@ namespace BravoRa.App
 
 
                         // Validation sees both the source and the captured output.
-                        if (challengeList[Statics_Engine.GameSettings.currentChallengeNumber].ValidateStudentCode(studentCode, output.ToString()) == true)
+                        if (challengeList[Statics_Game.GameSettings.currentChallengeNumber].ValidateStudentCode(studentCode, output.ToString()) == true)
                         {
                             // Once the problem is finished, further correct runs skip the
                             // visualization. resetText clears the flag again for the next problem.
-                            if (!Statics_Engine.GameSettings.isProblemFinished)
+                            if (!Statics_Game.GameSettings.isProblemFinished)
                             {
-                                challengeList[Statics_Engine.GameSettings.currentChallengeNumber].RunVizualization();
-                                BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Success Message] Bridge " + Statics_Engine.GameSettings.currentChallengeNumber + " built successfully. [End Success Message]");
+                                challengeList[Statics_Game.GameSettings.currentChallengeNumber].RunVizualization();
+                                BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Success Message] Bridge " + Statics_Game.GameSettings.currentChallengeNumber + " built successfully. [End Success Message]");
                                 // The flag is set only below the last index. With 3 challenges,
                                 // index 2 never marks the problem finished, so Refresh cannot move
                                 // the index to 3, where challengeList has no entry.
-                                if (Statics_Engine.GameSettings.currentChallengeNumber < challengeList.Count - 1)
+                                if (Statics_Game.GameSettings.currentChallengeNumber < challengeList.Count - 1)
                                 {
-                                    Statics_Engine.GameSettings.isProblemFinished = true;
+                                    Statics_Game.GameSettings.isProblemFinished = true;
 
                                 }
                                 }
@@ -233,8 +234,8 @@ namespace BravoRa.App
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
             BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Button Message] Compiler panels opened [End Button Message]");
-            BravoRa.Engine.Utilities.Logging.G2LLogList.Add("\r\n[Game Message] Student is on problem number " + Statics_Engine.GameSettings.currentChallengeNumber);
-            BravoRa.Engine.Utilities.Logging.G2LLogList.Add("Student is on island number " + Statics_Engine.GameSettings.currentChallengeNumber + " [End Game Message] " + "\r\n");
+            BravoRa.Engine.Utilities.Logging.G2LLogList.Add("\r\n[Game Message] Student is on problem number " + Statics_Game.GameSettings.currentChallengeNumber);
+            BravoRa.Engine.Utilities.Logging.G2LLogList.Add("Student is on island number " + Statics_Game.GameSettings.currentChallengeNumber + " [End Game Message] " + "\r\n");
             BravoRaEngine.Deactivate();
 
             if (Statics_Engine.PlayerSettings.doResetText)
@@ -268,7 +269,7 @@ namespace BravoRa.App
         //This function will save our current porgram
         private void saveButton_Click(object sender, EventArgs e)
         {
-            String fileName = "problem"+Statics_Engine.GameSettings.currentChallengeNumber +".txt";
+            String fileName = "problem"+Statics_Game.GameSettings.currentChallengeNumber +".txt";
             String filePath = "../../../__Game/Compiler/Logs/" + fileName;
             StreamWriter streamW = null;
             // CreateNew throws if the file already exists, so each challenge number can be saved
@@ -296,9 +297,9 @@ namespace BravoRa.App
         //This function is used to reset text box on refresh button call
         public void refreshToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if(Statics_Engine.GameSettings.isProblemFinished)
+            if(Statics_Game.GameSettings.isProblemFinished)
             {
-                Statics_Engine.GameSettings.currentChallengeNumber++;
+                Statics_Game.GameSettings.currentChallengeNumber++;
 
                 resetText();
                 resetText();
@@ -320,19 +321,19 @@ namespace BravoRa.App
         public void resetText()
         {
             // -1 means there is no current challenge, so nothing is reset.
-            if(Statics_Engine.GameSettings.currentChallengeNumber != -1)
+            if(Statics_Game.GameSettings.currentChallengeNumber != -1)
             {
                 // The dialogue restarts from its first entry.
-                challengeList[Statics_Engine.GameSettings.currentChallengeNumber].dialogueCounter = 0;
+                challengeList[Statics_Game.GameSettings.currentChallengeNumber].dialogueCounter = 0;
                 InstructionControl.dialogTextBoxPointer.Text = "";
                 outputTextBox.Text = "";
                 codeTextBox.Text = "";
-                codeTextBox.Text = challengeList[Statics_Engine.GameSettings.currentChallengeNumber].GetScaffolding();
+                codeTextBox.Text = challengeList[Statics_Game.GameSettings.currentChallengeNumber].GetScaffolding();
                 InstructionControl.dialogTextBoxPointer.Text +=
-                    challengeList[Statics_Engine.GameSettings.currentChallengeNumber].challengeDialogue[challengeList[Statics_Engine.GameSettings.currentChallengeNumber].dialogueCounter]
+                    challengeList[Statics_Game.GameSettings.currentChallengeNumber].challengeDialogue[challengeList[Statics_Game.GameSettings.currentChallengeNumber].dialogueCounter]
                         + "\r\n";
                 // Clearing the flag lets the next correct run show the visualization.
-                Statics_Engine.GameSettings.isProblemFinished = false;
+                Statics_Game.GameSettings.isProblemFinished = false;
             }
         }
 
@@ -411,7 +412,7 @@ namespace BravoRa.App
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
             prettyCompilerControl = new PrettyCompilerControl();
-            prettyCompilerControl.textEditorControl1.Text = challengeList[Statics_Engine.GameSettings.currentChallengeNumber].GetScaffolding();
+            prettyCompilerControl.textEditorControl1.Text = challengeList[Statics_Game.GameSettings.currentChallengeNumber].GetScaffolding();
             System.Windows.Forms.Application.Run(prettyCompilerControl);
         }
 

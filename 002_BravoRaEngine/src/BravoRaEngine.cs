@@ -32,6 +32,7 @@ using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Physics;
 using BravoRa.Engine.Utilities;
 using BravoRa.Engine.Menus;
+using BravoRa.Game.Controllers;
 
 
 namespace BravoRa.Engine
@@ -229,7 +230,7 @@ namespace BravoRa.Engine
                 menuControllers = new List<MenuController>();
 
 
-                ControllerManager.CheckForControllers(objectLibrary);
+                Controllers.ControllerManager.CheckForControllers(objectLibrary);
                 // Runs last so the base game only starts once the library, renderer, fonts and
                 // controllers exist.
                 base.Initialize();
@@ -643,7 +644,8 @@ namespace BravoRa.Engine
 
         /// <summary>
         /// Each confirmed close moves gameState one step: GAME_MODE to FINALIZE_G2LSTUFF, then
-        /// GAME_OVER, then EXIT. The close is not cancelled, and any other state is left unchanged.
+        /// GAME_OVER, then EXIT. A step cancels the close, so its screen shows and EXIT saves the
+        /// preferences; in any other state the close goes on.
         /// </summary>
         public static void DoExit(object sender, FormClosingEventArgs e)
         {
@@ -655,14 +657,17 @@ namespace BravoRa.Engine
                 if (Statics_Engine.SystemSettings.gameState == Enums_Engine.EngineState.GAME_MODE)
                 {
                     Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.FINALIZE_G2LSTUFF;
+                    e.Cancel = true;
                 }
                 else if (Statics_Engine.SystemSettings.gameState == Enums_Engine.EngineState.FINALIZE_G2LSTUFF)
                 {
                     Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_OVER;
+                    e.Cancel = true;
                 }
                 else if (Statics_Engine.SystemSettings.gameState == Enums_Engine.EngineState.GAME_OVER)
                 {
                     Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.EXIT;
+                    e.Cancel = true;
                 }
             }
         }

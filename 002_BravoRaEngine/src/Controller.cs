@@ -9,25 +9,12 @@ using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Physics;
 using BravoRa.Engine.Globals;
 using BravoRa.Stream;
-using BravoRa.Stream.Vertices;
-using BravoRa.Engine.Definitions;
 using BravoRa.Engine.GameObjects;
-using BravoRa.Engine.Load;
-using BravoRa.Engine.Utilities.Misc;
-using BravoRa.Stream.ShaderParameters;
 using BravoRa.Engine.Utilities.RSS;
 
-using BravoRa.Stream.ProportionalFill;
 using BravoRa.Engine.Controllers;
-using BravoRa.Engine.Globals.Parsers.XBOXControl;
-using BravoRa.Engine.Menus.LookNFeel.Controls;
-using BravoRa.Engine.Controllers.LookNFeel;
-using BravoRa.Engine.Controllers.Keyboard;
-using BravoRa.Engine.Controllers.XBOXControl.Digital;
-using BravoRa.Engine.Controllers.XBOXControl.Analog;
 using BravoRa.Engine.Menus;
 using BravoRa.Engine.UserInterface;
-using BravoRa.Engine.Controllers.Mouse;
 
 namespace BravoRa.Engine
 {

@@ -12,18 +12,15 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 
 using BravoRa.Stream;
-using BravoRa.Stream.Globals;
 using BravoRa.Engine;
-using BravoRa.Engine.Load;
 using BravoRa.Engine.Menus;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Game.Controllers;
 using BravoRa.Game.GameObjects;
 using BravoRa.Game.Menus;
 using BravoRa.Game.RuleBook;
 using BravoRa.Game.Globals;
-using BravoRa.Engine.Utilities.Modules;
 using BravoRa.Engine.ObjectLib;
 using System.Windows.Forms;
 #endregion
@@ -35,17 +32,6 @@ namespace BravoRa.Game
     /// </summary>
     public class BravoRaGame : BravoRaEngine
     {
-        #region Private Members
-
-        GameRules gameRules;
-        
-        #endregion
-
-        #region PlayerControllers
-        public static List<GameController> gameControllers;
-        public static List<MenuController> menuControllers;
-        #endregion
-
         /// <summary>
         /// Constructor for game.
         /// </summary>
@@ -63,16 +49,10 @@ namespace BravoRa.Game
         /// </summary>
         protected override void Initialize()
         {
-            // Runs before CheckForControllers, which is handed the engine's objectLibrary.
+            // The engine sets up the controllers and the game rules and runs them each frame.
             base.Initialize(new GameObjects.UserDefinedTypes());
 
             menuSystem = new GameMenuSystem();
-            gameRules = new GameRules();
-            // These lists are static, so all instances share them and each Initialize replaces
-            // them.
-            gameControllers = new List<GameController>();
-            menuControllers = new List<MenuController>();
-            ControllerManager.CheckForControllers(objectLibrary);
             this.IsMouseVisible = false;
         }
 
@@ -84,31 +64,8 @@ namespace BravoRa.Game
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Update(GameTime gameTime)
         {
-            // During play, only game controllers take input and the rules advance. In any other
-            // state, only menu controllers take input.
-            if (Statics_Engine.SystemSettings.gameState == EngineState.GO_GAME)
-            {
-                gameRules.Update(ref objectLibrary);
-                // Rules still update when the window loses focus; only player input is ignored.
-                if (Statics_Engine.SystemSettings.WINDOW_IN_FOCUS)
-                {
-                    foreach (GameController gameController in gameControllers)
-                    {
-                        // humans is indexed by playerNumber. Controllers of dead players are
-                        // skipped.
-                        if (objectLibrary.humans[gameController.playerNumber].IsAlive())
-                            gameController.Update(ref objectLibrary, ref menuSystem);
-                    }
-                }
-            }
-            else
-            {
-                foreach (MenuController menuController in menuControllers)
-                {
-                    menuController.Update(ref objectLibrary, ref menuSystem);
-                }
-            }
-            // Exit is checked before the base update of this frame.
+            // Controllers and rules run in the engine's update. Exit is checked before the base
+            // update of this frame.
             CheckExit();
             base.Update(gameTime);
         }
@@ -133,10 +90,10 @@ namespace BravoRa.Game
         {
           
 
-            if (Statics_Engine.SystemSettings.gameState == EngineState.EXITED)
+            if (Statics_Engine.SystemSettings.gameState == EngineState.EXIT)
             {
                 // Rumble is stopped before the base exit so pads are not left vibrating.
-                BravoRa.Engine.Controller.StopRumble(objectLibrary);
+                BravoRa.Engine.Controllers.Controller.StopRumble(objectLibrary);
                 
                 base.CheckExit();
             }

@@ -22,7 +22,7 @@ namespace BravoRa.Stream
 
         public Vector3 fixedPosition = new Vector3(1.0f);
         public Vector3 fixedPosition2 = new Vector3(50.0f, 50000.0f, 50.0f);
-        public enum CameraMode { FirstPerson, ThirdPerson, FixedPosition, FixedPosition2 };
+        public enum CameraMode { FirstPerson, ThirdPerson, FixedPosition, FixedPosition2, EDIT = FirstPerson, GAMEOVER = FixedPosition };
         public CameraMode mode = CameraMode.FirstPerson;
 
         public Camera()

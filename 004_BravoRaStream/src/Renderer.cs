@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 
 using BravoRa.Stream;
-using BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.Enums_Stream;
 
 namespace BravoRa.Stream
 {
@@ -65,7 +65,10 @@ namespace BravoRa.Stream
             graphicsDevice.Clear(Color.Black);
             graphicsDevice.RenderState.DepthBufferEnable = true;
 
-            // The first call has no target, so the failure creates one at the viewport size.
+            // The first call has no target, so one is created at the viewport size (binding null
+            // does not fail: it selects the back buffer).
+            if (renderTarget == null)
+                AutoDetectResolution();
             try
             {
                 graphicsDevice.SetRenderTarget(0, renderTarget);

@@ -3,8 +3,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Drawing;
-using DWEngine;
-using DWEngine.GameEditors;
 
 namespace BravoRa.Shell
 {
@@ -12,15 +10,16 @@ namespace BravoRa.Shell
     /// Menu entry built from one "Tab" XML node; may own a user control loaded by reflection from
     /// an assembly file in the current directory.
     /// </summary>
-    public class UCAD_ToolStripMenuItem : ToolStripMenuItem
+    public class UCAD_Control : ToolStripMenuItem
     {
+        public static UCAD_Settings settings = new UCAD_Settings();
         private Assembly assembly = null;
         private UserControl userControl = null;
 
         private String assemblyName = "";
         public string controlLocation = "";
 
-        public UCAD_ToolStripMenuItem(XmlNode node)
+        public UCAD_Control(XmlNode node)
         {
             this.Click += new EventHandler(UCAD.button_Click);            
             this.Text = node.Attributes["text"].Value;
@@ -30,8 +29,8 @@ namespace BravoRa.Shell
 
             this.Font = new Font("Verdana", 9, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             //UCAD_Settings
-            this.ForeColor = UCAD_Settings.menuForeColor;
-            this.BackColor = UCAD_Settings.menuBackColor;
+            this.ForeColor = settings.menuForeColor;
+            this.BackColor = settings.menuBackColor;
 
 
             try
@@ -133,7 +132,7 @@ namespace BravoRa.Shell
                 switch (childNode.Name)
                 {
                     case "Tab":
-                        DropDownItems.Add(new UCAD_ToolStripMenuItem(childNode));
+                        DropDownItems.Add(new UCAD_Control(childNode));
                         break;
                 }
             }
@@ -147,7 +146,8 @@ namespace BravoRa.Shell
         {
             String dir = System.IO.Directory.GetCurrentDirectory();
 
-            return dir + @"\";
+            // Under Mono a "\" path loads a second copy of DWEngine, which the exe already holds.
+            return dir + System.IO.Path.DirectorySeparatorChar;
         }
 
         public UserControl GetUserControl()
@@ -161,6 +161,7 @@ namespace BravoRa.Shell
 
     }
 
+#if false // duplicate of 002 BravoRa/Shell/UCAD_MenuStrip.cs, which builds
     public class UCAD_MenuStrip : MenuStrip
     {
         public UCAD_MenuStrip(XmlNode node)
@@ -203,4 +204,5 @@ namespace BravoRa.Shell
             this.PerformLayout();
         }
     }
+#endif
 }

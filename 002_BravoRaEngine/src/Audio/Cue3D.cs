@@ -13,6 +13,14 @@ namespace BravoRa.Engine.Audio {
         public AudioEmitter emitter;
         public AudioListener listener;
 
+        // For callers that assign the cue themselves (ParticleSounds, PlayerSounds)
+        public Cue3D() {
+            terrainModSoundTimer = new Stopwatch();
+            terrainModSoundTimer.Start();
+            listener = new AudioListener();
+            emitter = new AudioEmitter();
+        }
+
         public Cue3D(string cueName) {
             name = cueName;
             // Cue names are looked up in the shared sound bank at construction, so the bank must

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Globals;
 using Microsoft.Xna.Framework;
+using BravoRa.Game.Controllers;
 
 
 namespace BravoRa.Engine.Controllers
@@ -205,8 +206,8 @@ namespace BravoRa.Engine.Controllers
             gamePadState = GamePad.GetState(playerIndex);
             keyboardState = Keyboard.GetState();
             mouseState = Mouse.GetState();
-            // During GAME_PAUSE no mapped control is run.
-            if (Statics_Engine.SystemSettings.gameState != Enums_Engine.EngineState.GAME_PAUSE)
+            // Also during GAME_PAUSE, so the menu controllers can resume the game; the engine
+            // updates game controllers only in GAME_MODE.
             {
                 //keyboard control
                 for (int i = 0; i < keyboardControls.Count; i++)

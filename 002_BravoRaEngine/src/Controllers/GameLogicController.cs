@@ -5,13 +5,11 @@ using BravoRa.Stream;
 using Microsoft.Xna.Framework.Graphics;
 using BravoRa.Engine.Init;
 
-using BravoRa.Stream.Elements;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.Init;
 
 using BravoRa.Engine.UserInterface;
-using BravoRa.Engine.UserInterface.UI_Elements;
-using BravoRa.Stream.Animation;
+using BravoRa.Game.Globals;
 using BravoRa.Stream;
 
 
@@ -69,7 +67,7 @@ namespace BravoRa.Engine.Controllers
 
         private void CheckForRespawn(ref ObjectLibrary objectLibrary)
         {
-            if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.SURVIVAL)
+            if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.SURVIVAL)
             {
                 // Survival respawns come in waves: every dead bot with a killer comes back
                 // together when the timer passes, and humans are never respawned in this mode.
@@ -87,7 +85,7 @@ namespace BravoRa.Engine.Controllers
                                 // and Z are divided by terrainScaleFactor to get terrain
                                 // coordinates; with a factor of 10, a spawn at X 1500 samples
                                 // terrain column 150.
-                                objectLibrary.bots[i]._spawnPosition.Y =
+                                objectLibrary.bots[i].spawnPosition.Y =
                                     objectLibrary.terrain.GetTerrainHeight(
                                     objectLibrary.bots[i].spawnPosition.X / Statics_Engine.TerrainSettings.terrainScaleFactor,
                                     objectLibrary.bots[i].spawnPosition.Z /
@@ -102,7 +100,7 @@ namespace BravoRa.Engine.Controllers
                 }
             }
             else
-                if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.DEATHMATCH)
+                if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.DEATHMATCH)
                 {
                     //DEATHMATCH
                     for (int i = 0; i < objectLibrary.humans.Count; ++i)
@@ -114,10 +112,10 @@ namespace BravoRa.Engine.Controllers
                                 // Each entity waits its own RESPAWN_DELAY, counted by its
                                 // respawnTimer, before it may come back.
                                 if (objectLibrary.humans[i].respawnTimer.ElapsedMilliseconds <
-                                    Statics_Engine.GameSettings.RESPAWN_DELAY)
+                                    Statics_Game.GameSettings.RESPAWN_DELAY)
                                     continue;
 
-                                objectLibrary.humans[i]._spawnPosition.Y =
+                                objectLibrary.humans[i].spawnPosition.Y =
                                           objectLibrary.terrain.GetTerrainHeight(
                                           objectLibrary.humans[i].spawnPosition.X / Statics_Engine.TerrainSettings.terrainScaleFactor,
                                           objectLibrary.humans[i].spawnPosition.Z /
@@ -134,11 +132,11 @@ namespace BravoRa.Engine.Controllers
                             if (objectLibrary.bots[i].killedBy != -1)
                             {
                                 if (objectLibrary.bots[i].respawnTimer.ElapsedMilliseconds <
-                                    Statics_Engine.GameSettings.RESPAWN_DELAY)
+                                    Statics_Game.GameSettings.RESPAWN_DELAY)
                                     continue;
 
 
-                                objectLibrary.bots[i]._spawnPosition.Y =
+                                objectLibrary.bots[i].spawnPosition.Y =
                                         objectLibrary.terrain.GetTerrainHeight(
                                         objectLibrary.bots[i].spawnPosition.X / Statics_Engine.TerrainSettings.terrainScaleFactor,
                                         objectLibrary.bots[i].spawnPosition.Z /
@@ -149,7 +147,7 @@ namespace BravoRa.Engine.Controllers
                     }
                 }
                 else
-                    if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.STORY_MODE)
+                    if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.STORY_MODE)
                     {
                         //STORY_MODE
                         for (int i = 0; i < objectLibrary.humans.Count; ++i)
@@ -159,10 +157,10 @@ namespace BravoRa.Engine.Controllers
                                 if (objectLibrary.humans[i].killedBy != -1)
                                 {
                                     if (objectLibrary.humans[i].respawnTimer.ElapsedMilliseconds <
-                                        Statics_Engine.GameSettings.RESPAWN_DELAY)
+                                        Statics_Game.GameSettings.RESPAWN_DELAY)
                                         continue;
 
-                                    objectLibrary.humans[i]._spawnPosition.Y =
+                                    objectLibrary.humans[i].spawnPosition.Y =
                                             objectLibrary.terrain.GetTerrainHeight(
                                             objectLibrary.humans[i].spawnPosition.X / Statics_Engine.TerrainSettings.terrainScaleFactor,
                                             objectLibrary.humans[i].spawnPosition.Z /
@@ -181,22 +179,22 @@ namespace BravoRa.Engine.Controllers
 
             //Check game type then determine win/lose state
 
-            if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.STORY_MODE)
+            if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.STORY_MODE)
             {
                 StoryModeRules(ref objectLibrary);
             }
             else
-                if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.LAST_MAN_STANDING)
+                if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.LAST_MAN_STANDING)
                 {
                     LastManStandingRules(ref objectLibrary);
                 }
                 else
-                    if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.DEATHMATCH)
+                    if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.DEATHMATCH)
                     {
                         DeathMatchRules(ref objectLibrary);
                     }
                     else
-                        if (Statics_Engine.GameSettings.gameType == Enums_Engine.GameType.SURVIVAL)
+                        if (Statics_Game.GameSettings.gameType == Enums_Game.GameType.SURVIVAL)
                         {
                             SurvivalRules(ref objectLibrary);
                         }
@@ -219,14 +217,14 @@ namespace BravoRa.Engine.Controllers
             {
                 // When several reach the limit in one frame, the highest index wins because the
                 // loop keeps overwriting.
-                if (objectLibrary.humans[i].kills >= Statics_Engine.GameSettings.maxNumberOfKills)
+                if (objectLibrary.humans[i].kills >= Statics_Game.GameSettings.maxNumberOfKills)
                 {
                     winningPlayer = i + 1;
                 }
             }
             for (int i = 0; i < objectLibrary.bots.Count; ++i)
             {
-                if (objectLibrary.bots[i].kills >= Statics_Engine.GameSettings.maxNumberOfKills)
+                if (objectLibrary.bots[i].kills >= Statics_Game.GameSettings.maxNumberOfKills)
                 {
                     winningBot = i + 1;
                 }

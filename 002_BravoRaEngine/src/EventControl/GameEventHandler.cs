@@ -11,6 +11,7 @@ using BravoRa.Engine.Globals;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.EventControl.EventTypes;
+using BravoRa.Game.Globals;
 
 namespace BravoRa.Engine.EventControl
 {
@@ -109,6 +110,8 @@ namespace BravoRa.Engine.EventControl
             {
                 typeID = CurrentGameConditions._typeID.ToString();
             }
+            // The coin condition is the game's coin count.
+            CurrentGameConditions._triggerCoins = Statics_Game.GameSettings.coinsCollected;
             for (int i = 0; i < GameEvents.Count; i++)
             {
                 GameEvent curEvent = GameEvents[i];
@@ -164,7 +167,7 @@ namespace BravoRa.Engine.EventControl
             hero.MapStart = Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/MapHUD/map");
             hero.StackStart = Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/StackHUD/ThoughtStackNode1.1");
             hero.SetSpawnPoint(new Vector3(1270, 839, 880));
-            Statics_Engine.PlayerSettings.coinsCollected = 0;
+            Statics_Game.GameSettings.coinsCollected = 0;
         }
     }
 }

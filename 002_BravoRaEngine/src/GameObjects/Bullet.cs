@@ -9,12 +9,10 @@ using Microsoft.Xna.Framework.Storage;
 using System.Diagnostics;
 
 using BravoRa.Stream;
-using BravoRa.Stream.Vertices;
-using BravoRa.Stream.ShaderParameters;
-using BravoRa.Stream.ProportionalFill;
+using static BravoRa.Stream.ShaderParameters;
 
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.ObjectLib;
 
@@ -39,7 +37,7 @@ namespace BravoRa.Engine.GameObjects
 
         private float waveRadius;
 
-        public Bullet(Load.Load gameObjectLoader)
+        public Bullet(Load gameObjectLoader)
             : base(gameObjectLoader)
         {
             mass.objectType = Enums_Engine.ObjectType.PARTICLE;
@@ -61,10 +59,6 @@ namespace BravoRa.Engine.GameObjects
             // sets the real type later.
             switch (this.bulletType)
             {
-                case Enums_Engine.BulletType.Fire:
-                    {
-                        break;
-                    }
                 case Enums_Engine.BulletType.Earth:
                     {
                         mass.mass = Statics_Engine.ParticleSettings.Earth.EARTH_MASS;
@@ -97,7 +91,7 @@ namespace BravoRa.Engine.GameObjects
             bool returnValue = LoadModel(load.node);
             if (!returnValue)
             { return false; }
-            draw.drawMethod = Stream.Enums_Stream.DrawMethod.INDEXED;
+            draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
             // drawBoundingVolume shares the draw object, so textures added in PrepAttack also go
             // to the bounding volume.
             drawBoundingVolume = draw;

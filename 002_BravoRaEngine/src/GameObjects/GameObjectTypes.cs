@@ -5,14 +5,13 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
 
 using BravoRa.Stream;
-using BravoRa.Stream.Enums_Stream;
-using BravoRa.Stream.ShaderParameters;
+using static BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.ShaderParameters;
 using BravoRa.Stream.PhysicsGpu;
 using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Physics.NarrowCollisions;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.EventControl;

@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
 
-using BravoRa.Engine.Tools.Utilities;
-
 namespace BravoRa.Engine.GameObjects
 {
     /// <summary>

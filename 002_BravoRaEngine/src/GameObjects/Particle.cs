@@ -11,12 +11,10 @@ using Microsoft.Xna.Framework.Storage;
 using System.Diagnostics;
 
 using BravoRa.Stream;
-using BravoRa.Stream.Vertices;
-using BravoRa.Stream.ShaderParameters;
-using BravoRa.Stream.ProportionalFill;
+using static BravoRa.Stream.ShaderParameters;
 
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.ObjectLib;
 
@@ -45,7 +43,7 @@ namespace BravoRa.Engine.GameObjects
         private float waveRadius;
         private int smokeCounter;
 
-        public Particle(Load.Load gameObjectLoader)
+        public Particle(Load gameObjectLoader)
             : base(gameObjectLoader)
         {
             mass.objectType = Enums_Engine.ObjectType.PARTICLE;
@@ -83,7 +81,7 @@ namespace BravoRa.Engine.GameObjects
             bool returnValue = LoadModel(load.node);
             if (!returnValue)
             { return false; }
-            draw.drawMethod = Stream.Enums_Stream.DrawMethod.INDEXED;
+            draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
             // drawBoundingVolume refers to the same object as draw, so the technique and textures
             // set below land on one shared draw.
             drawBoundingVolume = draw;
@@ -269,7 +267,7 @@ namespace BravoRa.Engine.GameObjects
                 billboards.Add(tempBillboard);
             }
 
-            gameObjectBillboards.Add(billboards);
+            gameObjectBillboards.AddRange(new List<IBillboard>(billboards));
         }
     }
 }

@@ -48,7 +48,7 @@ namespace BravoRa.Engine.GameObjects {
 
             draw = new Draw();
             if (Statics_Engine.TerrainSettings.terrainInstanced == true) {
-                draw.drawMethod = Enums_Stream.DrawMethod.INSTANCED;
+                draw.drawMethod = Enums_Stream.DrawMethod.Terrain_Draw;
                 if (Statics_Engine.SystemSettings.enableTerrainBumpMapping == true) {
                     draw.technique = "TerrainInstanced";
                 } else {
@@ -59,14 +59,14 @@ namespace BravoRa.Engine.GameObjects {
                 draw.instanceDataFBTD = new VertexFogBinormalTangentDepth[64];
                 draw.vertexBuffer = new VertexBuffer(Statics_Stream.RenderSettings.graphics.GraphicsDevice, typeof(VertexFogBinormalTangentDepth), draw.instanceDataFBTD.Length, BufferUsage.WriteOnly);
             } else {
-                draw.drawMethod = Enums_Stream.DrawMethod.NORMAL;
+                draw.drawMethod = Enums_Stream.DrawMethod.BasicGameObject_Draw;
                 if (Statics_Engine.SystemSettings.enableTerrainBumpMapping == true) {
                     draw.technique = "TerrainShaderMain";
                 } else {
                     draw.technique = "TerrainNoBumpsShaderMain";
                 }
             }
-            drawAIVision = new Draw(Enums_Stream.DrawMethod.INSTANCED, "AI_Vision_TerrainShaderMain");
+            drawAIVision = new Draw(Enums_Stream.DrawMethod.Terrain_Draw, "AI_Vision_TerrainShaderMain");
             drawAIVision.vertexDeclaration = new VertexDeclaration(Statics_Stream.RenderSettings.graphics.GraphicsDevice, drawAIVision.FBTDElements);
             drawAIVision.instanceDataFBTD = new VertexFogBinormalTangentDepth[64];
         }
@@ -265,7 +265,7 @@ namespace BravoRa.Engine.GameObjects {
         // DrawInstanced
         //--------------------------------
         private Draw DrawInstanced() {
-            TileMap(Statics_Engine.PlayerSettings.playerPosition);
+            TileMap(Statics_Engine.PlayerSettings.playerPosition, draw.instanceDataFBTD);
             ShaderParameters.DrawFX.shininess.SetValue(7000f);
             ShaderParameters.DrawFX.materialDiffuse.SetValue(materialDiffuse);
             ShaderParameters.DrawFX.materialSpecular.SetValue(materialSpecular);
@@ -288,12 +288,12 @@ namespace BravoRa.Engine.GameObjects {
         public void DrawAIVision(Vector3 currentAIPosition) {
             GraphicsDevice device = Statics_Stream.RenderSettings.graphics.GraphicsDevice;
             // Tile Terrain Instances
-            TileMap(currentAIPosition);        
+            TileMap(currentAIPosition, drawAIVision.instanceDataFBTD);
         }
         //--------------------------------
         // TileMap
         //--------------------------------
-        private void TileMap(Vector3 playerPosition) {
+        private void TileMap(Vector3 playerPosition, VertexFogBinormalTangentDepth[] instanceDataFBTD) {
             // Get Player Position
             int xPos = (int)((playerPosition.X / Statics_Engine.TerrainSettings.terrainScaleFactor - Statics_Engine.TerrainSettings.vertexMapSize) / terrainClippingRate);
             int zPos = (int)((playerPosition.Z / Statics_Engine.TerrainSettings.terrainScaleFactor - Statics_Engine.TerrainSettings.vertexMapSize) / terrainClippingRate);
@@ -317,10 +317,10 @@ namespace BravoRa.Engine.GameObjects {
                     // fields of the instance vertex. The field names do not describe what the
                     // values are.
                     matrix = Matrix.CreateTranslation(new Vector3(ty, 0, tx)) * Matrix.CreateScale(new Vector3(modelScale * intervalGridPartition, 1, modelScale * intervalGridPartition));
-                    draw.instanceDataFBTD[i].Fog = new Vector4(matrix.M11, matrix.M12, matrix.M13, matrix.M14);
-                    draw.instanceDataFBTD[i].Binormal = new Vector4(matrix.M21, matrix.M22, matrix.M23, matrix.M24);
-                    draw.instanceDataFBTD[i].Tangent = new Vector4(matrix.M31, matrix.M32, matrix.M33, matrix.M34);
-                    draw.instanceDataFBTD[i].Depth = new Vector4(matrix.M41, matrix.M42, matrix.M43, matrix.M44);
+                    instanceDataFBTD[i].Fog = new Vector4(matrix.M11, matrix.M12, matrix.M13, matrix.M14);
+                    instanceDataFBTD[i].Binormal = new Vector4(matrix.M21, matrix.M22, matrix.M23, matrix.M24);
+                    instanceDataFBTD[i].Tangent = new Vector4(matrix.M31, matrix.M32, matrix.M33, matrix.M34);
+                    instanceDataFBTD[i].Depth = new Vector4(matrix.M41, matrix.M42, matrix.M43, matrix.M44);
                     i++;
                 }
             }

@@ -100,7 +100,7 @@ namespace BravoRa.Engine.Globals
         /// <summary>
         /// defines the types of terrain modification
         /// </summary>
-        public enum TerrainModType : byte { EQUALTO = 0, ADDITIVE };
+        public enum TerrainModType : byte { EQUALTO = 0, ADDITIVE, CreateBridge = EQUALTO };
         /// <summary>
         /// defines the terrain type
         /// </summary>

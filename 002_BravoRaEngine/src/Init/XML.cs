@@ -9,7 +9,6 @@ using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
 using System.Xml;
 using System.Diagnostics;
-using BravoRa.Engine.Managers;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace BravoRa.Engine.Init

@@ -189,6 +189,10 @@ namespace BravoRa.Engine.Menus
             return selectedElementIndex;
         }
 
+        public int GetNumElements() {
+            return menuElements.Count;
+        }
+
         public GameMenuElement GetMenuElement(int index) {
             return menuElements[index];
         }

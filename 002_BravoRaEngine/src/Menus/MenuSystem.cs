@@ -35,7 +35,7 @@ namespace BravoRa.Engine.Menus
         {
             gameScreens.Add(new SorryScreen(Enums_Engine.EngineState.NOT_SUPPORTED));
             gameScreens.Add(new OpeningCreditScreen(Enums_Engine.EngineState.CREDIT_SCREEN));
-            gameScreens.Add(new TitleScreen(Enums_Engine.EngineState.TITLE_SCREEN));
+            gameScreens.Add(new Game.Menus.TitleScreen(Enums_Engine.EngineState.TITLE_SCREEN));
             gameScreens.Add(new Cera1(Enums_Engine.EngineState.INSTRUCT_1));
             gameScreens.Add(new Cera2(Enums_Engine.EngineState.INSTRUCT_2));
             gameScreens.Add(new Cera3(Enums_Engine.EngineState.INSTRUCT_3));

@@ -1,5 +1,6 @@
 using System.Xml;
 using System.Collections.Generic;
+using BravoRa.Engine.Utilities.RSS;
 
 namespace BravoRa.Engine.Networking
 {

@@ -8,12 +8,12 @@ using Microsoft.Xna.Framework.Content;
 
 using BravoRa.Stream;
 using BravoRa.Stream.PhysicsGpu;
-using BravoRa.Stream.ShaderParameters;
-using BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.ShaderParameters;
+using static BravoRa.Stream.Enums_Stream;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Engine.Physics;
 
 namespace BravoRa.Engine.ObjectLib
@@ -60,42 +60,42 @@ namespace BravoRa.Engine.ObjectLib
 
             // The location map is kept out of variables and handed to ExecuteRTT on its own.
             locationMap = new SpatialMap("SpatialMain", UpdateFX.LocationMap,
-                GpuProcessorMode.Sequential, true, 0, 100);
+                GpuProcessorMode.Spatial, true, 0, 100);
 
             // Position properties
             variables.Add(new Vec3("TotalForce", UpdateFX.TotalForce,
-                GpuProcessorMode.Simultaneous, true,
+                GpuProcessorMode.Indexed, true,
                 -Statics_Engine.TerrainSettings.collisionMapSize,
                 Statics_Engine.TerrainSettings.collisionMapSize));
             variables.Add(new Vec3("Acceleration", UpdateFX.Acceleration,
-                GpuProcessorMode.Simultaneous, true,
+                GpuProcessorMode.Indexed, true,
                 -Statics_Engine.TerrainSettings.collisionMapSize,
                 Statics_Engine.TerrainSettings.collisionMapSize));
             variables.Add(new Vec3("Velocity", UpdateFX.Velocity,
-                GpuProcessorMode.Simultaneous, true,
+                GpuProcessorMode.Indexed, true,
                 -Statics_Engine.TerrainSettings.collisionMapSize,
                 Statics_Engine.TerrainSettings.collisionMapSize));
             variables.Add(new Quat("Rotation", UpdateFX.Rotation,
-                GpuProcessorMode.Simultaneous, 
+                GpuProcessorMode.Indexed, 
                 true, -100.0f, 100.0f));
             variables.Add(new Vec3("CurrentPosition", UpdateFX.CurrentPosition,
-                  GpuProcessorMode.Simultaneous, true,
+                  GpuProcessorMode.Indexed, true,
                   -Statics_Engine.TerrainSettings.collisionMapSize,
                   Statics_Engine.TerrainSettings.collisionMapSize));
             // Both add methods fill slot 5 with the total force a second time, and RetrieveValues
             // never reads it back.
             variables.Add(new Vec3("Dummy", UpdateFX.Dummy,
-                  GpuProcessorMode.Simultaneous, true,
+                  GpuProcessorMode.Indexed, true,
                   -Statics_Engine.TerrainSettings.collisionMapSize,
                   Statics_Engine.TerrainSettings.collisionMapSize));
 
             // Other properties 
             variables.Add(new Vec1("", UpdateFX.Radius, 
-                GpuProcessorMode.Simultaneous, false, 0, 100));
+                GpuProcessorMode.Indexed, false, 0, 100));
             variables.Add(new Vec1("", UpdateFX.Scale,  
-                GpuProcessorMode.Simultaneous, false, 0, 100));
+                GpuProcessorMode.Indexed, false, 0, 100));
             variables.Add(new Vec1("", UpdateFX.Mass,
-                GpuProcessorMode.Simultaneous, false, 0, 100));
+                GpuProcessorMode.Indexed, false, 0, 100));
 
             removeObjects = new List<VertexFogBinormalTangentDepth>();
             storeObjects = new List<VertexFogBinormalTangentDepth>();
@@ -108,7 +108,7 @@ namespace BravoRa.Engine.ObjectLib
         /// </summary>
         public override bool Load(ObjectLibrary objectLibrary)
         {
-            draw = new Draw(DrawMethod.GPU_PHYSICS, "GPUPhysixInstancedShaderMain");
+            draw = new Draw(DrawMethod.GPUObjectList_Draw, "GPUPhysixInstancedShaderMain");
             draw.vertexDeclaration = new VertexDeclaration(
                 Statics_Stream.RenderSettings.graphics.GraphicsDevice,
                 draw.FBTDElements);

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
 using System.Xml;
-using BravoRa.Engine.Input;
 
 namespace BravoRa.Engine.UserInterface
 {
@@ -576,7 +575,7 @@ namespace BravoRa.Engine.UserInterface
         /// <param name="height">Height of the element</param>
         /// <param name="color">Overlay Color for the image</param>
         /// <param name="draw">To draw or not to draw</param>
-        public void AddImageDisplay(Texture2D image, string name,
+        public int AddImageDisplay(Texture2D image, string name,
             Vector2 position, int width, int height,
             Color color, bool draw)
         {
@@ -589,9 +588,58 @@ namespace BravoRa.Engine.UserInterface
             imageDisplay.color = color;
             imageDisplay.visible = draw;
             imageDisplay.rotation = 0f;
-            // No index is returned here, unlike AddTextDisplay; the element is looked up later by
-            // name.
             _imageDisplays.Add(imageDisplay);
+            // Returns the new element's index, like AddTextDisplay.
+            return _imageDisplays.Count - 1;
+        }
+
+        public int AddImageSpinner(ImageSpinner_old imageSpinner)
+        {
+            imageSpinners.Add(imageSpinner);
+            return imageSpinners.Count - 1;
+        }
+
+        public void SpinnerSet(int index, int activeIndex)
+        {
+            imageSpinners[index].activeIndex = activeIndex;
+        }
+
+        public void UpdateText(int index, string text)
+        {
+            textDisplays[index].text = text;
+        }
+
+        public void UpdateTextVis(int index, string text, bool visible, Color color)
+        {
+            textDisplays[index].text = text;
+            textDisplays[index].visible = visible;
+            textDisplays[index].color = color;
+        }
+
+        public void UpdateImageDraw(int index, bool visible)
+        {
+            _imageDisplays[index].visible = visible;
+        }
+
+        public void UpdateImagePosition(int index, Vector2 position)
+        {
+            _imageDisplays[index].position = position;
+        }
+
+        /// <summary>
+        /// The drawn size follows the new scales at once.
+        /// </summary>
+        public void UpdateImageScale(int index, float xScale, float yScale)
+        {
+            _imageDisplays[index].xScale = xScale;
+            _imageDisplays[index].yScale = yScale;
+            _imageDisplays[index].Source = _imageDisplays[index].Source;
+        }
+
+        public void UpdateImageHeight(int index, int height)
+        {
+            _imageDisplays[index].height = height;
+            _imageDisplays[index].Size.Height = height;
         }
         /// <summary>
         /// Scales positions only, not sizes, by the ratio of the new viewport to the previous one.

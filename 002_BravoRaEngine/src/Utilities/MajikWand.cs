@@ -60,6 +60,9 @@ namespace BravoRa.Engine.Utilities
             stopWatch.Start();
         }
 
+        public TerrainModRequest(float modificationValue, Vector3 startingPosition, Vector3 endingPosition, int modificationRadius, Enums_Engine.TerrainModType blendType)
+            : this(0, modificationValue, startingPosition, endingPosition, modificationRadius, blendType) { }
+
         public Vector3 calculatePosition()
         {
             // The first call already moves one step past startPos, so startPos itself is never

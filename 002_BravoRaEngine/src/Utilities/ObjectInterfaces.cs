@@ -1,14 +1,7 @@
-using BravoRa.Engine.Objects.Exportable;
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Controls;
 using System.Windows.Forms;
-using BravoRa.Engine.DataStructures;
-using BravoRa.Engine.Mathematics;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Hydra;
-using BravoRa.Engine.Input;
 using BravoRa.Engine.Audio;
-using BravoRa.Engine.ExtendedMath.BoundingObjects_Engine;
 namespace BravoRa.Engine.Utilities
 {
     /// <summary>

@@ -61,7 +61,7 @@ namespace BravoRa.Game.Controllers
             else
             {
                 // Always have the keyboard and mouse be there
-                if (Statics_Engine.SystemSettings.TOTAL_PLAYERS >= 1 && BravoRaGame.gameControllers[0].playerControllerType == Enums_Engine.ControllerType.GAME_PAD)
+                if (Statics_Engine.SystemSettings.TOTAL_PLAYERS >= 1 && BravoRaGame.gameControllers[0].playerControllerType == Enums_Engine.ControllerType.XBOX_ONLY)
                 {
                     // Slot zero is swapped back to keyboard and mouse on PlayerIndex.One, even
                     // when the first entry is a game pad.

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine;
 using BravoRa.Engine.Controllers;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Structs_Engine;
 
 namespace BravoRa.Game.Controllers
 {
@@ -11,7 +10,7 @@ namespace BravoRa.Game.Controllers
     /// Maps keyboard keys to menu actions on whichever menu screen matches the current engine
     /// state.
     /// </summary>
-    public class MenuController : Controller
+    public class MenuController : Engine.Controllers.Controller
     {
         public MenuController(PlayerIndex playerIndex)
             : base(playerIndex)
@@ -76,11 +75,11 @@ namespace BravoRa.Game.Controllers
         /// </summary>
         private void MenuUp(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
-                    args.menuSystem.menuScreens[i].MenuUp();
+                    args.menuSystem.gameScreens[i].MenuUp();
                     return;
                 }
             }
@@ -88,11 +87,11 @@ namespace BravoRa.Game.Controllers
 
         private void MenuDown(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
-                    args.menuSystem.menuScreens[i].MenuDown();
+                    args.menuSystem.gameScreens[i].MenuDown();
                     return;
                 }
             }
@@ -100,11 +99,11 @@ namespace BravoRa.Game.Controllers
 
         private void MenuLeft(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
-                    args.menuSystem.menuScreens[i].MenuLeft();
+                    args.menuSystem.gameScreens[i].MenuLeft();
                     return;
                 }
             }
@@ -112,11 +111,11 @@ namespace BravoRa.Game.Controllers
 
         private void MenuRight(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
-                    args.menuSystem.menuScreens[i].MenuRight();
+                    args.menuSystem.gameScreens[i].MenuRight();
                     return;
                 }
             }
@@ -124,13 +123,13 @@ namespace BravoRa.Game.Controllers
 
         private void MenuStart(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
                     // Starting a menu entry also passes in the object library, unlike the other
                     // menu actions.
-                    args.menuSystem.menuScreens[i].MenuStart(args.objectLibrary);
+                    args.menuSystem.gameScreens[i].MenuStart(args.objectLibrary);
                     return;
                 }
             }
@@ -138,11 +137,11 @@ namespace BravoRa.Game.Controllers
 
         private void MenuBack(ControllerBoolEventArgs args)
         {
-            for (int i = 0; i < args.menuSystem.menuScreens.Count; i++)
+            for (int i = 0; i < args.menuSystem.gameScreens.Count; i++)
             {
-                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.menuScreens[i].GetEngineState())
+                if (Statics_Engine.SystemSettings.gameState == args.menuSystem.gameScreens[i].GetEngineState())
                 {
-                    args.menuSystem.menuScreens[i].MenuBack();
+                    args.menuSystem.gameScreens[i].MenuBack();
                     return;
                 }
             }

@@ -6,11 +6,10 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.ObjectLib;
-using BravoRa.Engine.Manager;
 using BravoRa.Engine.Globals;
 using BravoRa.Game.Globals;
 using BravoRa.Engine.GameObjects;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Stream;
 
 namespace BravoRa.Game.GameObjects
@@ -24,7 +23,7 @@ namespace BravoRa.Game.GameObjects
         public AI(Load gameObjectLoader)
             : base(gameObjectLoader)
         {
-            mass.objectType = Enums_Engine.ObjectType.Ai;
+            mass.objectType = Enums_Engine.ObjectType.AI;
             mass.gameObjectPointer = this;
             mass.scale = g2lScale;
             aiVision = new AIVision();
@@ -48,8 +47,8 @@ namespace BravoRa.Game.GameObjects
 
             health = Statics_Game.AISettings.AI_MAX_HEALTH;
             manna = 100;
-            aiState = Enums_Engine.AIState.Idle;
-            aiAttackState = Enums_Engine.AIAttackState.TurnToFace;
+            aiState = Enums_Engine.AIState.IDLE;
+            aiAttackState = Enums_Engine.AIAttackState.PURSUE;
             runAIVisionUpdate.Reset();
             runAIVisionUpdate.Start();
             // Higher intelligence means more frequent vision checks: intelligence 10 gives
@@ -84,10 +83,10 @@ namespace BravoRa.Game.GameObjects
             Vector3 src = Vector3.Cross(direction2,normalDir);
             if(src.Y < 0.01)
             {
-                return Enums_Engine.TurnDirection.Left;
+                return Enums_Engine.TurnDirection.LEFT;
             }
 
-            return Enums_Engine.TurnDirection.Right;
+            return Enums_Engine.TurnDirection.RIGHT;
         }
 
         private void MoveTowardDirection(Vector3 direction)
@@ -103,11 +102,11 @@ namespace BravoRa.Game.GameObjects
             {
                 // The turn side is chosen only once and kept until something resets it to None, so
                 // the opponent does not flip back and forth while crossing the target line.
-                if (turnDirection == Enums_Engine.TurnDirection.None)
+                if (turnDirection == Enums_Engine.TurnDirection.NOT_SET)
                 {
                     turnDirection = DirectionToOrientation(direction);
                 }
-                if (turnDirection == Enums_Engine.TurnDirection.Left)
+                if (turnDirection == Enums_Engine.TurnDirection.LEFT)
                 {
                     Rotate(new Vector2(0.05f, 0.0f));
                 }
@@ -177,17 +176,17 @@ namespace BravoRa.Game.GameObjects
             // side hit, but does not break off an attack or evasion already running.
             if (percept.hitLeftByParticle || percept.hitRightByParticle)
             {
-                if (aiState != Enums_Engine.AIState.Attack && aiState != Enums_Engine.AIState.Evade)
+                if (aiState != Enums_Engine.AIState.ATTACK && aiState != Enums_Engine.AIState.EVADE)
                 {
                     if (percept.hitRightByParticle)
                     {
-                        turnDirection = Enums_Engine.TurnDirection.Right;
+                        turnDirection = Enums_Engine.TurnDirection.RIGHT;
                     }
                     else
                     {
-                        turnDirection = Enums_Engine.TurnDirection.Left;
+                        turnDirection = Enums_Engine.TurnDirection.LEFT;
                     }
-                    aiState = Enums_Engine.AIState.Attack;
+                    aiState = Enums_Engine.AIState.ATTACK;
                 }
             }
             else if(percept.playersInView.Count > 0)
@@ -195,51 +194,51 @@ namespace BravoRa.Game.GameObjects
                 playerToAttack = GetClosestPlayerInView();
 
                 // Medium health changes nothing here, so the previous state carries over.
-                if (percept.healthAmount == Enums_Engine.AmountType.Low)
+                if (percept.healthAmount == Enums_Engine.AmountType.LOW)
                 {
                     if (DoSmarterThing())
                     {
-                        aiState = Enums_Engine.AIState.StartEvade;
+                        aiState = Enums_Engine.AIState.START_EVADE;
                     }
                     else
                     {
-                        aiState = Enums_Engine.AIState.Attack;
+                        aiState = Enums_Engine.AIState.ATTACK;
                     }
                 }
-                else if (percept.healthAmount == Enums_Engine.AmountType.High)
+                else if (percept.healthAmount == Enums_Engine.AmountType.HIGH)
                 {
-                    if (percept.mannaAmount == Enums_Engine.AmountType.Low)
+                    if (percept.mannaAmount == Enums_Engine.AmountType.LOW)
                     {
                         if (DoSmarterThing())
                         {
-                            aiState = Enums_Engine.AIState.StartEvade;
+                            aiState = Enums_Engine.AIState.START_EVADE;
                         }
                         else
                         {
-                            aiState = Enums_Engine.AIState.Attack;
+                            aiState = Enums_Engine.AIState.ATTACK;
                         }
                     }
-                    else if (percept.mannaAmount == Enums_Engine.AmountType.High)
+                    else if (percept.mannaAmount == Enums_Engine.AmountType.HIGH)
                     {
                         if (DoSmarterThing())
                         {
-                            aiState = Enums_Engine.AIState.Attack;
+                            aiState = Enums_Engine.AIState.ATTACK;
                         }
                         else
                         {
-                            aiState = Enums_Engine.AIState.StartEvade;
+                            aiState = Enums_Engine.AIState.START_EVADE;
                         }
                     }
                 }
             }
-            else if (percept.hitTerrain == Enums_Engine.TerrainType.Impassable)
+            else if (percept.hitTerrain == Enums_Engine.TerrainType.HIGH)
             {
-                aiState = Enums_Engine.AIState.Idle;
+                aiState = Enums_Engine.AIState.IDLE;
             }
             // Lava or water overrides every choice made above, so this check must stay after them.
-            if (percept.hitTerrain == Enums_Engine.TerrainType.Lava || percept.hitTerrain == Enums_Engine.TerrainType.Water)
+            if (percept.hitTerrain == Enums_Engine.TerrainType.MEDIUM || percept.hitTerrain == Enums_Engine.TerrainType.LOW)
             {
-                aiState = Enums_Engine.AIState.Idle;
+                aiState = Enums_Engine.AIState.IDLE;
             }
             UpdateState(objectLibrary);
             // Must follow UpdateState, which can change shootAmount, so the base update sees this
@@ -254,11 +253,11 @@ namespace BravoRa.Game.GameObjects
             // so the in-view branch only fires on updates that ran the vision search.
             percept.init();
 
-            if (hitWhere.Contains(Enums_Engine.HitWhere.Left))
+            if (hitWhere.Contains(Enums_Engine.HitWhere.LEFT))
             {
                 percept.hitLeftByParticle = true;
             }
-            if (hitWhere.Contains(Enums_Engine.HitWhere.Right))
+            if (hitWhere.Contains(Enums_Engine.HitWhere.RIGHT))
             {
                 percept.hitRightByParticle = true;
             }
@@ -267,28 +266,28 @@ namespace BravoRa.Game.GameObjects
             // Medium.
             if (health < LOWHEALTH - HYSTERESIS_AMOUNT)
             {
-                percept.healthAmount = Enums_Engine.AmountType.Low;
+                percept.healthAmount = Enums_Engine.AmountType.LOW;
             }
             else if (health > LOWHEALTH + HYSTERESIS_AMOUNT)
             {
-                percept.healthAmount = Enums_Engine.AmountType.High;
+                percept.healthAmount = Enums_Engine.AmountType.HIGH;
             }
             else
             {
-                percept.healthAmount = Enums_Engine.AmountType.Medium;
+                percept.healthAmount = Enums_Engine.AmountType.NEUTRAL;
             }
 
             if (manna < LOWMANNA - HYSTERESIS_AMOUNT)
             {
-                percept.mannaAmount = Enums_Engine.AmountType.Low;
+                percept.mannaAmount = Enums_Engine.AmountType.LOW;
             }
             else if (manna > LOWMANNA + HYSTERESIS_AMOUNT)
             {
-                percept.mannaAmount = Enums_Engine.AmountType.High;
+                percept.mannaAmount = Enums_Engine.AmountType.HIGH;
             }
             else
             {
-                percept.mannaAmount = Enums_Engine.AmountType.Medium;
+                percept.mannaAmount = Enums_Engine.AmountType.NEUTRAL;
             }
 
             // The hits were already copied into the percept, so they are cleared here to count
@@ -317,27 +316,27 @@ namespace BravoRa.Game.GameObjects
         /// </summary>
         private void UpdateState(ObjectLibrary objectLibrary)
         {
-            if (aiState == Enums_Engine.AIState.Idle)
+            if (aiState == Enums_Engine.AIState.IDLE)
             {
                 idleLogic();
             }
-            else if(Statics_Game.AISettings.aiSwitches.enableGoTo && aiState == Enums_Engine.AIState.GoTo)
+            else if(Statics_Game.AISettings.aiSwitches.enableGoTo && aiState == Enums_Engine.AIState.GOTO)
             {
                 gotoLogic();
             }
-            else if (Statics_Game.AISettings.aiSwitches.enableDefaultSearch && aiState == Enums_Engine.AIState.DefaultSearch)
+            else if (Statics_Game.AISettings.aiSwitches.enableDefaultSearch && aiState == Enums_Engine.AIState.SEARCH_MODE)
             {
                 searchLogic();
             }
-            else if (Statics_Game.AISettings.aiSwitches.enableAttack && aiState == Enums_Engine.AIState.Attack)
+            else if (Statics_Game.AISettings.aiSwitches.enableAttack && aiState == Enums_Engine.AIState.ATTACK)
             {
                 attackLogic();
             }
-            else if (Statics_Game.AISettings.aiSwitches.enableEvade && aiState == Enums_Engine.AIState.StartEvade)
+            else if (Statics_Game.AISettings.aiSwitches.enableEvade && aiState == Enums_Engine.AIState.START_EVADE)
             {
                 startEvadeLogic();
             }
-            else if (Statics_Game.AISettings.aiSwitches.enableEvade && aiState == Enums_Engine.AIState.Evade)
+            else if (Statics_Game.AISettings.aiSwitches.enableEvade && aiState == Enums_Engine.AIState.EVADE)
             {
                 evadeLogic(objectLibrary);
             }
@@ -353,17 +352,17 @@ namespace BravoRa.Game.GameObjects
                 MoveTowardDirection(-vecToPlayer);
                 if (vecToPlayer.Length() > ATTACK_RADIUS)
                 {
-                    aiState = Enums_Engine.AIState.Attack;
+                    aiState = Enums_Engine.AIState.ATTACK;
                 }
                 if (percept.hitLeftByParticle || percept.hitRightByParticle)
                 {
-                    aiState = Enums_Engine.AIState.Idle;
+                    aiState = Enums_Engine.AIState.IDLE;
                     return;
                 }
             }
             else
             {
-                aiState = Enums_Engine.AIState.Attack;
+                aiState = Enums_Engine.AIState.ATTACK;
             }
         }
 
@@ -378,18 +377,18 @@ namespace BravoRa.Game.GameObjects
                 if (vecToPlayer.Length() < ATTACK_RADIUS - HYSTERESIS_AMOUNT)
                 {
                     // Resets the turn side so evasion picks a fresh one.
-                    turnDirection = Enums_Engine.TurnDirection.None;
+                    turnDirection = Enums_Engine.TurnDirection.NOT_SET;
                     playerToAvoid = playerToAttack;
-                    aiState = Enums_Engine.AIState.Evade;
+                    aiState = Enums_Engine.AIState.EVADE;
                 }
                 else if (vecToPlayer.Length() > ATTACK_RADIUS + HYSTERESIS_AMOUNT)
                 {
-                    aiState = Enums_Engine.AIState.Attack;
+                    aiState = Enums_Engine.AIState.ATTACK;
                 }
             }
             else
             {
-                aiState = Enums_Engine.AIState.Attack;
+                aiState = Enums_Engine.AIState.ATTACK;
             }
         }
 
@@ -400,16 +399,16 @@ namespace BravoRa.Game.GameObjects
                 Vector3 vecToPlayer = playerToAttack - mass.currentPosition;
                 // Nothing in this class sets FinishMove or Destroy, so from here it only leaves
                 // TurnToFace if other code changes aiAttackState.
-                if (aiAttackState == Enums_Engine.AIAttackState.FinishMove)
+                if (aiAttackState == Enums_Engine.AIAttackState.NONE)
                 {
-                    turnDirection = Enums_Engine.TurnDirection.None;
-                    aiAttackState = Enums_Engine.AIAttackState.TurnToFace;
+                    turnDirection = Enums_Engine.TurnDirection.NOT_SET;
+                    aiAttackState = Enums_Engine.AIAttackState.PURSUE;
                 }
-                else if (aiAttackState == Enums_Engine.AIAttackState.TurnToFace)
+                else if (aiAttackState == Enums_Engine.AIAttackState.PURSUE)
                 {
                     MoveTowardDirection(vecToPlayer);
                 }
-                else if (aiAttackState == Enums_Engine.AIAttackState.Destroy)
+                else if (aiAttackState == Enums_Engine.AIAttackState.DESTROY)
                 {
                     destroyLogic(vecToPlayer);
                 }
@@ -426,7 +425,7 @@ namespace BravoRa.Game.GameObjects
                 attackAmount = 0;
                 // With no target it resets its attack output but stays in Attack until a player is
                 // seen again.
-                aiState = Enums_Engine.AIState.Attack;
+                aiState = Enums_Engine.AIState.ATTACK;
             }
         }
 
@@ -435,11 +434,11 @@ namespace BravoRa.Game.GameObjects
             // The turn side is worked out again every step, unlike MoveTowardDirection, which
             // keeps its first choice.
             turnDirection = DirectionToOrientation(vecToPlayer);
-            if (turnDirection == Enums_Engine.TurnDirection.Left)
+            if (turnDirection == Enums_Engine.TurnDirection.LEFT)
             {
                 Rotate(new Vector2(-0.1f, 0.0f));
             }
-            else if (turnDirection == Enums_Engine.TurnDirection.Right)
+            else if (turnDirection == Enums_Engine.TurnDirection.RIGHT)
             {
                 Rotate(new Vector2(0.1f, 0.0f));
             }
@@ -449,8 +448,8 @@ namespace BravoRa.Game.GameObjects
             // every update.
             if (vecToPlayer.Length() > ATTACK_RADIUS)
             {
-                turnDirection = Enums_Engine.TurnDirection.None;
-                aiAttackState = Enums_Engine.AIAttackState.TurnToFace;
+                turnDirection = Enums_Engine.TurnDirection.NOT_SET;
+                aiAttackState = Enums_Engine.AIAttackState.PURSUE;
             }
             else
             {
@@ -460,15 +459,15 @@ namespace BravoRa.Game.GameObjects
 
         private void searchLogic()
         {
-            if (turnDirection == Enums_Engine.TurnDirection.Left)
+            if (turnDirection == Enums_Engine.TurnDirection.LEFT)
             {
                 Rotate(new Vector2(-0.1f, 0.0f));
             }
-            else if (turnDirection == Enums_Engine.TurnDirection.Right)
+            else if (turnDirection == Enums_Engine.TurnDirection.RIGHT)
             {
                 Rotate(new Vector2(0.1f, 0.0f));
             }
-            aiState = Enums_Engine.AIState.Attack;
+            aiState = Enums_Engine.AIState.ATTACK;
         }
 
         private void gotoLogic()
@@ -482,7 +481,7 @@ namespace BravoRa.Game.GameObjects
             // Arrival means within 5 units on both X and Z, a square rather than a circle.
             if ((Math.Abs(tryToGoTo.X) < 5 && Math.Abs(tryToGoTo.Z) < 5))
             {
-                aiState = Enums_Engine.AIState.Idle;
+                aiState = Enums_Engine.AIState.IDLE;
             }
         }
 
@@ -494,8 +493,8 @@ namespace BravoRa.Game.GameObjects
                 // collisionMapSize.
                 randomDestination = new Vector3(rand.Next(0, Statics_Engine.TerrainSettings.collisionMapSize), 0,
                     rand.Next(0, Statics_Engine.TerrainSettings.collisionMapSize));
-                turnDirection = Enums_Engine.TurnDirection.None;
-                aiState = Enums_Engine.AIState.GoTo;
+                turnDirection = Enums_Engine.TurnDirection.NOT_SET;
+                aiState = Enums_Engine.AIState.GOTO;
                 mass.AddForce(g2lForce);
             }
         }
@@ -508,15 +507,15 @@ namespace BravoRa.Game.GameObjects
             switch (number)
             {
                 case 0:
-                    lastModeSelected = Enums_Engine.AttackType.Poke;
+                    lastModeSelected = Enums_Engine.AttackType.EARTH;
                     break;
 
                 case 1:
-                    lastModeSelected = Enums_Engine.AttackType.Ranged;
+                    lastModeSelected = Enums_Engine.AttackType.WATER;
                     break;
 
                 case 2:
-                    lastModeSelected = Enums_Engine.AttackType.Spray;
+                    lastModeSelected = Enums_Engine.AttackType.WIND;
                     break;
             }
             shootAmount = 1.0f;
@@ -538,13 +537,13 @@ namespace BravoRa.Game.GameObjects
             public List<Vector3> playersInView = new List<Vector3>(); 
             public void init()
             {
-                hitTerrain = Enums_Engine.TerrainType.Blank;
+                hitTerrain = Enums_Engine.TerrainType.NONE;
                 hitLeftByParticle = false;
                 hitRightByParticle = false;
                 playersInView.Clear();
-                mannaAmount = Enums_Engine.AmountType.Medium;
-                healthAmount = Enums_Engine.AmountType.Medium;
-                upcomingTerrain = Enums_Engine.ObjectType.Unknown;
+                mannaAmount = Enums_Engine.AmountType.NEUTRAL;
+                healthAmount = Enums_Engine.AmountType.NEUTRAL;
+                upcomingTerrain = Enums_Engine.ObjectType.NONE;
             }
         }
 
@@ -555,7 +554,7 @@ namespace BravoRa.Game.GameObjects
 
         PerceptInterface percept = new PerceptInterface();
 
-        Enums_Engine.TurnDirection turnDirection = Enums_Engine.TurnDirection.None;
+        Enums_Engine.TurnDirection turnDirection = Enums_Engine.TurnDirection.NOT_SET;
         Random rand = new Random();
         Vector3 randomDestination = new Vector3();
         int ATTACK_RADIUS = 100;

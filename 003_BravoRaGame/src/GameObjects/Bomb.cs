@@ -1,14 +1,13 @@
 using System.Diagnostics;
 using Microsoft.Xna.Framework;
 using BravoRa.Engine.ObjectLib;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
 using BravoRa.Stream;
-using BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.Enums_Stream;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Physics;
-using BravoRa.Stream.ShaderParameters;
-using BravoRa.Engine.XML;
+using static BravoRa.Stream.ShaderParameters;
 
 namespace BravoRa.Game.GameObjects
 {
@@ -30,7 +29,7 @@ namespace BravoRa.Game.GameObjects
         public Bomb(Load gameObjectLoader)
             : base(gameObjectLoader)
         {
-            mass.objectType = Enums_Engine.ObjectType.PICKUP_ITEM;
+            mass.objectType = Enums_Engine.ObjectType.PROP;
             mass.dynamicFrictionCoefficient = 0;
             mass.isMoving = true;
         }
@@ -82,7 +81,7 @@ namespace BravoRa.Game.GameObjects
             // along that axis.
             Vector3 lookAtPoint = new Vector3(load.startPosition.X, height, load.startPosition.Z - 1);
             mass.SetPosition(position, lookAtPoint);
-            draw.drawMethod = DrawMethod.MESH;
+            draw.drawMethod = DrawMethod.BasicGameObject_Draw;
             draw.technique = "FlickerFlame";
 
             //set amount of boom!
@@ -113,7 +112,7 @@ namespace BravoRa.Game.GameObjects
             {
                 case Enums_Engine.ObjectType.PLAYER:
                     break;
-                case Enums_Engine.ObjectType.STATIC:
+                case Enums_Engine.ObjectType.PROP:
                     break;
             }
             // The type check is on Human but the cast is to Player; this works only because Human

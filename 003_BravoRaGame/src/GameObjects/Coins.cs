@@ -7,7 +7,7 @@ using System.Diagnostics;
 using BravoRa.Engine;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Utilities;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
@@ -35,7 +35,7 @@ namespace BravoRa.Game.GameObjects
         {
             // The coin takes the same physics settings as the water plane: a moving object with no
             // sliding friction.
-            mass.objectType = Enums_Engine.ObjectType.WATER;
+            mass.objectType = Enums_Engine.ObjectType.SENSOR;
             mass.dynamicFrictionCoefficient = 0;
             mass.isMoving = true;
 
@@ -62,7 +62,7 @@ namespace BravoRa.Game.GameObjects
             Vector3 newPositionPrev = new Vector3(load.startPosition.X, gameObjectHeight,
                                                       load.startPosition.Z - 1);
             mass.SetPosition(newPosition, newPositionPrev);
-            draw.drawMethod = Stream.Enums_Stream.DrawMethod.ViaBlending;
+            draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
             draw.technique = "FlickerFlame";
             // Only the Y scale changes, flattening the coin to a height of 20.
             mass.scale = new Vector3(mass.scale.X, 20, mass.scale.Z);

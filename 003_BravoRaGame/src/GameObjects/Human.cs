@@ -7,17 +7,14 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Intersect;
 using BravoRa.Engine.ObjectLib;
-using BravoRa.Engine.Particles;
 using BravoRa.Engine.UserInterface;
 using BravoRa.Engine.GameObjects;
 
 
 using BravoRa.Stream;
-using BravoRa.Stream.Load;
 
 using BravoRa.Game.Globals;
 
@@ -178,7 +175,7 @@ namespace BravoRa.Game.GameObjects
         public Human(Load gameObjectLoader) : base(gameObjectLoader)
         {
             rumbleEventList.Clear();
-            mass.objectType = Enums_Engine.ObjectType.player;
+            mass.objectType = Enums_Engine.ObjectType.PLAYER;
             mass.gameObjectPointer = this;
         }
 
@@ -227,7 +224,7 @@ namespace BravoRa.Game.GameObjects
         protected override void UpdateAttackRumble()
         {
             // Only give rumble if controller connected
-            if(BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.keyboard)
+            if(BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.PC_ONLY)
             {
                 return;
             }
@@ -271,7 +268,7 @@ namespace BravoRa.Game.GameObjects
         private void UpdateRumble()
         {
             // Only give rumble if controller connected
-            if (BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.keyboard)
+            if (BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.PC_ONLY)
             {
                 return;
             }
@@ -293,11 +290,11 @@ namespace BravoRa.Game.GameObjects
 
 
             // Rumble events
-            if (hitWhere.Contains(Enums_Engine.HitWhere.left))
+            if (hitWhere.Contains(Enums_Engine.HitWhere.LEFT))
             {
                 AddRumble(.5f, 0, 50);
             }
-            else if(hitWhere.Contains(Enums_Engine.HitWhere.right))
+            else if(hitWhere.Contains(Enums_Engine.HitWhere.RIGHT))
             {
                AddRumble(0, .5f, 50);
             }
@@ -328,7 +325,7 @@ namespace BravoRa.Game.GameObjects
         private void AddRumble(float left, float right, int duration)
         {
             // Only give rumble if controller connected
-            if (BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.keyboard || !rumbleEnabled)
+            if (BravoRaGame.gameControllers[controllerIndex].playerControllerType == Enums_Engine.ControllerType.PC_ONLY || !rumbleEnabled)
             {
                 return;
             }
@@ -428,7 +425,7 @@ namespace BravoRa.Game.GameObjects
                 {
                     // Energy above 0.3 picks the hot wording. Other particle types fall through
                     // and leave the previous text.
-                    case Enums_Engine.ParticleType.sand:
+                    case Enums_Engine.ParticleType.Earth:
                         //if mass.energy is greater than .3 it was hot
 
                         if (killingParticle.mass.energy > .3f)
@@ -444,7 +441,7 @@ namespace BravoRa.Game.GameObjects
 
                     // Lava uses a band: above 0.3 is hot, below -0.3 is cold, and anything in
                     // between gets the third message.
-                    case Enums_Engine.ParticleType.lava:
+                    case Enums_Engine.ParticleType.Water:
 
                         if (killingParticle.mass.energy > .3f)
                         {
@@ -464,7 +461,7 @@ namespace BravoRa.Game.GameObjects
 
                         break;
 
-                    case Enums_Engine.ParticleType.air:
+                    case Enums_Engine.ParticleType.Air:
                         deadHUD.UpdateText(dhudKilledByIndex, "Blown away by " + source);
 
                         break;
@@ -561,23 +558,23 @@ namespace BravoRa.Game.GameObjects
             keysCollected = numberOfKeysFound;
 
             /* Update main spinner based on the attack type selected:  */
-            if (lastModeSelected == Enums_Engine.AttackType.none)
+            if (lastModeSelected == Enums_Engine.AttackType.NONE)
             {
                 HUD.SpinnerSet(mainSpinner, 3);
             }
-            if (lastModeSelected == Enums_Engine.AttackType.temperature)
+            if (lastModeSelected == Enums_Engine.AttackType.WATER)
             {
                 HUD.SpinnerSet(mainSpinner, 2);
             }
-            if (lastModeSelected == Enums_Engine.AttackType.inverted)
+            if (lastModeSelected == Enums_Engine.AttackType.EARTH)
             {
                 HUD.SpinnerSet(mainSpinner, 0);
             }
-            if (lastModeSelected == Enums_Engine.AttackType.magnitude)
+            if (lastModeSelected == Enums_Engine.AttackType.FIRE)
             {
                 HUD.SpinnerSet(mainSpinner, 1);
             }
-            if (lastModeSelected == Enums_Engine.AttackType.terrain)
+            if (lastModeSelected == Enums_Engine.AttackType.TERRAIN)
             {
                 HUD.SpinnerSet(mainSpinner, 4);
             }
@@ -700,11 +697,11 @@ namespace BravoRa.Game.GameObjects
            
 
             // Instantiate a new HUD for this player
-            HUD = new HeadsUpDisplay(playerIndex, viewport);
+            HUD = new HeadsUpDisplay(playerIndex);
 
             // The dead HUD holds just the killed-by line that UpdateKillInfo rewrites.
-            deadHUD = new HeadsUpDisplay(playerIndex, viewport);
-            dhudKilledByIndex = deadHUD.AddTextDisplay("", new Vector2(60, 60), Color.Black);
+            deadHUD = new HeadsUpDisplay(playerIndex);
+            dhudKilledByIndex = deadHUD.AddTextDisplay("", "", new Vector2(60, 60), Color.Black, true);
             /* Load in the textures the player uses */
 
 
@@ -712,29 +709,29 @@ namespace BravoRa.Game.GameObjects
             borderTexture_top = Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/box_top_small");
             /* Add all of the different images to the HUD: texture, Vector2 position, width and height*/
 
-            hudMannaGainIndicator = HUD.AddImageDisplay(hudMannaGainTexture, new Vector2(0, 0), viewport.Width, viewport.Height, 
+            hudMannaGainIndicator = HUD.AddImageDisplay(hudMannaGainTexture, "", new Vector2(0, 0), viewport.Width, viewport.Height, 
                                                     new Color((byte)0, (byte)0, (byte)255, (byte)100), false);
-            hudDamageIndicator = HUD.AddImageDisplay(hudDamageTexture, new Vector2(0, 0), viewport.Width, viewport.Height, 
+            hudDamageIndicator = HUD.AddImageDisplay(hudDamageTexture, "", new Vector2(0, 0), viewport.Width, viewport.Height, 
                                                     new Color((byte)255, (byte)0, (byte)0, (byte)100), false);
-            hudKeyIndicator = HUD.AddImageDisplay(hudKeyTexture, new Vector2(0, 0), viewport.Width, viewport.Height, new Color((byte)164, (byte)255, (byte)164, (byte)100), false);
-            hudLeftBackground = HUD.AddImageDisplay(hudLeftBackgroundTexture, new Vector2(25, 10),
+            hudKeyIndicator = HUD.AddImageDisplay(hudKeyTexture, "", new Vector2(0, 0), viewport.Width, viewport.Height, new Color((byte)164, (byte)255, (byte)164, (byte)100), false);
+            hudLeftBackground = HUD.AddImageDisplay(hudLeftBackgroundTexture, "", new Vector2(25, 10),
                                                     240, 100,
                                                     new Color((byte)255, (byte)255, (byte)255, (byte)50), true);
 
-            dialogueBoxIndex = HUD.AddImageDisplay(dialogueBoxTexture, centerLocation, dialogueBoxTexture.Width, dialogueBoxTexture.Height + 20,
+            dialogueBoxIndex = HUD.AddImageDisplay(dialogueBoxTexture, "", centerLocation, dialogueBoxTexture.Width, dialogueBoxTexture.Height + 20,
                                                    new Color((byte)255, (byte)255, (byte)255, (byte)100), false);
 
-            playerNameInt = HUD.AddTextDisplay("Name: " + sName, new Vector2(25 + 10, 25), Color.Blue);
-            experiencePointsIndex = HUD.AddTextDisplay("Experience: " + Statics_Game.GameSettings.experiencePoints, new Vector2(25 + 10, 45), Color.LightGreen);
-            coinsCollectedIndex = HUD.AddTextDisplay("Coins: " + Statics_Game.GameSettings.coinsCollected, new Vector2(25 + 10, 65), Color.Yellow);
-            hudGameTimer = HUD.AddTextDisplay("Time: ", new Vector2 (25 + 10, 85), Color.White);
+            playerNameInt = HUD.AddTextDisplay("", "Name: " + sName, new Vector2(25 + 10, 25), Color.Blue, true);
+            experiencePointsIndex = HUD.AddTextDisplay("", "Experience: " + Statics_Game.GameSettings.experiencePoints, new Vector2(25 + 10, 45), Color.LightGreen, true);
+            coinsCollectedIndex = HUD.AddTextDisplay("", "Coins: " + Statics_Game.GameSettings.coinsCollected, new Vector2(25 + 10, 65), Color.Yellow, true);
+            hudGameTimer = HUD.AddTextDisplay("", "Time: ", new Vector2 (25 + 10, 85), Color.White, true);
             HUD.UpdateTextVis(hudKeysIndex, "", false, Color.White);
             
             // The dialogue text is registered with its real content for sizing, then hidden until
             // UpdateHUD shows it.
-            dialogueIndex = HUD.AddTextDisplay(instructions, new Vector2(GameWindowWidth / 4 + Statics_Stream.Fonts.Arial.MeasureString(instructions).Y / 2, GameWindowHeight / 2), Color.White);
+            dialogueIndex = HUD.AddTextDisplay("", instructions, new Vector2(GameWindowWidth / 4 + Statics_Stream.Fonts.Arial.MeasureString(instructions).Y / 2, GameWindowHeight / 2), Color.White, true);
             HUD.UpdateTextVis(dialogueIndex, "", false, Color.White);
-            moveInstructionIndex = HUD.AddTextDisplay(movementInstructions, new Vector2(Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH - hudRightBackgroundTexture.Width + Statics_Stream.Fonts.Arial.MeasureString(instructions).Y / 2, 10), Color.White);
+            moveInstructionIndex = HUD.AddTextDisplay("", movementInstructions, new Vector2(Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH - hudRightBackgroundTexture.Width + Statics_Stream.Fonts.Arial.MeasureString(instructions).Y / 2, 10), Color.White, true);
             HUD.UpdateTextVis(dialogueIndex, "", false, Color.White);
             /*
                 Create HUD element that is an ImageSpinner type
@@ -742,23 +739,23 @@ namespace BravoRa.Game.GameObjects
                 one at a time.
             */
 
-            healthIndex = HUD.AddImageDisplay(healthBarTexture, new Vector2(viewport.Width - 100 * sizeRatioH - borderTexture_side.Width, borderTexture_side.Width),
+            healthIndex = HUD.AddImageDisplay(healthBarTexture, "", new Vector2(viewport.Width - 100 * sizeRatioH - borderTexture_side.Width, borderTexture_side.Width),
                                                 (int)(50 * sizeRatioH), (int)(200 * sizeRatioH), 
                                             Color.White, true);
-            manaIndex = HUD.AddImageDisplay(manaBarTexture, new Vector2(viewport.Width - 50 * sizeRatioH - borderTexture_side.Width, borderTexture_side.Width),
+            manaIndex = HUD.AddImageDisplay(manaBarTexture, "", new Vector2(viewport.Width - 50 * sizeRatioH - borderTexture_side.Width, borderTexture_side.Width),
                                             (int)(50 * sizeRatioH), (int)(200 * sizeRatioH), 
                                             Color.White, true);
 
             // Each spinner image is a fresh ImageDisplay, because the spinner keeps the object
             // passed in. Each next mode icon is shifted one icon width plus 2 px from the earth
             // icon.
-            ImageSpinner spinner = new ImageSpinner(4);
+            ImageSpinner_old spinner = new ImageSpinner_old(4);
             ImageDisplay modeIndicator = new ImageDisplay();
 
             //temp image display, just used to copy display variables for spinner images
 
             modeIndicator = new ImageDisplay();
-            spinner = new ImageSpinner(5);
+            spinner = new ImageSpinner_old(5);
             modeIndicator.image = earthHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);

@@ -2,17 +2,14 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
-using BravoRa.Engine.Load;
+using static BravoRa.Engine.Globals.Enums_Engine;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Utilities;
-using BravoRa.Engine.Utilities.Modules;
 using BravoRa.Game.GameObjects;
 using BravoRa.Stream;
-using BravoRa.Stream.Enums_Stream;
-using BravoRa.Stream.Globals;
-using BravoRa.Stream.Meshs;
-using BravoRa.Stream.ShaderParameters;
+using static BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.ShaderParameters;
 
 
 namespace BravoRa.Game.GameObjects
@@ -35,9 +32,9 @@ namespace BravoRa.Game.GameObjects
             //assign a game object pointer back to this gameobect for management in the object lib
             this.mass.gameObjectPointer = this;
 
-            this.mass.objectType = ObjectType.FIXED;
+            this.mass.objectType = ObjectType.SKYSPHERE;
             //instantiate a draw module and assign it to this gameObjects draw module
-            this.draw = new Draw(DrawMethod.ADVANCED, "BasicLightingShaderMain");
+            this.draw = new Draw(DrawMethod.BasicGameObject_Draw, "BasicLightingShaderMain");
 
         }
 

@@ -5,12 +5,10 @@ using Microsoft.Xna.Framework.Graphics;
 
 using BravoRa.Stream;
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Globals.Structs_Engine;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Animation;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 
 namespace BravoRa.Game.GameObjects
 {
@@ -29,7 +27,7 @@ namespace BravoRa.Game.GameObjects
             : base(gameObjectLoader)
         {
             // The plane is marked as an object for AI to avoid and given no friction.
-            mass.objectType = Enums_Engine.ObjectType.AIAVOIDANCE;
+            mass.objectType = Enums_Engine.ObjectType.SENSOR;
             mass.dynamicFrictionCoefficient = 0f;
             mass.isMoving = true;
         }
@@ -42,7 +40,7 @@ namespace BravoRa.Game.GameObjects
         {
             if (!base.Load(objectLibrary)) return false;
 
-            draw.drawMethod = Enums_Stream.DrawMethod.DRAW;
+            draw.drawMethod = Enums_Stream.DrawMethod.BasicGameObject_Draw;
             draw.technique = "ToonShaderMain";
 
             // This radius of 100 holds only until the first Update, which recomputes it from the
@@ -85,7 +83,7 @@ namespace BravoRa.Game.GameObjects
                 // the victory call.
                 if (Game.Globals.Statics_Game.GameSettings.currentChallengeNumber == 3) 
                 { 
-                    Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.VICTORYCALL; 
+                    Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.FINALIZE_G2LSTUFF; 
                 }
 
                 else
@@ -94,7 +92,7 @@ namespace BravoRa.Game.GameObjects
                     // advanced after the terrain change is reversed.
                     objectLibrary.gameObjectList.Remove(this);
                     Statics_Engine.PlayerSettings.doResetText = true;
-                    BravoRa.Engine.Utilities.MajikWand.ReverseTerrainMod();
+                    BravoRa.Engine.Utilities.MajikWand.ReverseTerrainMod(0);
                     Game.Globals.Statics_Game.GameSettings.currentChallengeNumber++;
                     // Clearing this flag marks the new challenge as not yet finished.
                     Game.Globals.Statics_Game.GameSettings.isProblemFinished = false;

@@ -9,7 +9,7 @@ using System.Diagnostics;
 using BravoRa.Engine;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Physics;
-using BravoRa.Engine.Load;
+using BravoRa.Engine.Init;
 using BravoRa.Engine.Utilities;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
@@ -41,7 +41,7 @@ namespace BravoRa.Game.GameObjects
         public WaterPlane(Load gameObjectLoader)
             : base(gameObjectLoader)
         {
-            mass.objectType = Enums_Engine.ObjectType.WATER;
+            mass.objectType = Enums_Engine.ObjectType.SENSOR;
             mass.dynamicFrictionCoefficient = 0;
             mass.isMoving = true;
 
@@ -69,7 +69,7 @@ namespace BravoRa.Game.GameObjects
             Vector3 newPositionPrev = new Vector3(load.startPosition.X, gameObjectHeight,
                                                       load.startPosition.Z - 1);
             mass.SetPosition(newPosition, newPositionPrev);
-            draw.drawMethod = Stream.Enums_Stream.DrawMethod.ViaBlending;
+            draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
             draw.technique = "FlickerFlame";
             // The Y scale is set before the bounding box is built, so the box is 100 units tall
             // around the surface.

@@ -22,11 +22,10 @@ namespace BravoRa.Game.HighScores
 
 
 
-            // Returns null rather than an empty list when no score file exists, so callers must
-            // check for null.
+            // No score file yet: no scores.
             if (!File.Exists(fullPath))
             {
-                return null;
+                return new List<SaveData>();
             }
 
             // The file is closed only if deserializing succeeds; a malformed file throws before

@@ -21,6 +21,7 @@ namespace BravoRa.Game.HighScores
         {
             string fullPath = Path.Combine(path, file);
 
+            Directory.CreateDirectory(path);
             // FileMode.Create replaces any existing file, so each save rewrites the whole list.
             FileStream stream = File.Open(fullPath, FileMode.Create);
             XmlSerializer serializer = new XmlSerializer(typeof(List<SaveData>));

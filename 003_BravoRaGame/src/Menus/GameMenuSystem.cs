@@ -14,12 +14,12 @@ using BravoRa.Stream;
 using BravoRa.Engine;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Menus;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Game.Globals;
 using BravoRa.Game.GameObjects;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Utilities;
-using BravoRa.Engine.Utilities.Modules;
+using BravoRa.Engine.Menus.GameScreens;
 
 namespace BravoRa.Game.Menus
 {
@@ -30,14 +30,14 @@ namespace BravoRa.Game.Menus
     {
         public GameMenuSystem()
         {
-            menuScreens.Add(new SorryScreen(EngineState.SORRYSCREEN));
+            gameScreens.Add(new SorryScreen(EngineState.NOT_SUPPORTED));
             // TitleScreen loads its textures in its constructor, so the content manager must be
             // ready when this system is built.
-            menuScreens.Add(new TitleScreen(EngineState.TITLE_SCREEN));
-            menuScreens.Add(new GameSetup(EngineState.SETUP_SCREEN));
-            menuScreens.Add(new LoadingScreen(EngineState.LOADING_SCREEN));
-            menuScreens.Add(new PauseScreen(EngineState.PAUSE_MENU));
-            menuScreens.Add(new GameOverScreen(EngineState.GAME_OVER_MENU));
+            gameScreens.Add(new TitleScreen(EngineState.TITLE_SCREEN));
+            gameScreens.Add(new GameSetup(EngineState.INSTRUCTION_SCREEN));
+            gameScreens.Add(new LoadingScreen(EngineState.LOAD_LEVEL));
+            gameScreens.Add(new PauseScreen(EngineState.GAME_PAUSE));
+            gameScreens.Add(new GameOverScreen(EngineState.GAME_OVER));
             
         }
 

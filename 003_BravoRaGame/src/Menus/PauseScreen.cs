@@ -15,7 +15,7 @@ using BravoRa.Engine.Globals;
 using BravoRa.Engine.Menus;
 using BravoRa.Game.GameObjects;
 using BravoRa.Engine.ObjectLib;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Engine.Audio;
 
 namespace BravoRa.Game.Menus
@@ -140,7 +140,7 @@ namespace BravoRa.Game.Menus
 
             Commit(objectLibrary);
 
-            Statics_Engine.SystemSettings.gameState = EngineState.GO_GAME;
+            Statics_Engine.SystemSettings.gameState = EngineState.GAME_MODE;
             Statics_Engine.PlayerSettings.playerThatPaused = -1;
         
             // Reset then Start restarts the screen-saver count from zero on resume.

@@ -31,7 +31,7 @@ namespace BravoRa.Game.Menus
 
             // Switching the state as soon as the screen starts means the screen only lasts for
             // that one step.
-            Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_MENU;
+            Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.TITLE_SCREEN;
         }
     }
 }

@@ -15,7 +15,7 @@ using BravoRa.Stream;
 using BravoRa.Engine;
 using BravoRa.Engine.Menus;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 
 namespace BravoRa.Game.Menus
 {

@@ -7,7 +7,6 @@ using BravoRa.Engine.Menus;
 using BravoRa.Stream;
 using Microsoft.Xna.Framework.Graphics;
 using BravoRa.Engine;
-using BravoRa.Engine.XML;
 using BravoRa.Game.Globals;
 
 namespace BravoRa.Game.RuleBook
@@ -177,11 +176,11 @@ namespace BravoRa.Game.RuleBook
             // stays over.
             if (winningPlayer > 0)
             {
-                Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_MODE_OVER;
+                Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_OVER;
             }
             else if (winningBot > 0)
             {
-                Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_MODE_OVER;
+                Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_OVER;
             }
         }
 

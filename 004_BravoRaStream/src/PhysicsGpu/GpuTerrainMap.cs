@@ -1,9 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using BravoRa.Stream.CameraSystem;
-using BravoRa.Stream.DebugRenderer;
 using BravoRa.Stream.PhysicsGpu;
-using BravoRa.Stream.SkinningSystem;
 
 namespace BravoRa.Stream.PhysicsGpu
 {

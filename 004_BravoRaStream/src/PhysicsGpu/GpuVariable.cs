@@ -2,10 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Graphics.PackedVector;
 using System.Collections.Generic;
-using BravoRa.Stream.CameraSystem;
-using BravoRa.Stream.DebugRenderer;
 using BravoRa.Stream.PhysicsGpu;
-using BravoRa.Stream.SkinningSystem;
 
 namespace BravoRa.Stream.PhysicsGpu
 {

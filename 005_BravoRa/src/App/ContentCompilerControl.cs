@@ -13,8 +13,8 @@ namespace BravoRa.App
         static string contentFileName = "Content.contentproj";
         static string zipFileName = "G2L.zip";
         static string zipPassWord = "<zip-password>";
-        static string server_Zip = "http://studio.example/_Episodes/G2L/";
-        static string server_Files = "http://www.studio.example/Beta2/Trunk/";
+        static string server_Zip = ContentServer("zip");
+        static string server_Files = ContentServer("files");
 
         static string userName = "<user-name>";
         static string password = "<password>";
@@ -22,6 +22,14 @@ namespace BravoRa.App
         static string localPath = "";
 
         private static ProgressBar progress;
+
+        // The content server's addresses are read from _xml/ContentServer.xml
+        static string ContentServer(string name)
+        {
+            XmlDocument settings = new XmlDocument();
+            settings.Load("_xml/ContentServer.xml");
+            return settings.DocumentElement.Attributes[name].Value;
+        }
 
         public ContentCompilerControl()
         {
@@ -93,7 +101,8 @@ namespace BravoRa.App
                                         }
                                         if (indexOfSlash == -1)
                                         {
-                                            directory = fileName.Substring(0, saveIndex + 1);
+                                            // the local folder with this system's separator (Mono maps no '\' in folder calls)
+                                            directory = fileName.Substring(0, saveIndex + 1).Replace('\\', Path.DirectorySeparatorChar);
                                             fileName = fileName.Substring(saveIndex + 1, fileName.Length - (saveIndex + 1));
                                         }
 
@@ -116,6 +125,9 @@ namespace BravoRa.App
                         }
                     }
                 }
+
+                // then the package, unzipped when its download completes
+                ContentCompilerControl.DownLoadFileInBackground(server_Zip + zipFileName, localPath + zipFileName);
             }
             catch (Exception e)
             {
@@ -144,7 +156,7 @@ namespace BravoRa.App
            webClient.DownloadFileCompleted +=new AsyncCompletedEventHandler(DownloadFileCallback);
            webClient.DownloadProgressChanged += DownloadProgressCallback;
 
-           webClient.DownloadFileAsync(uri, localAddress);
+           webClient.DownloadFileAsync(uri, localAddress, localAddress);
         }
 
         private static void DownloadFileCallback(object sender, AsyncCompletedEventArgs e)
@@ -158,7 +170,9 @@ namespace BravoRa.App
             
             Console.WriteLine("Download Complete");
 
-            BravoRa.Engine.Utilities.ZipUtility.UnZipFiles(localPath + zipFileName, localPath + "/Demo", zipPassWord, true);
+            // the package is unzipped once its own download is complete
+            if ((string)e.UserState == localPath + zipFileName)
+                BravoRa.Engine.Utilities.ZipUtility.UnZipFiles(localPath + zipFileName, localPath + "Demo", zipPassWord, true);
         }
 
         private static void DownloadProgressCallback(object sender, DownloadProgressChangedEventArgs e)

@@ -114,6 +114,7 @@ namespace BravoRa.App
             this.continueDialogue.TabIndex = 0;
             this.continueDialogue.Text = "Next";
             this.continueDialogue.UseVisualStyleBackColor = false;
+            this.continueDialogue.Click += new System.EventHandler(this.continueDialogue_Click);
             //
             // dialogueTextBox
             //

@@ -152,7 +152,7 @@ namespace BravoRa.App
                                 if (tempNode.Name != "#comment")
                                 {
                                     listBoxSceneLibrary.Items.Add(tempNode.Name);
-                                    panelContent.Add(new ContentPanel(tempNode, ContentLoader.location, ContentLoader.size));
+                                    panelContent.Add(new ContentPanel(tempNode, ContentPanel.location, ContentPanel.size));
                                 }
                                 //else ignore the name if it is a comment.
                             }

@@ -56,6 +56,9 @@ namespace BravoRa.App
 
             InstructionBox.Text = preTestIntro;
             testButton.Text = preTestIntroButton;
+
+            BravoRaEngine.onSurveyPretest += pretestButton_Click;
+            BravoRaEngine.onSurveyPosttest += postTestOpen_Click;
         }
 
 
@@ -77,7 +80,7 @@ namespace BravoRa.App
         private void postTestOpen_Click(object sender, EventArgs e)
         {
             //This only runs if the Game End is Playing.
-            if (Statics_Engine.SystemSettings.gameState == Enums_Engine.EngineState.GameEnd)
+            if (Statics_Engine.SystemSettings.gameState == Enums_Engine.EngineState.FINALIZE_G2LSTUFF)
             {
                 //Shows the two forms to do the pre game test.
                 SurveyForm form = new SurveyForm();

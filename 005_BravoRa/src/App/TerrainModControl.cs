@@ -38,7 +38,7 @@ namespace BravoRa.App
             Vector3 position = new Vector3(float.Parse(positionBox1.Text), float.Parse(positionBox2.Text), float.Parse(positionBox3.Text));//the position for the modification, maded from 3 textboxes
             Vector3 endPos = new Vector3(float.Parse(end1.Text), float.Parse(end2.Text), float.Parse(end3.Text));//the end position for the modification, maded from 3 textboxes
             int viewDist = int.Parse(radiusBox.Text);//get the radius which to change
-            TerrainModRequest request = new TerrainModRequest(amount, position,endPos, viewDist, Enums_Engine.TerrainModType.Add);//make a terrain mod request
+            TerrainModRequest request = new TerrainModRequest(amount, position,endPos, viewDist, Enums_Engine.TerrainModType.ADDITIVE);//make a terrain mod request
             GameController.NonControllerBasedTerrainMod(request);//call the non-controller based method
         }
 

@@ -6,7 +6,6 @@ namespace BravoRa.App
 
     using BravoRa.Engine;
     using BravoRa.Engine.Globals;
-    using BravoRa.Engine.Weapons;
 
     using Microsoft.Xna.Framework;
 
@@ -32,23 +31,23 @@ namespace BravoRa.App
 
         private void buttonGun_Click(object sender, EventArgs e)
         {
-            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.Gun);
+            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.EARTH);
         }
 
         private void buttonGrenade_Click(object sender, EventArgs e)
         {
-            // The button labelled "Grenade" selects AttackType.Gravgun.
-            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.Gravgun);
+            // The button labelled "Grenade" selects AttackType.FIRE.
+            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.FIRE);
         }
 
         private void buttonGpuAttack_Click(object sender, EventArgs e)
         {
-            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.GPUAttack);
+            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.WATER);
         }
 
         private void buttonTerrainMod_Click(object sender, EventArgs e)
         {
-            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.TerrainMod);
+            BravoRaEngine.objectLibrary.humans[0].AttackMode(Enums_Engine.AttackType.TERRAIN);
         }
 
         protected override void Dispose(bool disposing)

@@ -8,6 +8,11 @@ using System.Security.Permissions;
 
 namespace CSTextEditor{
     /// <summary>
+    /// Receives each line of compiler output
+    /// </summary>
+    public delegate void CompilerOutputDelegate(string output);
+
+    /// <summary>
     /// Basic info on the Microsoft C# Compiler
     /// </summary>
     public class CSCompiler

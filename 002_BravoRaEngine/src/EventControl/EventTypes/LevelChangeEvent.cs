@@ -29,10 +29,9 @@ namespace BravoRa.Engine.EventControl.EventTypes
         public override void FireEvent()
         {
             BravoRa.Engine.Globals.Statics_Engine.levelIndex = this.nextLevel;
-            BravoRa.Engine.Globals.Statics_Engine.GameSettings.LoadLevel = true;
             // The challenge number keeps the raw value, so it stays -1 when the index is reset
             // below.
-            BravoRa.Engine.Globals.Statics_Engine.GameSettings.currentChallengeNumber = this.nextLevel;
+            BravoRa.Game.Globals.Statics_Game.GameSettings.currentChallengeNumber = this.nextLevel;
 
             if (BravoRa.Engine.Globals.Statics_Engine.levelIndex != -1)
             {
@@ -41,9 +40,8 @@ namespace BravoRa.Engine.EventControl.EventTypes
             }
             else if (BravoRa.Engine.Globals.Statics_Engine.levelIndex == -1)
             {
-                // -1 marks the end: the post test is flagged, the index goes back to 0, and the
-                // state moves to FINALIZE_G2LSTUFF.
-                BravoRaEngine.launchPostTest = true;
+                // -1 marks the end: the index goes back to 0, and the state moves to
+                // FINALIZE_G2LSTUFF, whose game-over screen flags the post test.
                 BravoRa.Engine.Globals.Statics_Engine.levelIndex = 0;
 
                 BravoRa.Engine.Globals.Statics_Engine.SystemSettings.gameState = 

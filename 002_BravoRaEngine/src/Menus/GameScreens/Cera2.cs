@@ -3,8 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 
 using BravoRa.Engine.Controllers;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.ObjectLib.ObjectTypes;
-using BravoRa.Engine.Sound;
 using BravoRa.Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens

@@ -1,6 +1,7 @@
 using BravoRa.Engine.ObjectLib;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.Globals;
+using BravoRa.Game.Globals;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace BravoRa.Engine.Menus.GameScreens
@@ -34,7 +35,7 @@ namespace BravoRa.Engine.Menus.GameScreens
             {
                 needsUpdate = false;
 
-                menu.AddLabel("Total Score:       " + Statics_Engine.GameSettings.TotalScore());
+                menu.AddLabel("Total Score:       " + Statics_Game.GameSettings.TotalScore());
             }
         }
     }

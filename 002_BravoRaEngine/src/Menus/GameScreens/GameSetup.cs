@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Controllers;
+using BravoRa.Game.Globals;
 
 namespace BravoRa.Engine.Menus.GameScreens
 {
@@ -94,11 +95,11 @@ namespace BravoRa.Engine.Menus.GameScreens
             //Start Game
             Statics_Engine.GameSettings.numberOfHumansActive = 1;
             
-            Statics_Engine.GameSettings.gameType = Enums_Engine.GameType.DEATHMATCH;
-            Statics_Engine.GameSettings.maxNumberOfKills = 4;
+            Statics_Game.GameSettings.gameType = Enums_Game.GameType.DEATHMATCH;
+            Statics_Game.GameSettings.maxNumberOfKills = 4;
 
             Statics_Engine.GameSettings.botCount = 5;
-            Statics_Engine.AISettings.AI_INTELLIGENCE = 8;
+            Statics_Game.AISettings.AI_INTELLIGENCE = 8;
         }
     }
 }

@@ -4,9 +4,9 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Stream;
-using BravoRa.Stream.Enums_Stream;
+using static BravoRa.Stream.Enums_Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens
 {

@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.Globals;
-using BravoRa.Engine.Globals.Enums_Engine;
+using static BravoRa.Engine.Globals.Enums_Engine;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.GameObjects;
 
@@ -222,8 +222,15 @@ namespace BravoRa.Engine.Menus.GameScreens
             
         }
 
-        public void Draw(SpriteBatch spriteBatch, GraphicsDevice graphicsDevice)
+        // The arrow keys act on the options of the paused player.
+        protected override GameMenu ActiveMenu
         {
+            get { return playerPauseMenu; }
+        }
+
+        public override void Draw(SpriteBatch spriteBatch)
+        {
+            GraphicsDevice graphicsDevice = BravoRa.Stream.Statics_Stream.RenderSettings.graphics.GraphicsDevice;
             graphicsDevice.Viewport = BravoRa.Stream.Statics_Stream.RenderSettings.defaultViewport;
             base.Draw(spriteBatch);
 

@@ -3,14 +3,9 @@ using System.Xml;
 using Microsoft.Xna.Framework;
 using BravoRa.Game.Controllers;
 using BravoRa.Game.GameObjects;
-using BravoRa.Engine.Helper;
 using BravoRa.Engine.Globals;
-using BravoRa.Game.Rules;
 using BravoRa.Game.Globals;
-using BravoRa.App.Vizualizations;
-using BravoRa.Game.Graphics;
 using BravoRa.Engine.Compiler;
-using BravoRa.Game.GameScenes;
 using BravoRa.Engine.Utilities;
 
 namespace BravoRa.App.ChallengeSet

@@ -3,14 +3,9 @@ using System.Xml;
 using Microsoft.Xna.Framework;
 using BravoRa.Game.Controllers;
 using BravoRa.Game.GameObjects;
-using BravoRa.Engine.Helper;
 using BravoRa.Engine.Globals;
-using BravoRa.Game.Rules;
 using BravoRa.Game.Globals;
-using BravoRa.App.Vizualizations;
-using BravoRa.Game.Graphics;
 using BravoRa.Engine.Compiler;
-using BravoRa.Game.GameScenes;
 using BravoRa.Engine.Utilities;
 
 namespace BravoRa.App.ChallengeSet
@@ -90,9 +85,8 @@ step ++;
                         {
                             if (studentOutput.Contains(outCheckBridge2))
                             {
-                                // Unlike Challenge1 and Challenge3, this branch leaves
-                                // CompilerControl.customErrorMessage untouched.
                                 Statics_Game.GameSettings.triesNumber += 1;
+                                CompilerControl.customErrorMessage = null;
 
 
                                 Logging.G2LLogList.Add(DateTime.Now.ToString()+" - [Success Message] Student input and output correct [End Success Message]");
@@ -103,11 +97,8 @@ step ++;
                             {
 
                                 Logging.G2LLogList.Add(DateTime.Now.ToString() + " - [Error Message] Output 2 incorrect [End Error Message]");
-                                // The hint is set and then cleared a few lines below, so this
-                                // failure ends with customErrorMessage null.
                                 CompilerControl.customErrorMessage = "The final int you pass into the bridgeBuilder method must be 10.  Try again.";
                                 Statics_Game.GameSettings.triesNumber += 1;
-                                CompilerControl.customErrorMessage = null;
                                 return false;
                             }
                         }

@@ -3,14 +3,9 @@ using System.Xml;
 using Microsoft.Xna.Framework;
 using BravoRa.Game.Controllers;
 using BravoRa.Game.GameObjects;
-using BravoRa.Engine.Helper;
 using BravoRa.Engine.Globals;
-using BravoRa.Game.Rules;
 using BravoRa.Game.Globals;
-using BravoRa.App.Vizualizations;
-using BravoRa.Game.Graphics;
 using BravoRa.Engine.Compiler;
-using BravoRa.Game.GameScenes;
 using BravoRa.Engine.Utilities;
 
 namespace BravoRa.App.ChallengeSet
@@ -41,10 +36,10 @@ namespace BravoRa.App.ChallengeSet
         string bombCounter2 = "bubbleCounter = bubbleCounter - 1";
         string outCheckBridge1 = "You built step 1 of the bridge.";
         string outCheckBridge2 = "You built step 10 of the bridge.";
-        string outCheckBomb3 = "You poppped bubble 3.";
-        string outCheckBomb2 = "You poppped bubble 2.";
-        string outCheckBomb1 = "You poppped bubble 1.";
-        string outCheckBomb0 = "You poppped bubble 0.";
+        string outCheckBomb3 = "You popped bubble 3.";
+        string outCheckBomb2 = "You popped bubble 2.";
+        string outCheckBomb1 = "You popped bubble 1.";
+        string outCheckBomb0 = "You popped bubble 0.";
 
         /// <summary>
         /// Every child node must carry a "text" attribute, or reading its Value throws.
@@ -226,7 +221,7 @@ public class Test
                 {
 
                     Logging.G2LLogList.Add(DateTime.Now.ToString() + " - [Error Message] - Student used a first while loop correctly [End Error Message]");
-                    CompilerControl.customErrorMessage = "Check your while loop - isBombArmed is first and the bombCounter is second.  Ampersands are &&.  Try again.";
+                    CompilerControl.customErrorMessage = "Check your while loop - isBubble is first and the bubbleCounter is second.  Ampersands are &&.  Try again.";
                     Statics_Game.GameSettings.triesNumber += 1;
                     return false;
 

@@ -5,7 +5,6 @@ using BravoRa.Game.Globals;
 using BravoRa.Engine.Utilities;
 using Microsoft.Xna.Framework;
 using BravoRa.Engine.Globals;
-using BravoRa.App.Vizualizations;
 
 namespace BravoRa.App.ChallengeSet
 {

@@ -1,0 +1,76 @@
+using System.Xml;
+
+namespace BravoRa.Engine.EventControl
+{
+    /// <summary>
+    /// A scripted event of the events file, with the game conditions that trigger it: a coin
+    /// count, a sanity value, the last node visited and, for AI events, its place in the AI
+    /// sequence. A coin or sanity threshold of -1 and a node of 0 mean "any". The handler also
+    /// keeps one GameEvent as the current game conditions.
+    /// </summary>
+    public class GameEvent
+    {
+        public string _typeID;
+        public int _triggerCoins = -1;
+        public int _triggerSanity = -1;
+        public int _lastNodeVisited = 0;
+        public int _trigger_ID = 0;
+        public bool isFinished = false;
+
+        public string typeID
+        {
+            get { return this._typeID; }
+            set { _typeID = value; }
+        }
+        public int triggerCoins
+        {
+            get { return this._triggerCoins; }
+            set { _triggerCoins = value; }
+        }
+        public int triggerSanity
+        {
+            get { return this._triggerSanity; }
+            set { _triggerSanity = value; }
+        }
+        public int lastNodeVisited
+        {
+            get { return this._lastNodeVisited; }
+            set { _lastNodeVisited = value; }
+        }
+        public int trigger_ID
+        {
+            get { return this._trigger_ID; }
+            set { _trigger_ID = value; }
+        }
+
+        /// <summary>
+        /// The current game conditions: no coins, sanity or node yet, the AI sequence at 0.
+        /// </summary>
+        public GameEvent()
+        {
+            this.triggerCoins = 0;
+            this.triggerSanity = 0;
+        }
+
+        /// <summary>
+        /// typeID is required; a missing threshold keeps its "any" value.
+        /// </summary>
+        public GameEvent(XmlNode node)
+        {
+            this.typeID = node.Attributes["typeID"].Value;
+            if (node.Attributes["triggerCoins"] != null)
+                this.triggerCoins = int.Parse(node.Attributes["triggerCoins"].Value);
+            if (node.Attributes["triggerSanity"] != null)
+                this.triggerSanity = int.Parse(node.Attributes["triggerSanity"].Value);
+            if (node.Attributes["lastNodeVisited"] != null)
+                this.lastNodeVisited = int.Parse(node.Attributes["lastNodeVisited"].Value);
+            if (node.Attributes["trigger_ID"] != null)
+                this.trigger_ID = int.Parse(node.Attributes["trigger_ID"].Value);
+        }
+
+        public virtual void FireEvent()
+        {
+            this.isFinished = true;
+        }
+    }
+}

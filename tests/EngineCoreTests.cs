@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using BravoRa.Engine;
+using BravoRa.Engine.EventControl;
+using BravoRa.Engine.EventControl.EventTypes;
+using BravoRa.Engine.Globals;
+using BravoRa.Engine.ObjectLib;
+using BravoRa.Game;
+using BravoRa.Game.Globals;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+using EngineState = BravoRa.Engine.Globals.Enums_Engine.EngineState;
+using XKeys = Microsoft.Xna.Framework.Input.Keys;
+
+namespace BravoRa.Tests
+{
+    // Engine core: adapter check, menu flow by keyboard, scripted events (J4, J5, J8).
+    public class EngineCoreTests
+    {
+        // The game view in a form, as the shell hosts it: showing the form runs Initialize.
+        // Frames are run by hand, keys go through the Keyboard stand-in.
+        internal static BravoRaGame StartGame(Form form, ShaderProfile profile = ShaderProfile.PS_3_0)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            GraphicsAdapter.StandInMaxPixelShaderProfile = profile;
+            Keyboard.Reset();
+            Statics_Engine.SystemSettings.TOTAL_PLAYERS = 0;
+            Statics_Engine.levelIndex = 0;
+            Statics_Engine.SystemSettings.enableCompilerConsole = false;
+            BravoRaEngine.launchPreTest = BravoRaEngine.launchPostTest = false;
+            BravoRaEngine.onLevelChange += e => { };
+            BravoRaGame game = new BravoRaGame();
+            form.Controls.Add(game);
+            form.Show();
+            Statics_Engine.SystemSettings.WINDOW_IN_FOCUS = true;
+            return game;
+        }
+
+        // A key acts at most once per its control's interval, so each press waits it out.
+        internal static void Press(BravoRaGame game, XKeys key)
+        {
+            Thread.Sleep(250);
+            Keyboard.SetKey(key, true);
+            game.RunOneFrame();
+            Keyboard.SetKey(key, false);
+        }
+
+        // Enter from the credit screen to the loading screen, which has the level loaded.
+        internal static void WalkToGame(BravoRaGame game)
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                Press(game, XKeys.Enter);
+            }
+            game.RunOneFrame();
+        }
+
+        // J4: a PS 3.0 adapter gives the credit screen, which raises the pre-test survey once;
+        // without PS 3.0 the Sorry screen shows and Enter there exits.
+        [Fact]
+        public void AdapterCheck_PicksCreditScreenOrSorryScreen()
+        {
+            int pretests = 0;
+            BravoRaEngine.OnSurveyPretest handler = (s, e) => pretests++;
+            BravoRaEngine.onSurveyPretest += handler;
+            using (Form form = new Form())
+            {
+                BravoRaGame game = StartGame(form);
+                Assert.Equal(EngineState.CREDIT_SCREEN, Statics_Engine.SystemSettings.gameState);
+                game.RunOneFrame();
+                game.RunOneFrame();
+                Assert.Equal(1, pretests);
+                Assert.False(BravoRaEngine.launchPreTest);
+            }
+            BravoRaEngine.onSurveyPretest -= handler;
+
+            using (Form form = new Form())
+            {
+                BravoRaGame game = StartGame(form, ShaderProfile.PS_2_0);
+                bool exited = false;
+                game.Exiting += (s, e) => exited = true;
+                Assert.Equal(EngineState.NOT_SUPPORTED, Statics_Engine.SystemSettings.gameState);
+                Press(game, XKeys.Enter);
+                game.RunOneFrame();
+                Assert.Equal(EngineState.EXIT, Statics_Engine.SystemSettings.gameState);
+                Assert.True(exited);
+            }
+        }
+
+        // J5: Enter walks credit, title, the five pages, the instruction and loading screens;
+        // the loading screen asks for the level, which loads and runs; F12 toggles the FPS counter.
+        [Fact]
+        public void MenuKeys_WalkToTheLoadedLevel()
+        {
+            using (Form form = new Form())
+            {
+                BravoRaGame game = StartGame(form);
+                EngineState[] walk = { EngineState.TITLE_SCREEN, EngineState.INSTRUCT_1, EngineState.INSTRUCT_2, EngineState.INSTRUCT_3,
+                    EngineState.INSTRUCT_4, EngineState.INSTRUCT_5, EngineState.INSTRUCTION_SCREEN, EngineState.LOAD_LEVEL };
+                foreach (EngineState next in walk)
+                {
+                    Press(game, XKeys.Enter);
+                    Assert.Equal(next, Statics_Engine.SystemSettings.gameState);
+                }
+                Assert.True(Statics_Engine.GameSettings.LoadLevel);
+
+                game.RunOneFrame();
+                Assert.Equal(EngineState.GAME_MODE, Statics_Engine.SystemSettings.gameState);
+                Assert.False(Statics_Engine.GameSettings.LoadLevel);
+                Assert.NotNull(BravoRaEngine.objectLibrary.terrain);
+
+                bool fps = Statics_Engine.SystemSettings.enableFPSDisplay;
+                Press(game, XKeys.F12);
+                Assert.Equal(!fps, Statics_Engine.SystemSettings.enableFPSDisplay);
+            }
+        }
+
+        static string WriteEvents(string events)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "EngineCoreTests-events.xml");
+            File.WriteAllText(file, "<EventsSettings>" + events + "</EventsSettings>");
+            return file;
+        }
+
+        static XmlNode Node(string xml)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
+        }
+
+        // J8: a LevelChange of the events file fires at its coin count and moves on to the next
+        // level's instruction screen; the last one (nextLevel -1) ends the game.
+        [Fact]
+        public void LevelChangeEvents_MoveToNextLevelThenFinalize()
+        {
+            Statics_Engine.SystemSettings.content = new Microsoft.Xna.Framework.Content.ContentManager(null);
+            BravoRaEngine.objectLibrary = new ObjectLibrary();
+            GameEventHandler.LoadEventsXml(WriteEvents(
+                "<GameEvent typeID=\"LevelChangeEvent\" triggerCoins=\"2\" nextLevel=\"1\"/>" +
+                "<GameEvent typeID=\"LevelChangeEvent\" triggerCoins=\"3\" nextLevel=\"-1\"/>"));
+            Statics_Engine.levelIndex = 0;
+            Statics_Engine.SystemSettings.gameState = EngineState.GAME_MODE;
+
+            Statics_Game.GameSettings.coinsCollected = 1;
+            GameEventHandler.UpdateEvents();
+            Assert.Equal(EngineState.GAME_MODE, Statics_Engine.SystemSettings.gameState);
+            Assert.Equal(2, GameEventHandler.GameEvents.Count);
+
+            Statics_Game.GameSettings.coinsCollected = 2;
+            GameEventHandler.UpdateEvents();
+            Assert.Equal(1, Statics_Engine.levelIndex);
+            Assert.Equal(EngineState.INSTRUCTION_SCREEN, Statics_Engine.SystemSettings.gameState);
+            Assert.False(Statics_Engine.GameSettings.LoadLevel);
+            Assert.Single(GameEventHandler.GameEvents);
+
+            Statics_Game.GameSettings.coinsCollected = 3;
+            GameEventHandler.UpdateEvents();
+            Assert.Equal(EngineState.FINALIZE_G2LSTUFF, Statics_Engine.SystemSettings.gameState);
+            Assert.Equal(0, Statics_Engine.levelIndex);
+            Assert.Empty(GameEventHandler.GameEvents);
+        }
+
+        // Triggers: a set sanity or node must match exactly; -1 (coins, sanity) and node 0 match anything.
+        [Fact]
+        public void EventTriggers_MatchTheirThresholds()
+        {
+            GameEventHandler.CurrentGameConditions = new GameEvent();
+            GameEvent sanity = new GameEvent(Node("<GameEvent typeID=\"x\" triggerSanity=\"11\"/>"));
+            GameEvent node = new GameEvent(Node("<GameEvent typeID=\"x\" lastNodeVisited=\"2\" triggerCoins=\"-1\"/>"));
+            GameEvent any = new GameEvent(Node("<GameEvent typeID=\"x\"/>"));
+
+            Assert.False(GameEventHandler.isEventTriggered(sanity));
+            Assert.False(GameEventHandler.isEventTriggered(node));
+            Assert.True(GameEventHandler.isEventTriggered(any));
+
+            GameEventHandler.CurrentGameConditions.triggerSanity = 11;
+            GameEventHandler.CurrentGameConditions.lastNodeVisited = 2;
+            GameEventHandler.CurrentGameConditions.triggerCoins = 5;
+            Assert.True(GameEventHandler.isEventTriggered(sanity));
+            Assert.True(GameEventHandler.isEventTriggered(node));
+        }
+
+        // AI events fire in the order of their trigger_ID, each once.
+        [Fact]
+        public void AIEvents_FireInTriggerOrder()
+        {
+            GameEventHandler.CurrentGameConditions = new GameEvent();
+            AIEvent second = new AIEvent(Node("<GameEvent typeID=\"AIEvent\" trigger_ID=\"1\" botIndex=\"0\" x=\"1\" z=\"1\"/>"));
+            AIEvent first = new AIEvent(Node("<GameEvent typeID=\"AIEvent\" trigger_ID=\"0\" botIndex=\"0\" x=\"1\" z=\"1\"/>"));
+
+            Assert.False(GameEventHandler.isEventTriggered(second));
+            Assert.True(GameEventHandler.isEventTriggered(first));
+            Assert.False(GameEventHandler.isEventTriggered(first));
+            Assert.True(GameEventHandler.isEventTriggered(second));
+        }
+    }
+}

@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using BravoRa.Engine;
+using BravoRa.Engine.Controllers;
+using BravoRa.Engine.EventControl;
+using BravoRa.Engine.GameObjects;
+using BravoRa.Engine.Globals;
+using BravoRa.Engine.Init;
+using BravoRa.Engine.ObjectLib;
+using BravoRa.Engine.Physics;
+using BravoRa.Engine.Utilities;
+using BravoRa.Game.GameObjects;
+using BravoRa.Game.Globals;
+using BravoRa.Stream;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+using AudioSystem = BravoRa.Engine.Audio.Audio;
+
+// The code keeps its state in statics (settings, object library, HUD, MajikWand), so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BravoRa.Tests
+{
+    // Object model, level load and play (J6, J7, J11, J12, J13, J14).
+    public class GameTests
+    {
+        // The engine's set-up for a level, then BravoRaEngine.Load_Level of the shipped level 0.
+        static ObjectLibrary LoadShippedLevel()
+        {
+            Statics_Stream.RenderSettings.graphics = new Nuclex.GraphicsDeviceManager(800, 600);
+            GameServiceContainer services = new GameServiceContainer();
+            services.AddService(typeof(IGraphicsDeviceService), Statics_Stream.RenderSettings.graphics);
+            ContentManager content = new ContentManager(services);
+            Statics_Engine.SystemSettings.content = content;
+            new ShaderParameters(content);
+            Statics_Stream.Fonts.Arial = content.Load<SpriteFont>("Content/_fonts/Arial");
+            Statics_Stream.RenderSettings.cameraList = new List<Camera>();
+            Renderer.ResetViewports(1);
+            AudioSystem.Initialize();
+            XML.gameObjectTypes = new List<GameObjectTypes> { new GameObjectTypes(), new UserDefinedTypes() };
+            BravoRaEngine.Load_LevelIndex();
+            BravoRaEngine.Load_EventIndex();
+            Statics_Engine.levelIndex = 0;
+            Statics_Engine.SystemSettings.dt = 1 / 60f;
+            Statics_Game.GameSettings.currentChallengeNumber = 0;
+            Statics_Game.GameSettings.coinsCollected = 0;
+            BravoRaEngine.objectLibrary = new ObjectLibrary();
+            BravoRaEngine.HUD = null;
+            BravoRaEngine.onLevelChange -= LevelChanged;
+            BravoRaEngine.onLevelChange += LevelChanged;
+            BravoRaEngine.Load_Level(Statics_Engine.levelInfo[0].filepath, Statics_Engine.eventsInfo[0].filepath);
+            return BravoRaEngine.objectLibrary;
+        }
+
+        static void LevelChanged(EventArgs args) { }
+
+        // One frame of play as the engine runs it in GAME_MODE.
+        static void Frame(ObjectLibrary lib)
+        {
+            lib.Update(ref lib, new Collision());
+        }
+
+        static T One<T>(ObjectLibrary lib) => lib.gameObjectList.OfType<T>().First();
+
+        static float GroundUnder(ObjectLibrary lib, Vector3 position)
+        {
+            int scale = Statics_Engine.TerrainSettings.terrainScaleFactor;
+            return lib.terrain.GetTerrainHeight(position.X / scale, position.Z / scale);
+        }
+
+        [Fact]
+        public void ShippedLevelLoadsEachObjectOfTheFileOnTheTerrainWithItsEventsAndHud()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+
+            Assert.Equal(Enums_Engine.EngineState.GAME_MODE, Statics_Engine.SystemSettings.gameState);
+            Assert.NotNull(lib.terrain);
+            Human human = Assert.IsType<Human>(Assert.Single(lib.humans));
+            AI bot = Assert.IsType<AI>(Assert.Single(lib.bots));
+            Assert.Equal(3, lib.gameObjectList.OfType<Coins>().Count());
+            Assert.Equal(3, lib.gameObjectList.OfType<TriggerPlane>().Count());
+            Assert.Single(lib.gameObjectList.OfType<WaterPlane>());
+            Assert.Single(lib.gameObjectList.OfType<Bomb>());
+            Assert.Single(lib.gameObjectList.OfType<SkySphere>());
+            Assert.Equal(9, lib.gameObjectList.Count);
+
+            // Each object stands where the file puts it, on the terrain.
+            Assert.Equal(new Vector3(512, GroundUnder(lib, human.mass.currentPosition), 512), human.mass.currentPosition);
+            Assert.Equal(new Vector3(850, GroundUnder(lib, bot.mass.currentPosition), 150), bot.mass.currentPosition);
+            Assert.Equal(new Vector3(150, 0, 870), lib.gameObjectList.OfType<Coins>().ElementAt(1).mass.currentPosition);
+            foreach (GameObject gameObject in lib.gameObjectList.Where(o => !(o is SkySphere)))
+            {
+                Assert.Equal(GroundUnder(lib, gameObject.mass.currentPosition), gameObject.mass.currentPosition.Y);
+            }
+
+            Assert.Equal(2, GameEventHandler.GameEvents.Count);
+            Assert.Equal("dialogueBox", BravoRaEngine.HUD.imageDisplays[0].name);
+            Assert.Equal(new[] { "speakerText", "dialogueText" }, BravoRaEngine.HUD.textDisplays.Select(t => t.name));
+        }
+
+        [Fact]
+        public void LevelLoadFailsOnAMissingFileOrAttribute()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            Assert.ThrowsAny<IOException>(() => lib.LoadLevel("_xml/LevelEdit/NoSuchLevel.xml"));
+
+            string broken = Path.Combine(Path.GetTempPath(), "broken-level.xml");
+            File.WriteAllText(broken, File.ReadAllText(Statics_Engine.levelInfo[0].filepath).Replace("type=\"Bomb\" name=\"bomb\" x=\"512\" z=\"200\" y=\"0\"", "type=\"Bomb\" name=\"bomb\" x=\"512\" z=\"200\""));
+            Assert.Throws<NullReferenceException>(() => lib.LoadLevel(broken));
+        }
+
+        [Fact]
+        public void GravityPullsThePlayerDownToTheTerrainWhichCarriesIt()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            Player human = lib.humans[0];
+            human.mass.currentPosition.Y = 300;
+
+            for (int i = 0; i < 10; i++) Frame(lib);
+            float falling = human.mass.currentPosition.Y;
+            Assert.InRange(falling, 1, 299);
+            for (int i = 0; i < 120; i++) Frame(lib);
+            Assert.Equal(0, human.mass.currentPosition.Y);
+
+            // Raising the ground under the player lifts it onto the new surface.
+            lib.terrain.ModifyTerrain(6, new Vector3(32, 0, 32), 2, Enums_Engine.TerrainModType.EQUALTO);
+            Frame(lib);
+            Assert.True(human.mass.currentPosition.Y > 20);
+            Assert.Equal(GroundUnder(lib, human.mass.currentPosition), human.mass.currentPosition.Y, 3);
+        }
+
+        [Fact]
+        public void TouchingObjectsCountsACoinOnceRespawnsAtABombSetsSpawnInWaterAndAdvancesAtATriggerPlane()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            Player human = lib.humans[0];
+
+            Coins coin = One<Coins>(lib);
+            human.mass.currentPosition = coin.mass.currentPosition;
+            Frame(lib);
+            Frame(lib);
+            Assert.Equal(1, Statics_Game.GameSettings.coinsCollected);
+            Assert.DoesNotContain(coin, lib.gameObjectList);
+
+            human.SetSpawnPoint(new Vector3(400, 0, 400));
+            human.mass.currentPosition = One<Bomb>(lib).mass.currentPosition;
+            Frame(lib);
+            Assert.Equal(new Vector3(400, 0, 400), human.mass.currentPosition);
+
+            Statics_Game.GameSettings.currentChallengeNumber = 1;
+            human.mass.currentPosition = One<WaterPlane>(lib).mass.currentPosition;
+            Frame(lib);
+            Assert.Equal(new Vector3(1000, Statics_Engine.PlayerSettings.spawnPosYStorage, 6500), human.spawnPosition);
+
+            Statics_Game.GameSettings.isProblemFinished = true;
+            TriggerPlane trigger = One<TriggerPlane>(lib);
+            human.mass.currentPosition = trigger.mass.currentPosition;
+            Frame(lib);
+            Frame(lib);
+            Assert.Equal(2, Statics_Game.GameSettings.currentChallengeNumber);
+            Assert.False(Statics_Game.GameSettings.isProblemFinished);
+            Assert.DoesNotContain(trigger, lib.gameObjectList);
+        }
+
+        [Fact]
+        public void RulesRespawnAfterTheDelayAndTheKillLimitEndsADeathmatch()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            Player human = lib.humans[0];
+            Statics_Game.GameSettings.gameType = Enums_Game.GameType.DEATHMATCH;
+            Statics_Game.GameSettings.maxNumberOfKills = 4;
+            Statics_Game.GameSettings.RESPAWN_DELAY = 100;
+            try
+            {
+                GameLogicController rules = new GameLogicController();
+                human.spawnPosition = new Vector3(300, 50, 300);
+                human.health = 0;
+                human.killedBy = 4;
+                rules.Update(ref lib);
+                Assert.False(human.IsAlive());
+
+                Thread.Sleep(150);
+                rules.Update(ref lib);
+                Assert.True(human.IsAlive());
+                Assert.Equal(new Vector3(300, GroundUnder(lib, human.spawnPosition), 300), human.mass.currentPosition);
+                Assert.Equal(Enums_Engine.EngineState.GAME_MODE, Statics_Engine.SystemSettings.gameState);
+
+                lib.bots[0].kills = 4;
+                rules.Update(ref lib);
+                Assert.Equal(Enums_Engine.EngineState.GAME_OVER, Statics_Engine.SystemSettings.gameState);
+            }
+            finally
+            {
+                Statics_Game.GameSettings.gameType = Enums_Game.GameType.NONE_SELECTED;
+                Statics_Game.GameSettings.RESPAWN_DELAY = 5000;
+            }
+        }
+
+        [Fact]
+        public void BotStateMachineWalksTheBotAndItsVisionDrawsThroughTheRenderer()
+        {
+            Statics_Game.AISettings.AI_INTELLIGENCE = 20;
+            Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = true;
+            try
+            {
+                ObjectLibrary lib = LoadShippedLevel();
+                Player bot = lib.bots[0];
+                Vector3 start = bot.mass.currentPosition;
+                for (int i = 0; i < 10; i++) Frame(lib);
+
+                Vector3 moved = bot.mass.currentPosition - start;
+                Assert.True(new Vector2(moved.X, moved.Z).Length() > 10);
+                // The vision pass tiled the terrain around the bot for its view.
+                Assert.NotEqual(Vector4.Zero, lib.terrain.drawAIVision.instanceDataFBTD[0].Depth);
+            }
+            finally
+            {
+                Statics_Game.AISettings.AI_INTELLIGENCE = 8;
+                Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = false;
+            }
+        }
+
+        [Fact]
+        public void WandStrokeRaisesTheHeightsAlongItsPathAndUndoRestoresThem()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            Terrain terrain = lib.terrain;
+
+            MajikWand.TerrainMod(new TerrainModRequest(0, 6, new Vector3(10, 0, 20), new Vector3(40, 0, 20), 2, Enums_Engine.TerrainModType.EQUALTO));
+            RunWand(lib);
+            for (int x = 14; x <= 40; x += 2)
+            {
+                Assert.Equal(6 / 25.5f * terrain.terrainScaleMaxY, terrain.GetTerrainHeight(x, 20), 3);
+            }
+            Assert.Equal(0, terrain.GetTerrainHeight(25, 30));
+
+            MajikWand.ReverseTerrainMod(0);
+            RunWand(lib);
+            for (int x = 14; x <= 40; x += 2)
+            {
+                Assert.Equal(0, terrain.GetTerrainHeight(x, 20));
+            }
+        }
+
+        // Steps the queued strokes, as the engine does each frame, until none is left.
+        static void RunWand(ObjectLibrary lib)
+        {
+            BravoRaEngine.majikWand.Update(lib);
+            for (int i = 0; i < 200 && MajikWand.activeRequestCount > 0; i++)
+            {
+                Thread.Sleep(2);
+                BravoRaEngine.majikWand.Update(lib);
+            }
+            Assert.Equal(0, MajikWand.activeRequestCount);
+        }
+
+        [Fact]
+        public void LevelSongFollowsTheMusicSetting()
+        {
+            AudioSystem.Initialize();
+            List<Cue> cues = (List<Cue>)typeof(AudioSystem).GetField("cues", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            try
+            {
+                Statics_Engine.SystemSettings.music = false;
+                AudioSystem.PlayLevelSong("Theme4");
+                Assert.False(cues[0].IsPlaying);
+
+                Statics_Engine.SystemSettings.music = true;
+                AudioSystem.PlayLevelSong("Theme4");
+                Cue song = Assert.Single(cues);
+                Assert.True(song.IsPlaying);
+
+                Statics_Engine.SystemSettings.music = false;
+                AudioSystem.Update();
+                Assert.True(song.IsPaused);
+                Statics_Engine.SystemSettings.music = true;
+                AudioSystem.Update();
+                Assert.False(song.IsPaused);
+            }
+            finally
+            {
+                Statics_Engine.SystemSettings.music = true;
+            }
+        }
+    }
+}

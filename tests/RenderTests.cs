@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using BravoRa.Stream;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace BravoRa.Tests
+{
+    // Renderer (004) through the device stand-in (J15): a frame of Renderer.Draw, the terrain normal pass.
+    public class RenderTests
+    {
+        // The device and shaders as BravoRaEngine sets them up, with a back buffer of the given size.
+        static ContentManager NewDevice(int width, int height)
+        {
+            Statics_Stream.RenderSettings.graphics = new Nuclex.GraphicsDeviceManager(width, height);
+            GameServiceContainer services = new GameServiceContainer();
+            services.AddService(typeof(IGraphicsDeviceService), Statics_Stream.RenderSettings.graphics);
+            ContentManager content = new ContentManager(services);
+            new ShaderParameters(content);
+            return content;
+        }
+
+        // A record of one mesh with one part, its own effect, as a loaded model would give.
+        static Draw Record(Enums_Stream.DrawMethod method, string technique, ContentManager content)
+        {
+            GraphicsDevice device = Statics_Stream.RenderSettings.graphics.GraphicsDevice;
+            ModelBone root = new ModelBone("root", 0, Matrix.Identity, null);
+            ModelMeshPart part = new ModelMeshPart { Effect = new Effect(device, new byte[0], CompilerOptions.None, null), NumVertices = 4, PrimitiveCount = 2 };
+            ModelMesh mesh = new ModelMesh("mesh", root, new VertexBuffer(device, 128, BufferUsage.WriteOnly),
+                new IndexBuffer(device, typeof(short), 6, BufferUsage.WriteOnly), new[] { part });
+            Draw draw = new Draw(method, technique);
+            draw.model = new Model(new[] { root }, new[] { mesh });
+            draw.matrix = Matrix.CreateTranslation(1, 2, 3);
+            draw.textureList.Add(content.Load<Texture2D>("Content/_textures/model"));
+            draw.textureList.Add(content.Load<Texture2D>("Content/_textures/bump"));
+            return draw;
+        }
+
+        static string TechniqueDrawn(Draw draw) => draw.model.Meshes[0].MeshParts[0].Effect.CurrentTechnique.Name;
+
+        [Fact]
+        public void FrameDrawsEachRecordTheSceneQuadAndTheHud()
+        {
+            ContentManager content = NewDevice(640, 480);
+            Statics_Stream.RenderSettings.cameraList = new List<Camera>();
+            Statics_Stream.RenderSettings.zoomEnabled = false;
+            Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH = Statics_Stream.RenderSettings.GAME_WINDOW_HEIGHT = 800;
+            Renderer.ResetViewports(1);
+            Renderer renderer = new Renderer(content);
+
+            Draw terrain = Record(Enums_Stream.DrawMethod.Terrain_Draw, "TerrainInstanced", content);
+            terrain.vertexDeclaration = new VertexDeclaration(Statics_Stream.RenderSettings.graphics.GraphicsDevice, terrain.FBTDElements);
+            terrain.instanceDataFBTD = new VertexFogBinormalTangentDepth[3];
+            Draw basic = Record(Enums_Stream.DrawMethod.BasicGameObject_Draw, "BasicLightingShaderMain", content);
+            Draw billboard = Record(Enums_Stream.DrawMethod.BillBoards_Draw, "Particle", content);
+            List<int> hudCalls = new List<int>();
+            renderer.drawObjectLibrary = camera => new List<Draw> { terrain, null, basic };
+            renderer.drawSprites = player => new List<Draw> { billboard };
+            renderer.drawHUD = (player, spriteBatch) => { Assert.Same(renderer.spriteBatch, spriteBatch); hudCalls.Add(player); };
+
+            renderer.Draw(1);
+
+            // Each record drew its model with its technique; the terrain's instance data went to stream 1.
+            Assert.Equal("TerrainInstanced", TechniqueDrawn(terrain));
+            Assert.Equal(3 * 64, terrain.vertexBuffer.SizeInBytes);
+            Assert.Equal("BasicLightingShaderMain", TechniqueDrawn(basic));
+            Assert.Equal("Particle", TechniqueDrawn(billboard));
+            // The first frame made its target at the back buffer size and showed it on the quad.
+            Assert.Equal(640, Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH);
+            Texture2D scene = ShaderParameters.DrawFX.modelTexture1.GetValueTexture2D();
+            Assert.Equal(640, scene.Width);
+            Assert.Equal(480, scene.Height);
+            Assert.Equal("DrawQuad", ShaderParameters.DrawFX.effect.CurrentTechnique.Name);
+            Assert.Equal(Matrix.CreateScale(640, 480, 1) * Matrix.CreateTranslation(-320, -240, 0), ShaderParameters.DrawFX.World.GetValueMatrix());
+            Assert.Equal(new List<int> { 0 }, hudCalls);
+        }
+
+        [Fact]
+        public void TerrainNormalPassBakesAMapOfTheHeightMapSizeAndRestoresTheDevice()
+        {
+            ContentManager content = NewDevice(640, 480);
+            GraphicsDevice device = Statics_Stream.RenderSettings.graphics.GraphicsDevice;
+            DepthStencilBuffer depth = device.DepthStencilBuffer;
+            Texture2D heightMap = content.Load<Texture2D>("Content/_textures/heightmap");
+            Texture2D normalMap = null;
+
+            new TerrainNormalStuff(heightMap.Width, heightMap.Height).GenerateTerrainNormals(ref normalMap, heightMap);
+
+            Assert.Equal(heightMap.Width, normalMap.Width);
+            Assert.Equal(heightMap.Height, normalMap.Height);
+            Assert.Same(heightMap, ShaderParameters.TerrainNormalFX.heightMapTexture.GetValueTexture2D());
+            Assert.Equal("GenerateTerrainNormals", ShaderParameters.TerrainNormalFX.effect.CurrentTechnique.Name);
+            // The device is back on the back buffer with its own depth buffer, and the map reads back as Terrain reads it.
+            Assert.Null(device.GetRenderTarget(0));
+            Assert.Same(depth, device.DepthStencilBuffer);
+            Assert.Equal(640, device.Viewport.Width);
+            normalMap.GetData(new Vector4[heightMap.Width * heightMap.Height]);
+        }
+    }
+}
