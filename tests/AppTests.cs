@@ -56,6 +56,27 @@ namespace BravoRa.Tests
             ((Delegate)typeof(BravoRaEngine).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).DynamicInvoke(null, EventArgs.Empty);
         }
 
+        // J3 in the running program: Undock moves the compiler panel into the shell's child form and collapses the
+        // left panel; Dock puts it back and expands the panel.
+        [Fact]
+        public void CompilerPanel_UndocksAndDocksInTheProgram()
+        {
+            Assert.Equal("True True False Dock|True False True Undock", RunInProgram("UndockAndDockInTheProgram"));
+        }
+
+        static string UndockAndDockInTheProgram(Func<Func<object>, object> ui)
+        {
+            return (string)ui(() =>
+            {
+                IUCAD shell = UCADInterfaceControl._UCAD_Inteface;
+                ToolStripItem undock = CompilerControl.menuStripPointer.Items["undockToolStripMenuItem"];
+                undock.PerformClick();
+                string result = (CompilerControl.compilerControl.Parent == shell.UCAD_ChildForm) + " " + shell.UCAD_ChildForm.Visible + " " + shell.UCAD_Left_Panel.Visible + " " + undock.Text + "|";
+                undock.PerformClick();
+                return result + (CompilerControl.compilerControl.Parent == shell.UCAD_Left_Panel) + " " + shell.UCAD_ChildForm.Visible + " " + shell.UCAD_Left_Panel.Visible + " " + undock.Text;
+            });
+        }
+
         // J17 in the running program, with a level loaded: starter code and first dialogue line shown; Run before
         // compile; Compile with an error; Compile clean. J18: that program, while-looping without buildBridge, gets
         // each challenge's own message.
@@ -123,6 +144,8 @@ namespace BravoRa.Tests
                     ui(() => { CompilerControl.compilerControl.refreshToolStripMenuItem_Click(null, null); return null; });
                 result += " " + ui(() => Statics_Game.GameSettings.currentChallengeNumber) + "|";
             }
+            // The program's own console writes still work after a Run.
+            ui(() => { Console.WriteLine(); return null; });
             return result;
         }
 
@@ -145,6 +168,9 @@ namespace BravoRa.Tests
         // thread; the program exits when body returns, and its result comes back.
         static string RunInProgram(string body)
         {
+            // The prerequisite keys that the start script makes, so that GameForm shows the shell, not the Installer.
+            foreach (string key in new[] { "net framework setup/ndp/v2.0.50727", "directx", "xna/framework/v2.0" })
+                Directory.CreateDirectory("/etc/mono/registry/LocalMachine/software/microsoft/" + key);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             AppDomain program = AppDomain.CreateDomain("BravoRa", null, new AppDomainSetup { ApplicationBase = bin });
             program.SetData("body", body);
@@ -223,7 +249,7 @@ namespace BravoRa.Tests
         }
 
         // J20: the engine's pre-test opens the survey; Start, Next, Previous page through it; Finished saves;
-        // the post-test opens the post survey once the game is over.
+        // the post-test opens the post survey only once the game is over.
         [Fact]
         public void Surveys_PageAndSave()
         {
@@ -248,6 +274,9 @@ namespace BravoRa.Tests
             Assert.False(form.Visible);
             Assert.Contains("How much have you programmed before? - A lot", File.ReadAllLines("AppTests-Survey.txt"));
 
+            Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.GAME_MODE;
+            RaiseEngineEvent("onSurveyPosttest");
+            Assert.Equal("How much have you programmed before?", Survey.questionList[0].problem);
             Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.FINALIZE_G2LSTUFF;
             RaiseEngineEvent("onSurveyPosttest");
             Assert.Equal("What does a while loop do?", Survey.questionList[0].problem);

@@ -8,6 +8,7 @@ using BravoRa.Engine.EventControl;
 using BravoRa.Engine.EventControl.EventTypes;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.ObjectLib;
+using BravoRa.Engine.Utilities;
 using BravoRa.Game;
 using BravoRa.Game.Globals;
 using Microsoft.Xna.Framework.Graphics;
@@ -163,6 +164,40 @@ namespace BravoRa.Tests
             Assert.Equal(EngineState.FINALIZE_G2LSTUFF, Statics_Engine.SystemSettings.gameState);
             Assert.Equal(0, Statics_Engine.levelIndex);
             Assert.Empty(GameEventHandler.GameEvents);
+        }
+
+        // J8: at their coin counts the events act in the running level: the dialogue shows in the
+        // HUD, the terrain stroke is queued with the MajikWand, the bot spawns at its place, and
+        // the HUD event hides the dialogue text.
+        [Fact]
+        public void Events_ActOnHudTerrainAndBots()
+        {
+            using (Form form = new Form())
+            {
+                BravoRaGame game = StartGame(form);
+                WalkToGame(game);
+                GameEventHandler.LoadEventsXml(WriteEvents(
+                    "<GameEvent typeID=\"DialogueEvent\" triggerCoins=\"1\" speaker=\"Guide\" text=\"Hello\" time=\"60000\"/>" +
+                    "<GameEvent typeID=\"TerrainEvent\" triggerCoins=\"1\" startX=\"10\" startZ=\"10\" endX=\"20\" endZ=\"10\" value=\"5\" radius=\"1\" type=\"ADDITIVE\"/>" +
+                    "<GameEvent typeID=\"AIEvent\" triggerCoins=\"1\" trigger_ID=\"0\" botIndex=\"0\" x=\"300\" z=\"320\"/>" +
+                    "<GameEvent typeID=\"HUDEvent\" triggerCoins=\"2\" nameID=\"dialogueText\" visible=\"false\"/>"));
+                game.RunOneFrame();
+                int strokes = MajikWand.activeRequestCount;
+                Statics_Game.GameSettings.coinsCollected = 1;
+                game.RunOneFrame();
+                BravoRa.Engine.UserInterface.TextDisplay text = BravoRaEngine.HUD.textDisplays.Find(t => t.name == "dialogueText");
+                Assert.Equal("Hello", text.text);
+                Assert.True(text.visible);
+                Assert.Equal(strokes + 1, MajikWand.activeRequestCount);
+                Assert.Equal(300, BravoRaEngine.objectLibrary.bots[0].spawnPosition.X);
+                Assert.Equal(320, BravoRaEngine.objectLibrary.bots[0].spawnPosition.Z);
+                Assert.Single(GameEventHandler.GameEvents);
+
+                Statics_Game.GameSettings.coinsCollected = 2;
+                game.RunOneFrame();
+                Assert.False(text.visible);
+                Assert.Empty(GameEventHandler.GameEvents);
+            }
         }
 
         // Triggers: a set sanity or node must match exactly; -1 (coins, sanity) and node 0 match anything.

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using BravoRa.App;
@@ -15,6 +16,7 @@ using BravoRa.Engine.Utilities;
 using BravoRa.Game;
 using Xunit;
 using EngineState = BravoRa.Engine.Globals.Enums_Engine.EngineState;
+using Microsoft.Xna.Framework.Input;
 using XKeys = Microsoft.Xna.Framework.Input.Keys;
 
 namespace BravoRa.Tests
@@ -89,63 +91,94 @@ namespace BravoRa.Tests
             }
         }
 
-        // J10: the last level change ends the game: the game-over screen shows the total score,
-        // the post-test survey is raised and both G2L logs, with the session's compile and run
-        // records, are written once.
+        // J10 in the running program (bin/BravoRa.exe is the entry assembly of its own domain, so
+        // the compiler panel compiles): the keys walk into the level, a program is compiled and run,
+        // then the last level change ends the game: the game-over screen shows the total score, the
+        // post-test survey is raised and both G2L logs, with the compile and run records, are
+        // written once.
         [Fact]
         public void GameOver_RaisesPostTest_WritesLogsOnce()
         {
-            int posttests = 0;
-            BravoRaEngine.OnSurveyPosttest handler = (s, e) => posttests++;
-            using (Form form = new Form())
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.SetCurrentDirectory(bin);
+            AppDomain program = AppDomain.CreateDomain("BravoRa-J10", null, new AppDomainSetup { ApplicationBase = bin });
+            program.DoCallBack(HookEndTheGame);
+            program.ExecuteAssembly(Path.Combine(bin, "BravoRa.exe"));
+            string result = (string)program.GetData("result");
+            AppDomain.Unload(program);
+            Assert.Equal("FINALIZE_G2LSTUFF Total Score True True True False False", result);
+        }
+
+        static void HookEndTheGame()
+        {
+            Application.Idle += EndTheGame;
+        }
+
+        static void EndTheGame(object sender, EventArgs e)
+        {
+            Application.Idle -= EndTheGame;
+            Form form = Application.OpenForms[0];
+            Func<Func<object>, object> ui = step => form.Invoke(step);
+            new Thread(() =>
             {
-                BravoRaGame game = EngineCoreTests.StartGame(form);
-                EngineCoreTests.WalkToGame(game);
-
-                XML.LoadQuestInfo();
-                new InstructionControl();
-                CompilerControl panel = new CompilerControl();
-                CompilerControl.studentCode = "public class Test { public static void MyFunction() { } }";
-                TextWriter console = Console.Out;
-                panel.CompileCode();
-                panel.RunCode();
-                Console.SetOut(console);
-
-                XmlDocument doc = new XmlDocument();
-                doc.LoadXml("<GameEvent typeID=\"LevelChangeEvent\" nextLevel=\"-1\"/>");
-                GameEventHandler.GameEvents.Add(new LevelChangeEvent(doc.DocumentElement));
-                BravoRaEngine.onSurveyPosttest += handler;
+                string result;
                 try
                 {
-                    game.RunOneFrame();
-                    Assert.Equal(EngineState.FINALIZE_G2LSTUFF, Statics_Engine.SystemSettings.gameState);
-                    game.RunOneFrame();
-                    Assert.Equal(1, posttests);
-
+                    Thread.Sleep(1000);
+                    for (int i = 0; i < 8; i++)
+                    {
+                        Keyboard.SetKey(XKeys.Enter, true);
+                        Thread.Sleep(120);
+                        Keyboard.SetKey(XKeys.Enter, false);
+                        Thread.Sleep(250);
+                    }
+                    ui(() =>
+                    {
+                        CompilerControl.studentCode = "public class Test { public static void MyFunction() { System.Console.WriteLine(1); } }";
+                        TextWriter console = Console.Out;
+                        CompilerControl.compilerControl.CompileCode();
+                        CompilerControl.compilerControl.RunCode();
+                        Console.SetOut(console);
+                        XmlDocument doc = new XmlDocument();
+                        doc.LoadXml("<GameEvent typeID=\"LevelChangeEvent\" nextLevel=\"-1\"/>");
+                        GameEventHandler.GameEvents.Add(new LevelChangeEvent(doc.DocumentElement));
+                        return null;
+                    });
+                    for (int t = 0; t < 100 && !File.Exists("-G2Llog.txt"); t++) Thread.Sleep(100);
+                    Thread.Sleep(500);
                     string[] log = File.ReadAllLines("-G2Llog.txt");
-                    Assert.Contains(log, l => l.Contains("Student hit compiler button"));
-                    Assert.Contains(log, l => l.Contains("[Compiler output]"));
-                    Assert.True(File.Exists("-G2LPositionalLog.txt"));
-
-                    MenuSystem menuSystem = (MenuSystem)typeof(BravoRaEngine).GetField("menuSystem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-                    GameScreen gameOver = menuSystem.gameScreens.First(g => g.GetEngineState() == EngineState.FINALIZE_G2LSTUFF);
-                    GameMenu menu = (GameMenu)typeof(GameScreen).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gameOver);
-                    Assert.StartsWith("Total Score:", menu.GetMenuElement(0).GetTitle());
-
+                    result = ui(() => Statics_Engine.SystemSettings.gameState) + " " + ui(() => ScoreLabel(form))
+                        + " " + log.Any(l => l.Contains("Student hit compiler button")) + " " + log.Any(l => l.Contains("[Compiler output]"))
+                        + " " + File.Exists("-G2LPositionalLog.txt") + " " + BravoRaEngine.launchPostTest;
                     File.Delete("-G2Llog.txt");
                     File.Delete("-G2LPositionalLog.txt");
-                    game.RunOneFrame();
-                    game.RunOneFrame();
-                    Assert.False(File.Exists("-G2Llog.txt"));
-                    Assert.Equal(1, posttests);
+                    Thread.Sleep(1000);
+                    result += " " + File.Exists("-G2Llog.txt");
                 }
-                finally
-                {
-                    BravoRaEngine.onSurveyPosttest -= handler;
-                    File.Delete("-G2Llog.txt");
-                    File.Delete("-G2LPositionalLog.txt");
-                }
+                catch (Exception ex) { result = ex.ToString(); }
+                AppDomain.CurrentDomain.SetData("result", result);
+                form.BeginInvoke((Action)Application.ExitThread);
+            }).Start();
+        }
+
+        // The first label of the game-over screen's menu.
+        static string ScoreLabel(Form form)
+        {
+            BravoRaGame game = Find<BravoRaGame>(form);
+            MenuSystem menuSystem = (MenuSystem)typeof(BravoRaEngine).GetField("menuSystem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+            GameScreen gameOver = menuSystem.gameScreens.First(g => g.GetEngineState() == EngineState.FINALIZE_G2LSTUFF);
+            GameMenu menu = (GameMenu)typeof(GameScreen).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gameOver);
+            return menu.GetMenuElement(0).GetTitle().Substring(0, 11);
+        }
+
+        static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c as T ?? Find<T>(c);
+                if (found != null) return found;
             }
+            return null;
         }
     }
 }

@@ -32,6 +32,7 @@ namespace BravoRa.Tests
 
             tools[3].PerformClick();
             Assert.IsType<BravoRa_WebLauncherControl>(UCAD.UCAD_Bottom_Panel.Controls.Cast<Control>().Single());
+            ucad.Dispose(); // stops the game view's frame timer, which other tests' DoEvents would run
         }
 
         [Fact]

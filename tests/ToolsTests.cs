@@ -55,6 +55,7 @@ namespace BravoRa.Tests
             // the shipped level, loaded as the game tests load it
             ObjectLibrary lib = (ObjectLibrary)Call(typeof(GameTests), "LoadShippedLevel");
             float onPath = lib.terrain.GetTerrainHeight(25, 30), offPath = lib.terrain.GetTerrainHeight(25, 40);
+            BravoRaEngine.majikWand = new MajikWand();
 
             TerrainModControl tool = new TerrainModControl();
             Dictionary<string, string> typed = new Dictionary<string, string>
@@ -75,6 +76,7 @@ namespace BravoRa.Tests
             Assert.Equal(0, MajikWand.activeRequestCount);
             Assert.True(lib.terrain.GetTerrainHeight(25, 30) > onPath);
             Assert.Equal(offPath, lib.terrain.GetTerrainHeight(25, 40));
+            BravoRaEngine.majikWand = new MajikWand(); // no stroke of this test left to undo
         }
 
         [Fact]

@@ -224,7 +224,6 @@ namespace BravoRa.App
                         BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Compiler output] - ");
                     }
                     ScrolltoText();
-                    output.Close();
                 }
             }
         }
@@ -297,7 +296,7 @@ namespace BravoRa.App
         //This function is used to reset text box on refresh button call
         public void refreshToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if(Statics_Game.GameSettings.isProblemFinished)
+            if(Statics_Game.GameSettings.isProblemFinished && Statics_Game.GameSettings.currentChallengeNumber < challengeList.Count - 1)
             {
                 Statics_Game.GameSettings.currentChallengeNumber++;
 

@@ -20,7 +20,6 @@ namespace CSTextEditor
             textEditorControl1.Font = new Font("Courier New", 10F);
             Controls.Add(textEditorControl1);
             Text = "Pretty Compiler";
-            Size = new Size(800, 600);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace BravoRa.Engine.EventControl
     public static class GameEventHandler
     {
         public static List<GameEvent> GameEvents;
-        public static GameEvent CurrentGameConditions;
+        public static GameEvent CurrentGameConditions = new GameEvent();
         private static int HUD_CurrentGameConditions = -32;
         private static int HUD_TriggeredEventGameConditions = -32;
 

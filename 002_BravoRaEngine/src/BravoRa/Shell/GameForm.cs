@@ -91,7 +91,7 @@ namespace BravoRa.Shell {
             this.Name = "GameForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "n";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(quitClicked);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(BravoRa.Engine.BravoRaEngine.DoExit);
             this.ResumeLayout(false);
             this.PerformLayout();
 
