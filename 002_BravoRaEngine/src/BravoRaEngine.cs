@@ -226,6 +226,7 @@ namespace BravoRa.Engine
 
                 fps = new FPSCounter();
                 gameRules = new GameLogicController();
+                gameRules.StartGameTimer();
                 gameControllers = new List<GameController>();
                 menuControllers = new List<MenuController>();
 
