@@ -27,7 +27,6 @@ namespace Nuclex
         public int PreferredBackBufferWidth { get; set; }
         public int PreferredBackBufferHeight { get; set; }
         public bool SynchronizeWithVerticalRetrace { get; set; } = true;
-        public bool PreferMultiSampling { get; set; }
         /// <summary>Resets the device with the preferred back buffer size.</summary>
         public void ApplyChanges()
         {
@@ -96,7 +95,6 @@ namespace Nuclex
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            XMouse.WindowHandle = Handle;
             HookForm();
             if (initialized) return;
             initialized = true;
@@ -140,7 +138,7 @@ namespace Nuclex
             XMouseState old = XMouse.GetState();
             MouseButtons b = Control.MouseButtons;
             XMouse.SetState(new XMouseState(e.X, e.Y, old.ScrollWheelValue + wheelDelta, Pressed(b, MouseButtons.Left), Pressed(b, MouseButtons.Middle),
-                Pressed(b, MouseButtons.Right), Pressed(b, MouseButtons.XButton1), Pressed(b, MouseButtons.XButton2)));
+                Pressed(b, MouseButtons.Right)));
         }
         static XButtonState Pressed(MouseButtons buttons, MouseButtons button) => (buttons & button) != 0 ? XButtonState.Pressed : XButtonState.Released;
 

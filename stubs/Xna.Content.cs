@@ -11,17 +11,14 @@ namespace Microsoft.Xna.Framework.Content
     public class ContentLoadException : Exception
     {
         public ContentLoadException(string message) : base(message) { }
-        public ContentLoadException(string message, Exception inner) : base(message, inner) { }
     }
 
     public class ContentManager : IDisposable
     {
         public const int PlaceholderTextureSize = 128;
         readonly Dictionary<string, object> loaded = new Dictionary<string, object>();
-        public ContentManager(IServiceProvider serviceProvider) : this(serviceProvider, "") { }
-        public ContentManager(IServiceProvider serviceProvider, string rootDirectory) { ServiceProvider = serviceProvider; RootDirectory = rootDirectory; }
+        public ContentManager(IServiceProvider serviceProvider) { ServiceProvider = serviceProvider; }
         public IServiceProvider ServiceProvider { get; }
-        public string RootDirectory { get; set; }
 
         GraphicsDevice Device => (ServiceProvider?.GetService(typeof(IGraphicsDeviceService)) as IGraphicsDeviceService)?.GraphicsDevice;
 
@@ -29,15 +26,11 @@ namespace Microsoft.Xna.Framework.Content
         {
             if (loaded.TryGetValue(assetName, out object asset) && asset is T) return (T)asset;
             object o;
-            if (typeof(T) == typeof(Texture2D) || typeof(T) == typeof(Texture)) o = new Texture2D(Device, PlaceholderTextureSize, PlaceholderTextureSize) { Name = assetName };
+            if (typeof(T) == typeof(Texture2D)) o = new Texture2D(Device, PlaceholderTextureSize, PlaceholderTextureSize);
             else if (typeof(T) == typeof(Model)) o = new Model();
             else if (typeof(T) == typeof(SpriteFont)) o = new SpriteFont();
-            else if (typeof(T) == typeof(Effect)) o = new Effect(Device, new byte[0], CompilerOptions.None, null) { Name = assetName };
-            else
-            {
-                try { o = Activator.CreateInstance(typeof(T)); }
-                catch (Exception e) { throw new ContentLoadException("Stand-in has no placeholder for " + typeof(T).Name + " (" + assetName + ")", e); }
-            }
+            else if (typeof(T) == typeof(Effect)) o = new Effect(Device, new byte[0], CompilerOptions.None, null);
+            else throw new ContentLoadException("Stand-in has no placeholder for " + typeof(T).Name + " (" + assetName + ")");
             loaded[assetName] = o;
             return (T)o;
         }

@@ -27,24 +27,19 @@ namespace Microsoft.Xna.Framework.Input
         OemBackslash = 226, ProcessKey = 229, Attn = 246, Crsel = 247, Exsel = 248, EraseEof = 249, Play = 250, Zoom = 251, Pa1 = 253, OemClear = 254
     }
 
-    public enum KeyState { Up, Down }
     public enum ButtonState { Released, Pressed }
 
     public struct KeyboardState
     {
         readonly Keys[] pressed;
-        public KeyboardState(params Keys[] keys) { pressed = keys == null ? null : (Keys[])keys.Clone(); }
+        public KeyboardState(Keys[] keys) { pressed = keys; }
         public bool IsKeyDown(Keys key) => pressed != null && Array.IndexOf(pressed, key) >= 0;
-        public bool IsKeyUp(Keys key) => !IsKeyDown(key);
-        public KeyState this[Keys key] => IsKeyDown(key) ? KeyState.Down : KeyState.Up;
-        public Keys[] GetPressedKeys() => pressed == null ? new Keys[0] : (Keys[])pressed.Clone();
     }
 
     public static class Keyboard
     {
         static readonly List<Keys> down = new List<Keys>();
         public static KeyboardState GetState() { lock (down) return new KeyboardState(down.ToArray()); }
-        public static KeyboardState GetState(PlayerIndex playerIndex) => GetState();
         /// <summary>Stand-in: presses or releases a key (the host control calls this from its key events).</summary>
         public static void SetKey(Keys key, bool isDown)
         {
@@ -67,24 +62,21 @@ namespace Microsoft.Xna.Framework.Input
 
     public struct MouseState
     {
-        public MouseState(int x, int y, int scrollWheel, ButtonState leftButton, ButtonState middleButton, ButtonState rightButton, ButtonState xButton1, ButtonState xButton2)
+        public MouseState(int x, int y, int scrollWheel, ButtonState leftButton, ButtonState middleButton, ButtonState rightButton)
         {
-            X = x; Y = y; ScrollWheelValue = scrollWheel; LeftButton = leftButton; MiddleButton = middleButton; RightButton = rightButton; XButton1 = xButton1; XButton2 = xButton2;
+            X = x; Y = y; ScrollWheelValue = scrollWheel; LeftButton = leftButton; MiddleButton = middleButton; RightButton = rightButton;
         }
         public int X { get; internal set; }
         public int Y { get; internal set; }
-        public int ScrollWheelValue { get; internal set; }
-        public ButtonState LeftButton { get; internal set; }
-        public ButtonState MiddleButton { get; internal set; }
-        public ButtonState RightButton { get; internal set; }
-        public ButtonState XButton1 { get; internal set; }
-        public ButtonState XButton2 { get; internal set; }
+        public int ScrollWheelValue { get; }
+        public ButtonState LeftButton { get; }
+        public ButtonState MiddleButton { get; }
+        public ButtonState RightButton { get; }
     }
 
     public static class Mouse
     {
         static MouseState state;
-        public static IntPtr WindowHandle { get; set; }
         public static MouseState GetState() => state;
         public static void SetPosition(int x, int y) { state.X = x; state.Y = y; }
         /// <summary>Stand-in: sets the whole state (the host control calls this from its mouse events).</summary>
@@ -99,32 +91,21 @@ namespace Microsoft.Xna.Framework.Input
         LeftThumbstickLeft = 2097152, RightTrigger = 4194304, LeftTrigger = 8388608, RightThumbstickUp = 16777216, RightThumbstickDown = 33554432,
         RightThumbstickRight = 67108864, RightThumbstickLeft = 134217728, LeftThumbstickUp = 268435456, LeftThumbstickDown = 536870912, LeftThumbstickRight = 1073741824
     }
-    public enum GamePadDeadZone { None, IndependentAxes, Circular }
 
-    public struct GamePadButtons
-    {
-        public ButtonState A, B, X, Y, Back, Start, LeftShoulder, RightShoulder, LeftStick, RightStick, BigButton;
-    }
-    public struct GamePadDPad { public ButtonState Up, Down, Left, Right; }
     public struct GamePadThumbSticks { public Vector2 Left, Right; }
     public struct GamePadTriggers { public float Left, Right; }
 
     public struct GamePadState
     {
         public bool IsConnected { get; }
-        public int PacketNumber { get; }
-        public GamePadButtons Buttons { get; }
-        public GamePadDPad DPad { get; }
         public GamePadThumbSticks ThumbSticks { get; }
         public GamePadTriggers Triggers { get; }
         public bool IsButtonDown(Buttons button) => false;
-        public bool IsButtonUp(Buttons button) => true;
     }
 
     public static class GamePad
     {
         public static GamePadState GetState(PlayerIndex playerIndex) => new GamePadState();
-        public static GamePadState GetState(PlayerIndex playerIndex, GamePadDeadZone deadZoneMode) => new GamePadState();
         public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor) => false;
     }
 }

@@ -203,18 +203,16 @@ namespace BravoRa.Tests
             }).Start();
         }
 
-        // The checks each challenge makes, in its order: each case breaks one thing of the right answer ("out:" in its output).
+        // The checks each challenge makes, in its order: each case breaks one thing of the right answer ("out:" in its output);
+        // the right answers pass in Challenges_RightCodeBuildsTheBridgeInTheProgram.
         [Theory]
-        [InlineData(0, "", "", null)]
         [InlineData(0, "MyFunction()", "MyFunction() // for", "Do not use a for loop in your code.  Use brute force instead.  Try again.")]
         [InlineData(0, "out:step 1 ", "step 2 ", "The first int you pass into the bridgeBuilder method must be 1.  Try again.")]
         [InlineData(0, "out:step 10 ", "step 9 ", "The final int you pass into the bridgeBuilder method must be 10.  Try again.")]
-        [InlineData(1, "", "", null)]
         [InlineData(1, "while (step < 11)", "for (;step < 11;)", "Do not use a for loop in your code.  Use a while loop instead.  Try again.")]
         [InlineData(1, "while (step < 11)", "if (step < 11)", "Use a while loop.  Try again.")]
         [InlineData(1, "out:step 1 ", "step 2 ", "The first int you pass into the bridgeBuilder method must be 1.  Try again.")]
         [InlineData(1, "out:step 10 ", "step 9 ", "The final int you pass into the bridgeBuilder method must be 10.  Try again.")]
-        [InlineData(2, "", "", null)]
         [InlineData(2, "while (step < 11)", "while (step <= 10)", "Check your second while loop - make sure you are counting it ten times and that the equality is correct.  Try again.")]
         [InlineData(2, "step ++", "step += 1", "Check your bridge counter - make sure you are incrementing the number.  Try again.")]
         [InlineData(2, "bubbleCounter --", "bubbleCounter -= 1", "Check your bomb counter - make sure you are decrementing the number.  Try again.")]
@@ -227,9 +225,9 @@ namespace BravoRa.Tests
             NewCompilerPanel(challenge);
             CompilerControl.customErrorMessage = "earlier message";
             bool inOutput = from.StartsWith("out:");
-            string code = inOutput || from == "" ? rightCode[challenge] : rightCode[challenge].Replace(from, to);
+            string code = inOutput ? rightCode[challenge] : rightCode[challenge].Replace(from, to);
             string output = inOutput ? rightOutput[challenge].Replace(from.Substring(4), to) : rightOutput[challenge];
-            Assert.Equal(message == null, CompilerControl.challengeList[challenge].ValidateStudentCode(code, output));
+            Assert.False(CompilerControl.challengeList[challenge].ValidateStudentCode(code, output));
             Assert.Equal(message, CompilerControl.customErrorMessage);
         }
 

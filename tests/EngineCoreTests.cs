@@ -214,8 +214,8 @@ namespace BravoRa.Tests
             Assert.True(GameEventHandler.isEventTriggered(any));
 
             GameEventHandler.CurrentGameConditions.triggerSanity = 11;
-            GameEventHandler.CurrentGameConditions.lastNodeVisited = 2;
-            GameEventHandler.CurrentGameConditions.triggerCoins = 5;
+            GameEventHandler.CurrentGameConditions._lastNodeVisited = 2;
+            GameEventHandler.CurrentGameConditions._triggerCoins = 5;
             Assert.True(GameEventHandler.isEventTriggered(sanity));
             Assert.True(GameEventHandler.isEventTriggered(node));
         }

@@ -32,7 +32,7 @@ namespace BravoRa.Tests
     public class GameTests
     {
         // The engine's set-up for a level, then BravoRaEngine.Load_Level of the shipped level 0.
-        static ObjectLibrary LoadShippedLevel()
+        internal static ObjectLibrary LoadShippedLevel()
         {
             Statics_Stream.RenderSettings.graphics = new Nuclex.GraphicsDeviceManager(800, 600);
             GameServiceContainer services = new GameServiceContainer();
@@ -52,6 +52,7 @@ namespace BravoRa.Tests
             Statics_Game.GameSettings.currentChallengeNumber = 0;
             Statics_Game.GameSettings.coinsCollected = 0;
             BravoRaEngine.objectLibrary = new ObjectLibrary();
+            BravoRaEngine.majikWand = new MajikWand(); // no stroke of another test left to run or undo
             BravoRaEngine.HUD = null;
             BravoRaEngine.onLevelChange -= LevelChanged;
             BravoRaEngine.onLevelChange += LevelChanged;
@@ -250,7 +251,7 @@ namespace BravoRa.Tests
         }
 
         // Steps the queued strokes, as the engine does each frame, until none is left.
-        static void RunWand(ObjectLibrary lib)
+        internal static void RunWand(ObjectLibrary lib)
         {
             BravoRaEngine.majikWand.Update(lib);
             for (int i = 0; i < 200 && MajikWand.activeRequestCount > 0; i++)

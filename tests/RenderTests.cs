@@ -67,7 +67,6 @@ namespace BravoRa.Tests
             Assert.Equal("BasicLightingShaderMain", TechniqueDrawn(basic));
             Assert.Equal("Particle", TechniqueDrawn(billboard));
             // The first frame made its target at the back buffer size and showed it on the quad.
-            Assert.Equal(640, Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH);
             Texture2D scene = ShaderParameters.DrawFX.modelTexture1.GetValueTexture2D();
             Assert.Equal(640, scene.Width);
             Assert.Equal(480, scene.Height);

@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace CSTextEditor
@@ -15,11 +14,8 @@ namespace CSTextEditor
         {
             textEditorControl1 = new TextBox();
             textEditorControl1.Multiline = true;
-            textEditorControl1.ScrollBars = ScrollBars.Both;
             textEditorControl1.Dock = DockStyle.Fill;
-            textEditorControl1.Font = new Font("Courier New", 10F);
             Controls.Add(textEditorControl1);
-            Text = "Pretty Compiler";
         }
     }
 }

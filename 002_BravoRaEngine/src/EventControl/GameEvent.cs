@@ -17,30 +17,10 @@ namespace BravoRa.Engine.EventControl
         public int _trigger_ID = 0;
         public bool isFinished = false;
 
-        public string typeID
-        {
-            get { return this._typeID; }
-            set { _typeID = value; }
-        }
-        public int triggerCoins
-        {
-            get { return this._triggerCoins; }
-            set { _triggerCoins = value; }
-        }
         public int triggerSanity
         {
             get { return this._triggerSanity; }
             set { _triggerSanity = value; }
-        }
-        public int lastNodeVisited
-        {
-            get { return this._lastNodeVisited; }
-            set { _lastNodeVisited = value; }
-        }
-        public int trigger_ID
-        {
-            get { return this._trigger_ID; }
-            set { _trigger_ID = value; }
         }
 
         /// <summary>
@@ -48,8 +28,8 @@ namespace BravoRa.Engine.EventControl
         /// </summary>
         public GameEvent()
         {
-            this.triggerCoins = 0;
-            this.triggerSanity = 0;
+            this._triggerCoins = 0;
+            this._triggerSanity = 0;
         }
 
         /// <summary>
@@ -57,15 +37,15 @@ namespace BravoRa.Engine.EventControl
         /// </summary>
         public GameEvent(XmlNode node)
         {
-            this.typeID = node.Attributes["typeID"].Value;
+            this._typeID = node.Attributes["typeID"].Value;
             if (node.Attributes["triggerCoins"] != null)
-                this.triggerCoins = int.Parse(node.Attributes["triggerCoins"].Value);
+                this._triggerCoins = int.Parse(node.Attributes["triggerCoins"].Value);
             if (node.Attributes["triggerSanity"] != null)
-                this.triggerSanity = int.Parse(node.Attributes["triggerSanity"].Value);
+                this._triggerSanity = int.Parse(node.Attributes["triggerSanity"].Value);
             if (node.Attributes["lastNodeVisited"] != null)
-                this.lastNodeVisited = int.Parse(node.Attributes["lastNodeVisited"].Value);
+                this._lastNodeVisited = int.Parse(node.Attributes["lastNodeVisited"].Value);
             if (node.Attributes["trigger_ID"] != null)
-                this.trigger_ID = int.Parse(node.Attributes["trigger_ID"].Value);
+                this._trigger_ID = int.Parse(node.Attributes["trigger_ID"].Value);
         }
 
         public virtual void FireEvent()

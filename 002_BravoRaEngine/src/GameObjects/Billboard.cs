@@ -15,7 +15,6 @@ namespace BravoRa.Engine.GameObjects
     {
         private Draw draw;
         private Vector3 position;
-        private Vector3 normal;
         private int width;
         private int height;
 
@@ -26,7 +25,6 @@ namespace BravoRa.Engine.GameObjects
         public void Load(Vector3 billboardPosition, Vector3 billboardNormal, int billboardWidth, int billboardHeight, Texture2D texture)
         {
             position = billboardPosition;
-            normal = billboardNormal;
             width = billboardWidth;
             height = billboardHeight;
             draw = new Draw(Enums_Stream.DrawMethod.BillBoards_Draw, "ParticleShaderMain");

@@ -15,7 +15,7 @@ namespace BravoRa.Engine.Utilities
     {
         private Stopwatch timer = Stopwatch.StartNew();
         private int frames = 0;
-        public int fps = 0;
+        private int fps = 0;
 
         public void Update()
         {

@@ -101,7 +101,7 @@ namespace BravoRa.App
                                         }
                                         if (indexOfSlash == -1)
                                         {
-                                            // the local folder with this system's separator (Mono maps no '\' in folder calls)
+                                            // The local folder with this system's separator (Mono maps no '\' in folder calls)
                                             directory = fileName.Substring(0, saveIndex + 1).Replace('\\', Path.DirectorySeparatorChar);
                                             fileName = fileName.Substring(saveIndex + 1, fileName.Length - (saveIndex + 1));
                                         }
@@ -126,7 +126,7 @@ namespace BravoRa.App
                     }
                 }
 
-                // then the package, unzipped when its download completes
+                // Then the package, unzipped when its download completes
                 ContentCompilerControl.DownLoadFileInBackground(server_Zip + zipFileName, localPath + zipFileName);
             }
             catch (Exception e)
@@ -170,7 +170,7 @@ namespace BravoRa.App
             
             Console.WriteLine("Download Complete");
 
-            // the package is unzipped once its own download is complete
+            // The package is unzipped once its own download is complete
             if ((string)e.UserState == localPath + zipFileName)
                 BravoRa.Engine.Utilities.ZipUtility.UnZipFiles(localPath + zipFileName, localPath + "Demo", zipPassWord, true);
         }
