@@ -69,12 +69,14 @@ namespace Nuclex
         protected virtual void OnActivated(object sender, EventArgs args) { }
         protected virtual void OnDeactivated(object sender, EventArgs args) { }
 
-        /// <summary>Stops the game loop.</summary>
+        /// <summary>Stops the game loop and ends the game as XNA does: the host form closes, its closing handlers running as for any close.</summary>
         public void Exit()
         {
             exited = true;
             timer.Stop();
             Exiting?.Invoke(this, EventArgs.Empty);
+            Form form = FindForm();
+            if (form != null && form.IsHandleCreated) form.BeginInvoke((Action)form.Close);
         }
 
         /// <summary>Runs one Update and one Draw (the timer calls this; the loop stops if a frame throws).</summary>

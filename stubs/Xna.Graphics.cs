@@ -177,8 +177,9 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class GraphicsAdapter
     {
-        /// <summary>Stand-in setting: the pixel shader profile every adapter reports (a test may lower it).</summary>
-        public static ShaderProfile StandInMaxPixelShaderProfile { get; set; } = ShaderProfile.PS_3_0;
+        /// <summary>Stand-in setting: the pixel shader profile every adapter reports, from STANDIN_MAX_PIXEL_SHADER_PROFILE (PS_3_0 when unset; a test may lower it).</summary>
+        public static ShaderProfile StandInMaxPixelShaderProfile { get; set; } =
+            (ShaderProfile)Enum.Parse(typeof(ShaderProfile), Environment.GetEnvironmentVariable("STANDIN_MAX_PIXEL_SHADER_PROFILE") ?? "PS_3_0");
         public static ReadOnlyCollection<GraphicsAdapter> Adapters { get; } = new ReadOnlyCollection<GraphicsAdapter>(new[] { new GraphicsAdapter() });
         public GraphicsDeviceCapabilities GetCapabilities(DeviceType deviceType) =>
             new GraphicsDeviceCapabilities { MaxPixelShaderProfile = StandInMaxPixelShaderProfile };

@@ -6,11 +6,13 @@ using System.Xml;
 using BravoRa.Engine;
 using BravoRa.Engine.EventControl;
 using BravoRa.Engine.EventControl.EventTypes;
+using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Utilities;
 using BravoRa.Game;
 using BravoRa.Game.Globals;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -50,14 +52,20 @@ namespace BravoRa.Tests
             Keyboard.SetKey(key, false);
         }
 
-        // Enter from the credit screen to the loading screen, which has the level loaded.
+        // Presses the key until the engine is in the state, with a limit.
+        internal static void PressUntil(BravoRaGame game, XKeys key, EngineState state)
+        {
+            for (int i = 0; i < 20 && Statics_Engine.SystemSettings.gameState != state; i++)
+            {
+                Press(game, key);
+            }
+            Assert.Equal(state, Statics_Engine.SystemSettings.gameState);
+        }
+
+        // Enter from the credit screen through the loading screen into the loaded level.
         internal static void WalkToGame(BravoRaGame game)
         {
-            for (int i = 0; i < 8; i++)
-            {
-                Press(game, XKeys.Enter);
-            }
-            game.RunOneFrame();
+            PressUntil(game, XKeys.Enter, EngineState.GAME_MODE);
         }
 
         // J4: a PS 3.0 adapter gives the credit screen, which raises the pre-test survey once;
@@ -89,6 +97,7 @@ namespace BravoRa.Tests
                 game.RunOneFrame();
                 Assert.Equal(EngineState.EXIT, Statics_Engine.SystemSettings.gameState);
                 Assert.True(exited);
+                Assert.True(ToolsTests.WaitFor(() => form.IsDisposed)); // the game's Exit closes its form
             }
         }
 
@@ -104,8 +113,7 @@ namespace BravoRa.Tests
                     EngineState.INSTRUCT_4, EngineState.INSTRUCT_5, EngineState.INSTRUCTION_SCREEN, EngineState.LOAD_LEVEL };
                 foreach (EngineState next in walk)
                 {
-                    Press(game, XKeys.Enter);
-                    Assert.Equal(next, Statics_Engine.SystemSettings.gameState);
+                    PressUntil(game, XKeys.Enter, next);
                 }
                 Assert.True(Statics_Engine.GameSettings.LoadLevel);
 
@@ -117,6 +125,27 @@ namespace BravoRa.Tests
                 bool fps = Statics_Engine.SystemSettings.enableFPSDisplay;
                 Press(game, XKeys.F12);
                 Assert.Equal(!fps, Statics_Engine.SystemSettings.enableFPSDisplay);
+            }
+        }
+
+        // J7: in the running level W walks the player along its facing and D to its right.
+        [Fact]
+        public void WalkKeys_MoveThePlayerRelativeToItsFacing()
+        {
+            using (Form form = new Form())
+            {
+                BravoRaGame game = StartGame(form);
+                WalkToGame(game);
+                Player human = BravoRaEngine.objectLibrary.humans[0];
+                human.mass.Rotate(0, 1);
+                Vector2 forward = new Vector2(human.mass.normalVector.X, human.mass.normalVector.Z);
+                foreach (var walk in new[] { Tuple.Create(XKeys.W, forward), Tuple.Create(XKeys.D, new Vector2(-forward.Y, forward.X)) })
+                {
+                    Vector3 start = human.mass.currentPosition;
+                    Press(game, walk.Item1);
+                    Vector2 step = new Vector2(human.mass.currentPosition.X - start.X, human.mass.currentPosition.Z - start.Z);
+                    Assert.InRange(Vector2.Dot(step, walk.Item2) / step.Length() / walk.Item2.Length(), 0.99f, 1.01f);
+                }
             }
         }
 

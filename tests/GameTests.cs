@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Xml;
 using BravoRa.Engine;
 using BravoRa.Engine.Controllers;
 using BravoRa.Engine.EventControl;
+using BravoRa.Engine.EventControl.EventTypes;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Init;
@@ -104,6 +106,27 @@ namespace BravoRa.Tests
             Assert.Equal(2, GameEventHandler.GameEvents.Count);
             Assert.Equal("dialogueBox", BravoRaEngine.HUD.imageDisplays[0].name);
             Assert.Equal(new[] { "speakerText", "dialogueText" }, BravoRaEngine.HUD.textDisplays.Select(t => t.name));
+        }
+
+        // J8: arrows are named by number in the level; a FogOfWar event shows the ones it names.
+        [Fact]
+        public void FogOfWarShowsTheArrowsNamedInTheLevel()
+        {
+            ObjectLibrary lib = LoadShippedLevel();
+            XmlDocument level = new XmlDocument();
+            level.Load(Statics_Engine.levelInfo[0].filepath);
+            foreach (XmlNode node in level.SelectNodes("/level/*[name() != 'Terrain' and @type != 'Sky']"))
+                level.DocumentElement.RemoveChild(node);
+            for (int name = 1; name <= 3; name++)
+                level.DocumentElement.InnerXml += "<GameObject type=\"Portal\" name=\"" + name + "\" x=\"" + name * 100 + "\" z=\"300\" y=\"0\" model=\"Content/_models/arrow\" texture=\"a\" bumpTexture=\"b\" maxScale=\"1\" mass=\"1\" isCollectable=\"false\" isKey=\"false\" />";
+            string file = Path.Combine(Path.GetTempPath(), "arrows-level.xml");
+            level.Save(file);
+            lib.LoadLevel(file);
+
+            XmlDocument events = new XmlDocument();
+            events.LoadXml("<GameEvent typeID=\"FogOfWarEvent\" objectID=\"1\" objectID2=\"3\" isRange=\"false\"/>");
+            new FogOfWarEvent(events.DocumentElement).FireEvent();
+            Assert.Equal(new[] { true, false, true }, lib.gameObjectList.Skip(1).Select(o => o.toDraw));
         }
 
         [Fact]
@@ -204,21 +227,28 @@ namespace BravoRa.Tests
             }
         }
 
+        // Idle draws a destination; GOTO walks there and, within 5 units, turns idle again.
         [Fact]
-        public void BotStateMachineWalksTheBotAndItsVisionDrawsThroughTheRenderer()
+        public void BotWalksToItsDestinationAndItsVisionDrawsThroughTheRenderer()
         {
             Statics_Game.AISettings.AI_INTELLIGENCE = 20;
-            Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = true;
             try
             {
                 ObjectLibrary lib = LoadShippedLevel();
-                Player bot = lib.bots[0];
-                Vector3 start = bot.mass.currentPosition;
-                for (int i = 0; i < 10; i++) Frame(lib);
+                AI bot = (AI)lib.bots[0];
+                FieldInfo state = typeof(AI).GetField("aiState", BindingFlags.NonPublic | BindingFlags.Instance);
+                Frame(lib);
+                Assert.Equal(Enums_Engine.AIState.GOTO, state.GetValue(bot));
+                Vector3 destination = (Vector3)typeof(AI).GetField("randomDestination", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bot);
+                for (int i = 0; i < 1200 && Enums_Engine.AIState.GOTO.Equals(state.GetValue(bot)); i++) Frame(lib);
 
-                Vector3 moved = bot.mass.currentPosition - start;
-                Assert.True(new Vector2(moved.X, moved.Z).Length() > 10);
+                Assert.Equal(Enums_Engine.AIState.IDLE, state.GetValue(bot));
+                Assert.InRange(bot.mass.currentPosition.X - destination.X, -5, 5);
+                Assert.InRange(bot.mass.currentPosition.Z - destination.Z, -5, 5);
+
                 // The vision pass tiled the terrain around the bot for its view.
+                Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = true;
+                Frame(lib);
                 Assert.NotEqual(Vector4.Zero, lib.terrain.drawAIVision.instanceDataFBTD[0].Depth);
             }
             finally
@@ -269,13 +299,14 @@ namespace BravoRa.Tests
             List<Cue> cues = (List<Cue>)typeof(AudioSystem).GetField("cues", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             try
             {
+                // Started with music off, the song is kept unplayed; turning music on starts it.
                 Statics_Engine.SystemSettings.music = false;
                 AudioSystem.PlayLevelSong("Theme4");
-                Assert.False(cues[0].IsPlaying);
-
-                Statics_Engine.SystemSettings.music = true;
-                AudioSystem.PlayLevelSong("Theme4");
+                AudioSystem.Update();
                 Cue song = Assert.Single(cues);
+                Assert.False(song.IsPlaying);
+                Statics_Engine.SystemSettings.music = true;
+                AudioSystem.Update();
                 Assert.True(song.IsPlaying);
 
                 Statics_Engine.SystemSettings.music = false;

@@ -125,7 +125,7 @@ namespace BravoRa.Tests
                 try
                 {
                     Thread.Sleep(1000);
-                    for (int i = 0; i < 8; i++)
+                    for (int i = 0; i < 60 && !EngineState.GAME_MODE.Equals(ui(() => Statics_Engine.SystemSettings.gameState)); i++)
                     {
                         Keyboard.SetKey(XKeys.Enter, true);
                         Thread.Sleep(120);

@@ -35,29 +35,32 @@ namespace BravoRa.Tests
             ucad.Dispose(); // stops the game view's frame timer, which other tests' DoEvents would run
         }
 
+        // Started without the DirectX and XNA keys (the registry an empty folder but for the .NET 2.0 key), only the
+        // Installer shows, with those two buttons; each opens its download page in the browser.
         [Fact]
-        public void J2_MissingKeys_InstallerHoldsTheirButtonsOnly()
+        public void J2_MissingKeys_InstallerHoldsTheirButtonsOnly_EachOpensItsPage()
         {
-            string reg = "/etc/mono/registry/LocalMachine/software/microsoft/";
-            string[] keys = { reg + "net framework setup/ndp/v2.0.50727", reg + "directx", reg + "xna/framework/v2.0" };
-            bool[] had = keys.Select(Directory.Exists).ToArray();
-            Directory.CreateDirectory(keys[0]);
-            foreach (string key in keys.Skip(1).Where(Directory.Exists))
-                Directory.Delete(key, true);
+            string registry = Path.Combine(Path.GetTempPath(), "J2-registry");
+            if (Directory.Exists(registry)) Directory.Delete(registry, true);
+            Directory.CreateDirectory(Path.Combine(registry, "LocalMachine/software/microsoft/net framework setup/ndp/v2.0.50727"));
+            string machineRegistry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            ToolsTests.BrowserOnPath();
             // Mono keeps each registry key it has opened for the life of the domain: the form is built in a new one.
             AppDomain domain = AppDomain.CreateDomain("J2", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 domain.DoCallBack(BuildGameForm);
                 Assert.Equal("installer only: labelInstall labelDirections buttonDownloadDirectX buttonDownloadXNA", domain.GetData("shown"));
+                Assert.True(ToolsTests.WaitFor(() => File.Exists("iexplore.log") && File.ReadAllLines("iexplore.log").Length == 2));
+                Assert.Equal(new[] { "http://msdn.microsoft.com/xna/", "http://www.microsoft.com/directx/" }, File.ReadAllLines("iexplore.log").OrderBy(url => url));
             }
             finally
             {
                 AppDomain.Unload(domain);
-                for (int i = 0; i < keys.Length; i++)
-                    if (had[i]) Directory.CreateDirectory(keys[i]);
-                    else if (i == 0) Directory.Delete(keys[0]);
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", machineRegistry);
+                File.Delete("iexplore.log");
             }
         }
 
@@ -67,6 +70,8 @@ namespace BravoRa.Tests
             Installer installer = GameForm.installer;
             string[] names = installer.Controls.Cast<Control>().Select(c => typeof(Installer).GetFields().Single(f => f.GetValue(installer) == c).Name).ToArray();
             AppDomain.CurrentDomain.SetData("shown", (form.Controls.Cast<Control>().SequenceEqual(new Control[] { installer }) ? "installer only: " : "") + string.Join(" ", names));
+            foreach (Button button in installer.Controls.OfType<Button>())
+                ToolsTests.Click(button);
         }
     }
 }

@@ -28,11 +28,26 @@ namespace BravoRa.Tests
         // The button's Click, as a click on it raises it (PerformClick needs a shown form)
         static void Click(Control parent, string buttonName)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(parent.Controls.Find(buttonName, true)[0], new object[] { EventArgs.Empty });
+            Click(parent.Controls.Find(buttonName, true)[0]);
+        }
+
+        internal static void Click(Control button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        // The browser stand-in (stubs/iexplore) on PATH, with an empty iexplore.log to report to
+        internal static void BrowserOnPath()
+        {
+            string stubs = Directory.GetCurrentDirectory();
+            while (!File.Exists(Path.Combine(stubs, "stubs", "iexplore")))
+                stubs = Path.GetDirectoryName(stubs);
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            File.Delete("iexplore.log");
         }
 
         // Waits, running the form's message loop as the shell does
-        static bool WaitFor(Func<bool> condition)
+        internal static bool WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 200 && !condition(); i++)
             {
@@ -68,6 +83,9 @@ namespace BravoRa.Tests
         {
             BravoRaEngine.objectLibrary = new ObjectLibrary();
             WeaponsControl tool = new WeaponsControl();
+            XmlDocument shell = new XmlDocument();
+            shell.Load("_xml/UCAD.xml");
+            tool.Width = int.Parse(shell.SelectSingleNode("//Tab[@objectName='BravoRa.App.WeaponsControl']/@width").Value); // as the shell sizes it
             Player human = BravoRaEngine.objectLibrary.humans[0];
             foreach (var button in new Dictionary<string, Enums_Engine.AttackType>
             {
@@ -75,6 +93,7 @@ namespace BravoRa.Tests
                 { "buttonGpuAttack", Enums_Engine.AttackType.WATER }, { "buttonTerrainMod", Enums_Engine.AttackType.TERRAIN },
             })
             {
+                Assert.InRange(tool.Controls.Find(button.Key, true)[0].Right, 0, tool.Width);
                 Click(tool, button.Key);
                 Assert.Equal(button.Value, human.lastModeSelected);
             }
@@ -215,12 +234,7 @@ namespace BravoRa.Tests
         [Fact]
         public void J24_WebLauncher_OpensTheStudioPageInTheBrowser()
         {
-            string stubs = Directory.GetCurrentDirectory();
-            while (!File.Exists(Path.Combine(stubs, "stubs", "iexplore")))
-                stubs = Path.GetDirectoryName(stubs);
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            File.Delete("iexplore.log");
-
+            BrowserOnPath();
             Click(new BravoRa_WebLauncherControl(), "buttonTheBravoRaProject");
             Assert.True(WaitFor(() => File.Exists("iexplore.log") && File.ReadAllText("iexplore.log") != ""));
             Assert.Equal("http://www.studio.example/\n", File.ReadAllText("iexplore.log"));
@@ -244,7 +258,8 @@ namespace BravoRa.Tests
             }
             Dictionary<string, byte[]> files = new Dictionary<string, byte[]>
             {
-                { "/Content.contentproj", Encoding.ASCII.GetBytes("<Project><ItemGroup><Compile Include=\"Docs\\ContentReadme.txt\" /></ItemGroup></Project>") },
+                { "/Content.contentproj", Encoding.ASCII.GetBytes("<Project><ItemGroup><Compile Include=\"readme.txt\" /><Compile Include=\"Docs\\ContentReadme.txt\" /></ItemGroup></Project>") },
+                { "/readme.txt", Encoding.ASCII.GetBytes("root") },
                 { "/Docs/ContentReadme.txt", Encoding.ASCII.GetBytes("content") },
                 { "/G2L.zip", zip.ToArray() },
             };
@@ -281,6 +296,7 @@ namespace BravoRa.Tests
                 ContentCompilerControl.DownloadContentFiles();
                 Assert.True(WaitFor(() => File.Exists("Demo/Level1.xml") && !File.Exists("G2L.zip")));
                 Assert.True(WaitFor(() => File.Exists("Docs/ContentReadme.txt") && File.ReadAllText("Docs/ContentReadme.txt") == "content"));
+                Assert.True(WaitFor(() => File.Exists("readme.txt") && File.ReadAllText("readme.txt") == "root"));
                 Assert.Equal("<level />", File.ReadAllText("Demo/Level1.xml"));
                 lock (requested) Assert.Equal(files.Keys.OrderBy(k => k), requested.OrderBy(k => k));
             }
@@ -289,6 +305,7 @@ namespace BravoRa.Tests
                 server.Stop();
                 SynchronizationContext.SetSynchronizationContext(null);
                 File.Delete("Content.contentproj");
+                File.Delete("readme.txt");
                 foreach (string folder in new[] { "Demo", "Docs" })
                     if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }

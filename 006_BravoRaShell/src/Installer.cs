@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace BravoRa.Shell
@@ -25,6 +26,10 @@ namespace BravoRa.Shell
             buttonDownloadDotNet.Text = "Download .NET Framework 2.0";
             buttonDownloadDirectX.Text = "Download DirectX";
             buttonDownloadXNA.Text = "Download XNA Framework 2.0";
+            // Each button opens its download page in the browser, as the web launcher opens its page.
+            buttonDownloadDotNet.Click += (sender, e) => Process.Start("iexplore", "http://www.microsoft.com/net/");
+            buttonDownloadDirectX.Click += (sender, e) => Process.Start("iexplore", "http://www.microsoft.com/directx/");
+            buttonDownloadXNA.Click += (sender, e) => Process.Start("iexplore", "http://msdn.microsoft.com/xna/");
             Controls.AddRange(new Control[] { labelInstall, labelDirections, buttonDownloadDotNet, buttonDownloadDirectX, buttonDownloadXNA });
         }
     }

@@ -107,7 +107,11 @@ namespace BravoRa.Engine.Audio
             {
                 for (int i = 0; i < cues.Count; i++)
                 {
-                    cues[i].Resume();
+                    // A song kept while music was off has never played, so it is started.
+                    if (cues[i].IsPlaying)
+                        cues[i].Resume();
+                    else
+                        cues[i].Play();
                     musicPlaying = true;
                 }
             }

@@ -22,9 +22,16 @@ namespace BravoRa.Engine.GameObjects
         public Draw drawBoundingVolume;
         public Draw drawAIVision;
 
-        public string name;
         public string model;
         public string objectModelName;
+        /// <summary>
+        /// The level node's name, which the loaders keep as objectModelName.
+        /// </summary>
+        public string name
+        {
+            get { return objectModelName; }
+            set { objectModelName = value; }
+        }
         public bool toDraw = true;
         public bool isCollectable;
         public bool isKey;

@@ -18,7 +18,7 @@ namespace BravoRa.Engine.GameObjects
     public class Player : GameObject, IHuman
     {
         /// <summary>
-        /// World units per second at a full Translate step.
+        /// World units per second at a full step of the controls.
         /// </summary>
         public float MOVEMENT_SPEED = 300.0f;
         public float PLAYER_RADIUS = 50.0f;
@@ -143,19 +143,12 @@ namespace BravoRa.Engine.GameObjects
         }
 
         /// <summary>
-        /// Walks along the ground: Y forward (positive) or back, X to the right (positive) or left;
-        /// a step longer than 1 walks at full speed.
+        /// Walks along the ground by a world-space offset per second: X along world X, Y along
+        /// world Z.
         /// </summary>
         public void Translate(Vector2 amount)
         {
-            if (amount.Length() > 1)
-            {
-                amount.Normalize();
-            }
-            Vector3 forward = new Vector3(mass.normalVector.X, 0, mass.normalVector.Z);
-            forward.Normalize();
-            Vector3 right = Vector3.Cross(forward, Vector3.Up);
-            mass.currentPosition += (forward * amount.Y + right * amount.X) * MOVEMENT_SPEED * Statics_Engine.SystemSettings.dt;
+            mass.currentPosition += new Vector3(amount.X, 0, amount.Y) * Statics_Engine.SystemSettings.dt;
         }
 
         /// <summary>

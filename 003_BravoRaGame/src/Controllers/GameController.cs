@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using BravoRa.Engine.Controllers;
+using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Menus;
 using BravoRa.Engine.Menus.GameScreens;
@@ -64,27 +65,39 @@ namespace BravoRa.Game.Controllers
 
         private void WalkForward(ControllerBoolEventArgs args)
         {
-            args.objectLibrary.humans[playerNumber].Translate(new Vector2(0, 1));
+            WalkFacing(args.objectLibrary.humans[playerNumber], new Vector2(0, 1));
         }
 
         private void WalkBackward(ControllerBoolEventArgs args)
         {
-            args.objectLibrary.humans[playerNumber].Translate(new Vector2(0, -1));
+            WalkFacing(args.objectLibrary.humans[playerNumber], new Vector2(0, -1));
         }
 
         private void WalkLeft(ControllerBoolEventArgs args)
         {
-            args.objectLibrary.humans[playerNumber].Translate(new Vector2(-1, 0));
+            WalkFacing(args.objectLibrary.humans[playerNumber], new Vector2(-1, 0));
         }
 
         private void WalkRight(ControllerBoolEventArgs args)
         {
-            args.objectLibrary.humans[playerNumber].Translate(new Vector2(1, 0));
+            WalkFacing(args.objectLibrary.humans[playerNumber], new Vector2(1, 0));
         }
 
         private void Walk(ControllerVec2EventArgs args)
         {
-            args.objectLibrary.humans[playerNumber].Translate(args.value);
+            WalkFacing(args.objectLibrary.humans[playerNumber], args.value);
+        }
+
+        /// <summary>
+        /// A step relative to the player's facing (Y forward, X to the right) at full speed, as the
+        /// world-space offset per second that Translate takes.
+        /// </summary>
+        private static void WalkFacing(Player player, Vector2 step)
+        {
+            Vector3 forward = new Vector3(player.mass.normalVector.X, 0, player.mass.normalVector.Z);
+            forward.Normalize();
+            Vector3 walk = (forward * step.Y + Vector3.Cross(forward, Vector3.Up) * step.X) * player.MOVEMENT_SPEED;
+            player.Translate(new Vector2(walk.X, walk.Z));
         }
 
         /// <summary>

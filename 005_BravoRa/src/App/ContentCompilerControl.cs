@@ -112,7 +112,8 @@ namespace BravoRa.App
                                             continue;
                                         }
 
-                                        if (!Directory.Exists(localPath + directory))
+                                        // A file at the project's root needs no folder
+                                        if (localPath + directory != "" && !Directory.Exists(localPath + directory))
                                         {
                                             DirectoryInfo di = Directory.CreateDirectory(localPath + directory);
                                             Console.WriteLine("The directory was created successfully at {0}.", Directory.GetCreationTime(localPath + directory));
