@@ -5,20 +5,23 @@ namespace Microsoft.Xna.Framework.Audio
 {
     public enum AudioStopOptions { AsAuthored, Immediate }
 
-    public class AudioEngine
+    public class AudioEngine : System.IDisposable
     {
         public AudioEngine(string settingsFile) { }
         public void Update() { }
+        public void Dispose() { }
     }
 
-    public class WaveBank
+    public class WaveBank : System.IDisposable
     {
         public WaveBank(AudioEngine audioEngine, string nonStreamingWaveBankFilename) { }
+        public void Dispose() { }
     }
 
-    public class SoundBank
+    public class SoundBank : System.IDisposable
     {
         public SoundBank(AudioEngine audioEngine, string filename) { }
+        public void Dispose() { }
         public Cue GetCue(string name) => new Cue();
         public void PlayCue(string name) { GetCue(name).Play(); }
     }

@@ -8,6 +8,7 @@ using BravoRa.App;
 using BravoRa.App.ChallengeSet;
 using BravoRa.App.Surveys;
 using BravoRa.Engine;
+using BravoRa.Engine.Compiler;
 using BravoRa.Engine.EventControl;
 using BravoRa.Engine.Globals;
 using BravoRa.Engine.Init;
@@ -83,7 +84,7 @@ namespace BravoRa.Tests
         [Fact]
         public void CompilerPanel_CompilesInTheProgram()
         {
-            Assert.Equal("True|Welcome, builder! The sea cuts you off from the next island: you need a bridge.|You must compile before you can run!|True 11|Compile Successful\n|"
+            Assert.Equal("True|Welcome, builder! The sea cuts you off from the next island: you need a bridge.|You must compile before you can run!|True 11|Compile Successful\n|Compile Successful\n|"
                 + "Do not use a while loop in your code.  Use brute force instead.  Try again.|You need to pass the variable step into the buildBridge method.|"
                 + "Check your while loop - isBubble is first and the bubbleCounter is second.  Ampersands are &&.  Try again.|", RunInProgram("CompileInTheProgram"));
         }
@@ -100,6 +101,8 @@ namespace BravoRa.Tests
                 result += output.Text + "|";
                 CompilerControl.studentCode = CompilerControl.richTextBox_CodeWindow.Text;
                 result += panel.CompileCodeWithOutput().StartsWith("Errors building") + " " + GameEventHandler.CurrentGameConditions.triggerSanity + "|";
+                CompilerControl.studentCode = "public class Test { public static void MyFunction() { int unused = 1; } }";
+                result += panel.CompileCodeWithOutput() + "|";
                 CompilerControl.studentCode = "public class Test { public static void MyFunction() { int step = 1; while (step < 11) { System.Console.WriteLine(\"You built step \" + step + \" of the bridge.\"); step ++; } } }";
                 result += panel.CompileCodeWithOutput() + "|";
                 for (int i = 0; i < 3; i++)
@@ -147,6 +150,69 @@ namespace BravoRa.Tests
             // The program's own console writes still work after a Run.
             ui(() => { Console.WriteLine(); return null; });
             return result;
+        }
+
+        // In the program: the compiler runs the class and method it is asked for, and no other; a program with only
+        // warnings runs; a method that throws gives null, with its error on the console.
+        [Fact]
+        public void CSharpCompiler_RunsTheNamedMethodAndReportsItsFailure()
+        {
+            Assert.Equal("Test test |True True|Plugin plugin", RunInProgram("ExecuteInTheProgram"));
+        }
+
+        static string ExecuteInTheProgram(Func<Func<object>, object> ui)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                string source = "public class First { public void Run() { System.Console.Write(\"first \"); } }\n"
+                    + "public class Test { public static void MyFunction() { int unused = 1; System.Console.Write(\"test \"); } }";
+                string result = CSharpCompiler.Execute(source, "Test", "MyFunction", null).GetType().Name + " " + output + "|";
+
+                Assembly throwing = CSharpCompiler.CompileCode("public class Test { public void MyFunction() { throw new System.Exception(); } }").CompiledAssembly;
+                object callingObject = null;
+                result += (CSharpCompiler.Execute(throwing, "Test", "MyFunction", null) == null) + " " + (CSharpCompiler.Execute(throwing, null, ref callingObject) == null) + "|";
+
+                // A plugin after a helper type that has no parameterless method of its own.
+                output.GetStringBuilder().Clear();
+                Assembly plugin = CSharpCompiler.CompileCode("public class Helper { public int Twice(int x) { return 2 * x; } }\n"
+                    + "public class Plugin { public void Run() { System.Console.Write(\"plugin\"); } }").CompiledAssembly;
+                return result + CSharpCompiler.Execute(plugin, null, ref callingObject).GetType().Name + " " + output;
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        // Save writes the code in the panel; a second save of the same challenge replaces the first.
+        [Fact]
+        public void CompilerPanel_SaveReplacesTheSavedCode()
+        {
+            CompilerControl panel = NewCompilerPanel(0);
+            string root = Path.Combine(Path.GetTempPath(), "AppTests-save");
+            Directory.CreateDirectory(Path.Combine(root, "__Game/Compiler/Logs"));
+            Directory.CreateDirectory(Path.Combine(root, "a/b/c"));
+            string saved = Path.Combine(root, "__Game/Compiler/Logs/problem0.txt");
+            File.Delete(saved);
+            MethodInfo save = typeof(CompilerControl).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            try
+            {
+                Directory.SetCurrentDirectory(Path.Combine(root, "a/b/c"));
+                foreach (string code in new[] { "first program", "second program" })
+                {
+                    CompilerControl.richTextBox_CodeWindow.Text = code;
+                    save.Invoke(panel, new object[] { null, EventArgs.Empty });
+                }
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            }
+            Assert.Equal("second program", File.ReadAllLines(saved).Last());
+            Assert.Equal(2, File.ReadAllLines(saved).Length);
         }
 
         static void Wait(Func<Func<object>, object> ui, Func<bool> done)

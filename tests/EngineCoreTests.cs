@@ -8,6 +8,7 @@ using BravoRa.Engine.EventControl;
 using BravoRa.Engine.EventControl.EventTypes;
 using BravoRa.Engine.GameObjects;
 using BravoRa.Engine.Globals;
+using BravoRa.Engine.Menus;
 using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Utilities;
 using BravoRa.Game;
@@ -80,6 +81,7 @@ namespace BravoRa.Tests
             {
                 BravoRaGame game = StartGame(form);
                 Assert.Equal(EngineState.CREDIT_SCREEN, Statics_Engine.SystemSettings.gameState);
+                Assert.Equal(100, BravoRaEngine.objectLibrary.humans[0].health); // the keyboard player starts at full health
                 game.RunOneFrame();
                 game.RunOneFrame();
                 Assert.Equal(1, pretests);
@@ -247,6 +249,29 @@ namespace BravoRa.Tests
             GameEventHandler.CurrentGameConditions._triggerCoins = 5;
             Assert.True(GameEventHandler.isEventTriggered(sanity));
             Assert.True(GameEventHandler.isEventTriggered(node));
+        }
+
+        // Up and Down skip hidden elements at either end of a menu and stay on the nearest one shown;
+        // a random image display without images picks an index each time it is asked.
+        [Fact]
+        public void MenuSelection_SkipsHiddenEndsAndRandomImagesPickWithoutImages()
+        {
+            Statics_Engine.SystemSettings.content = new Microsoft.Xna.Framework.Content.ContentManager(null);
+            GameMenu menu = new GameMenu("Options", 0, 0);
+            menu.AddMenuButton(false, "hidden top");
+            menu.AddMenuButton("first");
+            menu.AddMenuButton("last");
+            menu.AddMenuButton(false, "hidden bottom");
+            menu.NextMenuElement();
+            menu.PreviousMenuElement();
+            Assert.Equal("first", menu.GetActiveMenuElement().GetTitle());
+            menu.NextMenuElement();
+            menu.NextMenuElement();
+            Assert.Equal("last", menu.GetActiveMenuElement().GetTitle());
+
+            GameMenuRandomImageDisplay images = new GameMenuRandomImageDisplay("pictures");
+            Assert.True(System.Threading.Tasks.Task.Run(() => { images.RandomIndex(); images.RandomIndex(); }).Wait(5000));
+            Assert.Null(images.GetCurrentTexture());
         }
 
         // AI events fire in the order of their trigger_ID, each once.

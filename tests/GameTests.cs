@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -106,6 +107,17 @@ namespace BravoRa.Tests
             Assert.Equal(2, GameEventHandler.GameEvents.Count);
             Assert.Equal("dialogueBox", BravoRaEngine.HUD.imageDisplays[0].name);
             Assert.Equal(new[] { "speakerText", "dialogueText" }, BravoRaEngine.HUD.textDisplays.Select(t => t.name));
+
+            // An object keeps a scale below one; a class in a namespace of a loaded assembly is created by its name.
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<GameObject name=\"pebble\" model=\"Content/_models/coin\" texture=\"a\" bumpTexture=\"b\" maxScale=\"0.5\" mass=\"1\" isCollectable=\"false\" isKey=\"false\" />");
+            GameObject pebble = new GameObject(new Load(doc.DocumentElement, new Vector4(100, 0, 100, 0)));
+            Assert.True(pebble.Load(lib));
+            Assert.Equal(new Vector3(0.5f), pebble.mass.scale);
+            CompilerParameters objects = new CompilerParameters(new[] { typeof(GameObject).Assembly.Location }, "Pebbles.dll");
+            new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(objects, "namespace Pebbles { public class Pebble : BravoRa.Engine.GameObjects.GameObject { } }");
+            XML.LoadAssembly("Pebbles.dll");
+            Assert.Equal("Pebble", XML.CreateGameObject("Pebble").GetType().Name);
         }
 
         // J8: arrows are named by number in the level; a FogOfWar event shows the ones it names.
@@ -315,6 +327,10 @@ namespace BravoRa.Tests
                 Statics_Engine.SystemSettings.music = true;
                 AudioSystem.Update();
                 Assert.False(song.IsPaused);
+
+                // A new audio engine, as at the next start, stops the old song.
+                AudioSystem.Initialize();
+                Assert.False(song.IsPlaying);
             }
             finally
             {

@@ -176,6 +176,9 @@ namespace BravoRa.Tests
             Assert.Equal("GET / HTTP/1.1", request);
             Assert.StartsWith("Default HTML page on 127.0.0.1:\r\nHTTP/1.0 200 OK", page);
             Assert.EndsWith("<html>" + new string('x', 600) + "</html>", page);
+
+            // No server listening on the port: the caller gets the failure text.
+            Assert.Equal("Connection failed", Socket_Simple.SocketSendReceive("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port));
         }
 
         [Fact]

@@ -25,9 +25,10 @@ namespace BravoRa.App
     {
         public delegate void Output_EventHandler(string message);
         /// <summary>
-        /// This counts failed compiles for the attempt log and is never reset here.
+        /// This counts failed compiles of the problem unsuccessfulProblem for the attempt log.
         /// </summary>
         int unsuccessfulCompiles = 0;            //The number of unsuccessful compiles
+        int unsuccessfulProblem = 0;
         private CompilerResults compilerResults; //The results of our compile (Warnings and errors)
         private bool docked = true;
             
@@ -119,7 +120,7 @@ namespace BravoRa.App
             // from the text box.
             compilerResults = CSharpCompiler.CompileCode(studentCode);
 
-            if (compilerResults.Errors.Count > 0)
+            if (compilerResults.Errors.HasErrors)
             {
                 StringBuilder buffer = new StringBuilder();
                 buffer.AppendFormat("Errors building {0} into {1}\n\n", studentCode, compilerResults.PathToAssembly);
@@ -129,6 +130,9 @@ namespace BravoRa.App
                     buffer.Append(compileError.ToString());
                     buffer.Append("\n");
                 }
+                if (unsuccessfulProblem != Statics_Game.GameSettings.currentChallengeNumber)
+                    unsuccessfulCompiles = 0;
+                unsuccessfulProblem = Statics_Game.GameSettings.currentChallengeNumber;
                 unsuccessfulCompiles++;
 
                 // Set on every failed compile.
@@ -142,8 +146,8 @@ namespace BravoRa.App
             }
 
             // This branch and the one above are exclusive, so exactly one message is written per
-            // compile.
-            if (compilerResults.Errors.Count == 0)
+            // compile; warnings alone still compile.
+            if (!compilerResults.Errors.HasErrors)
             {
                 outputTextBox.Text = "Compile Successful\n";
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Success Message] There were no errors in the code [End Success Message] ");
@@ -168,7 +172,7 @@ namespace BravoRa.App
             }
             else
             {
-                if (compilerResults.Errors.Count == 0)
+                if (!compilerResults.Errors.HasErrors)
                 {
                    // -- This entire block of code 
                    //    below is to capture output from C# compiler
@@ -271,9 +275,9 @@ namespace BravoRa.App
             String fileName = "problem"+Statics_Game.GameSettings.currentChallengeNumber +".txt";
             String filePath = "../../../__Game/Compiler/Logs/" + fileName;
             StreamWriter streamW = null;
-            // CreateNew throws if the file already exists, so each challenge number can be saved
-            // only once. The path is relative to the working directory.
-            FileStream fileS = File.Open(filePath, FileMode.CreateNew, FileAccess.Write);
+            // A later save of the same challenge replaces the earlier one. The path is relative to
+            // the working directory.
+            FileStream fileS = File.Open(filePath, FileMode.Create, FileAccess.Write);
 
             streamW = new StreamWriter(fileS);
             // The first line is the timestamp, and the code follows it.

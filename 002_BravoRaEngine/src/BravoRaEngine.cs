@@ -84,9 +84,8 @@ namespace BravoRa.Engine
 
 
 
-            // Every adapter overwrites the same gameState, so only the last adapter in the list
-            // decides between NOT_SUPPORTED and CREDIT_SCREEN; an earlier capable adapter does not
-            // win.
+            // The first adapter with Shader Model 3.0 picks CREDIT_SCREEN and ends the search, so
+            // NOT_SUPPORTED stays only when no adapter has it.
             for (int i = 0; i < GraphicsAdapter.Adapters.Count; ++i)
             {
                 // Check if this adapter supports 3.0 Profiles
@@ -98,7 +97,10 @@ namespace BravoRa.Engine
                     Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.NOT_SUPPORTED;
                 }
                 else
+                {
                     Statics_Engine.SystemSettings.gameState = Enums_Engine.EngineState.CREDIT_SCREEN;
+                    break;
+                }
             }
 
 

@@ -37,6 +37,18 @@ namespace BravoRa.Engine.Audio
         /// </summary>
         public static void Initialize()
         {
+            // A reinitialise stops the songs of the previous engine and releases it with its banks.
+            if (audioEngine != null)
+            {
+                for (int i = 0; i < cues.Count; i++)
+                {
+                    cues[i].Stop(AudioStopOptions.Immediate);
+                }
+                soundBank.Dispose();
+                music.Dispose();
+                effects.Dispose();
+                audioEngine.Dispose();
+            }
             audioEngine = new AudioEngine("Content/_audio/Elemental.xgs");
             soundBank = new SoundBank(audioEngine, "Content/_audio/Sound Bank.xsb");
             music = new WaveBank(audioEngine, "Content/_audio/Music.xwb");

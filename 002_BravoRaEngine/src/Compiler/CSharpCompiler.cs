@@ -27,9 +27,8 @@ namespace BravoRa.Engine.Compiler
             // is checked next.
             CompilerResults results = CompileCode(source);
 
-            // Errors also holds warnings, flagged by IsWarning, so with WarningLevel 3 any warning
-            // throws here as well.
-            if (results.Errors.Count > 0)
+            // Errors also holds warnings, flagged by IsWarning; only real errors reject the assembly.
+            if (results.Errors.HasErrors)
             {
                 throw new Exception("Not a valid assembly");
             }            
@@ -39,8 +38,8 @@ namespace BravoRa.Engine.Compiler
 
         /// <summary>
         /// Execute
-        /// This overload creates an instance of the first type in the assembly that has a public method without parameters,
-        /// invokes that method and returns the instance.
+        /// This overload creates an instance of the first type in the assembly that declares a public method without parameters,
+        /// invokes that method and returns the instance, or null when that method throws.
         /// </summary>
         /// <param name="a"></param>
         /// <param name="parameters"></param>
@@ -59,10 +58,9 @@ namespace BravoRa.Engine.Compiler
                 myType = type;
                 try
                 {
-                    // GetMethods also returns inherited public members such as ToString and
-                    // GetHashCode, and its order is not fixed. The method that runs is any
-                    // parameterless one the first creatable type exposes.
-                    MethodInfo[] mi = myType.GetMethods();
+                    // Only the type's own public methods: inherited ones such as ToString and
+                    // GetHashCode are never run in place of the plugin's method.
+                    MethodInfo[] mi = myType.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
                     foreach (MethodInfo method in mi)
                     {
                         var methodInfo = method;
@@ -84,6 +82,9 @@ namespace BravoRa.Engine.Compiler
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
+                    // The instance exists, so its method threw: the run failed.
+                    if (result != null)
+                        return null;
                 }
             }
             // Null when no type in the assembly could be created.
@@ -92,7 +93,8 @@ namespace BravoRa.Engine.Compiler
 
         /// <summary>
         /// Execute
-        /// Executes the assembly through the overload above, then returns the object.
+        /// Creates an instance of the class named className and invokes its method functionName, then returns the
+        /// object; null, with the error written to the console, when the class or method is missing or the method throws.
         /// </summary>
         /// <param name="assembly"></param>
         /// <param name="className"></param>
@@ -102,7 +104,18 @@ namespace BravoRa.Engine.Compiler
         public static object Execute(Assembly assembly, string className, string functionName, object[] parameters)
         {
             object callingObject = null;
-            return Execute(assembly, parameters, ref callingObject);
+            try
+            {
+                Type type = assembly.GetType(className);
+                callingObject = Activator.CreateInstance(type);
+                type.GetMethod(functionName).Invoke(callingObject, parameters);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                return null;
+            }
+            return callingObject;
         }
 
         /// <summary>

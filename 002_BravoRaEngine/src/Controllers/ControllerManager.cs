@@ -51,7 +51,7 @@ namespace BravoRa.Engine.Controllers
                 Stream.Renderer.ResetViewports(Statics_Engine.SystemSettings.TOTAL_PLAYERS);
                 // Needs at least one human in the library; the first human's health and manna are
                 // reset.
-                objectLibrary.humans[0].health = 0;
+                objectLibrary.humans[0].health = 100;
                 objectLibrary.humans[0].manna = 100;
                 
             }
@@ -79,9 +79,11 @@ namespace BravoRa.Engine.Controllers
                     if (GamePad.GetState(BravoRaEngine.gameControllers[i].playerIndex).IsConnected == false)
                     {
                         // Game and menu lists are kept index aligned; the post-decrement rechecks
-                        // the slot that shifted down.
+                        // the slot that shifted down. The player leaves with its pad.
                         BravoRaEngine.gameControllers.RemoveAt(i);
                         BravoRaEngine.menuControllers.RemoveAt(i--);
+                        Statics_Engine.SystemSettings.TOTAL_PLAYERS--;
+                        Stream.Renderer.ResetViewports(Statics_Engine.SystemSettings.TOTAL_PLAYERS);
                     }
                     else
                     {

@@ -13,6 +13,7 @@ namespace BravoRa.Engine.Init
 	{
         public XmlNode node;
         public Vector4 startPosition;
+        static Random rand = new Random();
 		
 		public Load( XmlNode objectNode, Vector4 startingLocation)
 		{
@@ -45,17 +46,15 @@ namespace BravoRa.Engine.Init
             gameObject.mass.SetPosition(objectStartPosition, objectStartPosition2);
             if (randomRotation)
             {
-                // A new Random on every call; calls close together may be seeded alike and get the
-                // same angle.
-                Random rand = new Random();
+                // One Random for all objects, so objects loaded together get different angles.
                 gameObject.mass.Rotate(0, (float)(2 * Math.PI * rand.NextDouble()));
             }
             else
             {
                 gameObject.mass.Rotate(0, 0);
             }
-            // maxScale is truncated to an integer, for example 2.7 becomes a uniform scale of 2.
-            gameObject.mass.scale = new Vector3((int)float.Parse(node.Attributes["maxScale"].Value));
+            // maxScale is the uniform scale, fractions included.
+            gameObject.mass.scale = new Vector3(float.Parse(node.Attributes["maxScale"].Value));
             gameObject.mass.mass = float.Parse(node.Attributes["mass"].Value);
             gameObject.mass.isMoving = false;
             gameObject.isCollectable = bool.Parse(node.Attributes["isCollectable"].Value);

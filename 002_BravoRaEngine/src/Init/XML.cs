@@ -102,11 +102,10 @@ namespace BravoRa.Engine.Init
             GameObject temp = new GameObject();
             for (int i = 0; i < types.Count; i++)
             {
-                // Names are matched without namespace, but CreateInstance needs a full name, so a
-                // type in a namespace yields null and the cast returns null.
+                // Names are matched without namespace; CreateInstance needs the full name.
                 if (types[i].Name == objectName)
                 {
-                    temp = (GameObject)assembly.CreateInstance(objectName);
+                    temp = (GameObject)assembly.CreateInstance(types[i].FullName);
                 }
             }
             return temp;

@@ -143,10 +143,8 @@ namespace BravoRa.Engine.Menus
             if(selectedElementIndex < 0)
                 selectedElementIndex = 0;
 
-            if (GetActiveMenuElement().isVisible() == false)
-                this.PreviousMenuElement();
             // At index 0 there is nothing above, so the search turns around and goes downward.
-            if (GetActiveMenuElement().GetElementType() == Enums_Engine.MenuElementType.LABEL) {
+            if (GetActiveMenuElement().isVisible() == false || GetActiveMenuElement().GetElementType() == Enums_Engine.MenuElementType.LABEL) {
                 if (selectedElementIndex == 0)
                     this.NextMenuElement();
                 else
@@ -164,10 +162,7 @@ namespace BravoRa.Engine.Menus
             if (selectedElementIndex >= menuElements.Count)
                 selectedElementIndex = menuElements.Count-1;
 
-            if (GetActiveMenuElement().isVisible() == false)
-                this.NextMenuElement();
-            
-            if (GetActiveMenuElement().GetElementType() == Enums_Engine.MenuElementType.LABEL) {
+            if (GetActiveMenuElement().isVisible() == false || GetActiveMenuElement().GetElementType() == Enums_Engine.MenuElementType.LABEL) {
                 // At the last element there is nothing below, so the search turns back upward.
                 if (selectedElementIndex == menuElements.Count-1)
                     this.PreviousMenuElement();

@@ -146,7 +146,7 @@ namespace BravoRa.Engine.Menus
         public void RandomIndex() {
             // Once every index has been used, the history is cleared so the loop below has an
             // unused index to land on.
-            if (used.Count == images.Count) {
+            if (used.Count >= images.Count) {
                 used.Clear();
             }
 

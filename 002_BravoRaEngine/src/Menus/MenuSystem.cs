@@ -72,7 +72,8 @@ namespace BravoRa.Engine.Menus
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
 
             //anti burn
-            if (Statics_Engine.SystemSettings.screenSaverTimer.ElapsedMilliseconds > Statics_Engine.SystemSettings.ANTI_BURN_TIMER)
+            bool antiBurn = Statics_Engine.SystemSettings.screenSaverTimer.ElapsedMilliseconds > Statics_Engine.SystemSettings.ANTI_BURN_TIMER;
+            if (antiBurn)
             {
                 screenSaver.AntiBurnScreenSaverBegin(spriteBatch);
             }
@@ -84,9 +85,8 @@ namespace BravoRa.Engine.Menus
                     break;
                 }
             }
-            // The timer is read again here; if it crossed the threshold during drawing, End would
-            // run without a matching Begin.
-            if (Statics_Engine.SystemSettings.screenSaverTimer.ElapsedMilliseconds > Statics_Engine.SystemSettings.ANTI_BURN_TIMER)
+            // End only when Begin ran above, even if the timer crossed the threshold while drawing.
+            if (antiBurn)
             {
                 screenSaver.AntiBurnScreenSaverEnd(spriteBatch);
             }

@@ -29,7 +29,16 @@ namespace BravoRa.Engine.Networking
                 Socket tempSocket =
                     new Socket(ipe.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
-                tempSocket.Connect(ipe);
+                try
+                {
+                    tempSocket.Connect(ipe);
+                }
+                catch (SocketException)
+                {
+                    // This address refuses or can't be reached: the next one is tried.
+                    tempSocket.Close();
+                    continue;
+                }
 
                 if (tempSocket.Connected)
                 {

@@ -18,7 +18,7 @@ namespace BravoRa.Engine.Utilities
         /// </summary>
         public void AntiBurnScreenSaverBegin(SpriteBatch spriteBatch)
         {
-            ShaderParameters.DrawFX.screenSaverTime.SetValue(Statics_Engine.SystemSettings.elementalGameTime.TotalRealTime.Seconds);
+            ShaderParameters.DrawFX.screenSaverTime.SetValue((float)Statics_Engine.SystemSettings.elementalGameTime.TotalRealTime.TotalSeconds);
             ShaderParameters.DrawFX.effect.CurrentTechnique = ShaderParameters.DrawFX.effect.Techniques["AntiBurn"];
             ShaderParameters.DrawFX.effect.Begin();
             ShaderParameters.DrawFX.effect.CurrentTechnique.Passes[0].Begin();

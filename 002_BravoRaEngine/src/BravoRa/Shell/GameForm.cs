@@ -137,28 +137,31 @@ namespace BravoRa.Shell {
             installer.Controls.Add(installer.labelDirections);
             installer.Hide();
             // A missing key returns null rather than throwing, and null is treated as "not
-            // installed".
+            // installed"; a key that opened is closed again.
             RegistryKey dotNetRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v2.0.50727");
             if (dotNetRegKey == null) {
                 installer.Controls.Add(installer.buttonDownloadDotNet);
                 installer.Show();
                 this.Controls.Clear();
                 this.Controls.Add(installer);
-            }
+            } else
+                dotNetRegKey.Close();
             dotNetRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\DirectX");
             if (dotNetRegKey == null) {
                 installer.Controls.Add(installer.buttonDownloadDirectX);
                 installer.Show();
                 this.Controls.Clear();
                 this.Controls.Add(installer);
-            }
+            } else
+                dotNetRegKey.Close();
             dotNetRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\XNA\\Framework\\v2.0");
             if (dotNetRegKey == null) {
                 installer.Controls.Add(installer.buttonDownloadXNA);
                 installer.Show();
                 this.Controls.Clear();
                 this.Controls.Add(installer);
-            }
+            } else
+                dotNetRegKey.Close();
         }
 
         private void rotateText(object sender, EventArgs e) {
