@@ -143,6 +143,7 @@ namespace Microsoft.Xna.Framework.Graphics
     public class VertexStream
     {
         public void SetSource(VertexBuffer vb, int offsetInBytes, int vertexStride) { }
+        public void SetFrequency(int frequency) { }
         public void SetFrequencyOfIndexData(int frequency) { }
         public void SetFrequencyOfInstanceData(int frequency) { }
     }

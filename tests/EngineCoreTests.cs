@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,6 +13,7 @@ using BravoRa.Engine.ObjectLib;
 using BravoRa.Engine.Utilities;
 using BravoRa.Game;
 using BravoRa.Game.Globals;
+using BravoRa.Stream;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -32,6 +34,7 @@ namespace BravoRa.Tests
             GraphicsAdapter.StandInMaxPixelShaderProfile = profile;
             Keyboard.Reset();
             Statics_Engine.SystemSettings.TOTAL_PLAYERS = 0;
+            Statics_Stream.RenderSettings.cameraList = new List<Camera>(); // a camera per player, as at start
             Statics_Engine.levelIndex = 0;
             Statics_Engine.SystemSettings.enableCompilerConsole = false;
             BravoRaEngine.launchPreTest = BravoRaEngine.launchPostTest = false;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Reflection;
 using BravoRa.Stream;
+using BravoRa.Stream.PhysicsGpu;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -7,7 +9,8 @@ using Xunit;
 
 namespace BravoRa.Tests
 {
-    // Renderer (004) through the device stand-in (J15): a frame of Renderer.Draw, the terrain normal pass.
+    // Renderer (004) through the device stand-in (J15): a frame of Renderer.Draw, the camera, AI vision,
+    // a GPU physics variable, the terrain normal pass.
     public class RenderTests
     {
         // The device and shaders as BravoRaEngine sets them up, with a back buffer of the given size.
@@ -73,6 +76,72 @@ namespace BravoRa.Tests
             Assert.Equal("DrawQuad", ShaderParameters.DrawFX.effect.CurrentTechnique.Name);
             Assert.Equal(Matrix.CreateScale(640, 480, 1) * Matrix.CreateTranslation(-320, -240, 0), ShaderParameters.DrawFX.World.GetValueMatrix());
             Assert.Equal(new List<int> { 0 }, hudCalls);
+
+            // Two players split the window: each camera keeps its half and draws its own view and HUD.
+            renderer.AutoDetectWindowAndDefaultViewport();
+            Renderer.ResetViewports(2);
+            List<int> views = new List<int>();
+            renderer.drawObjectLibrary = camera => { views.Add(camera); return new List<Draw>(); };
+            renderer.drawSprites = player => { views.Add(player); return new List<Draw>(); };
+            hudCalls.Clear();
+            renderer.Draw(2);
+            Assert.Equal(new List<int> { 0, 1, 0, 1 }, views);
+            Assert.Equal(new List<int> { 0, 1 }, hudCalls);
+            Viewport second = Statics_Stream.RenderSettings.cameraList[1].viewport;
+            Assert.Equal(new[] { 0, 240, 640, 240 }, new[] { second.X, second.Y, second.Width, second.Height });
+            Assert.Equal(240, Statics_Stream.RenderSettings.cameraList[0].viewport.Height);
+        }
+
+        [Fact]
+        public void FirstPersonViewPullsTheCameraIntoThePlayer()
+        {
+            Camera camera = new Camera();
+            Camera.SetCameraLocation(new Vector3(0, 0, 500));
+            Vector3 player = new Vector3(10, 20, 30);
+            for (int i = 0; i < 300; i++)
+                camera.GetViewMatrix(player, Vector3.Forward, Vector3.Up, true);
+            Assert.Equal(Vector3.Zero, Camera.offset);
+            Assert.Equal(player, camera.cameraPosition);
+        }
+
+        // A bot at (100, 50, 200) looking down -Z: the scan texel holds where a player 100 ahead
+        // appeared in the 256-pixel scene view (the device fills it; the stand-in draws nothing).
+        [Fact]
+        public void AIVisionTurnsAFoundTexelBackIntoTheWorldPosition()
+        {
+            NewDevice(640, 480);
+            AIVision vision = new AIVision();
+            vision.DrawObjLibAIVision = position => { };
+            Vector3 bot = new Vector3(100, 50, 200), seen = new Vector3(110, 60, 100);
+            Matrix m = Matrix.CreateLookAt(bot, bot + Vector3.Forward, Vector3.Up) * Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, 1, 0.3f, 10000f);
+            Vector3 clip = Vector3.Transform(seen, m) / (seen.X * m.M14 + seen.Y * m.M24 + seen.Z * m.M34 + m.M44);
+            Vector4[] texels = new Vector4[25];
+            texels[7] = new Vector4((clip.X + 1) * 128, (1 - clip.Y) * 128, clip.Z, 1);
+            ((RenderTarget2D)typeof(AIVision).GetField("renderTarget2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vision)).GetTexture().SetData(texels);
+
+            List<Vector3> found = vision.GetVisiblePlayers(bot, Vector3.Forward, Vector3.Up);
+
+            Assert.Single(found);
+            Assert.InRange(Vector3.Distance(seen, found[0]), 0, 0.5f);
+        }
+
+        // A spatial map (1024 a side) holding more entries than a 256-side target: each lands on its
+        // own texel and reads back.
+        [Fact]
+        public void SpatialGpuVariableReadsBackEachEntryItUploaded()
+        {
+            NewDevice(640, 480);
+            GpuVariable map = new GpuVariable("SpatialMain", ShaderParameters.UpdateFX.LocationMap, Enums_Stream.GpuProcessorMode.Spatial, true, 0, 100);
+            int count = 256 * 256 + 300;
+            for (int i = 0; i < count; i++)
+                map.AddProperty(i % 100);
+            map.SetSubTexData(0, count);
+            map.properties[299] = map.properties[count - 1] = Vector4.Zero;
+
+            map.UnScale();
+
+            Assert.InRange(map.properties[299].X, 98.99f, 99.01f);
+            Assert.InRange(map.properties[count - 1].X, 34.99f, 35.01f); // entry 65835
         }
 
         [Fact]

@@ -182,9 +182,9 @@ namespace BravoRa.Stream
                 if (aiVisionCoords_Packed[i].W != 0)
                 {
 
-                    // Unprojects with the saved scene matrices, because view and projection now
-                    // hold the scan camera.
-                    Vector3 trueVec = graphicsDevice.Viewport.Unproject(new Vector3(aiVisionCoords_Packed[i].X, aiVisionCoords_Packed[i].Y, aiVisionCoords_Packed[i].Z), 
+                    // Unprojects with the saved scene matrices and the scene viewport, because
+                    // view, projection and the device viewport now hold the scan's.
+                    Vector3 trueVec = AI_Vision_Viewport.Unproject(new Vector3(aiVisionCoords_Packed[i].X, aiVisionCoords_Packed[i].Y, aiVisionCoords_Packed[i].Z), 
                                                                         projection2, view2, Matrix.Identity);
                     foundPlayers.Add(trueVec);
                 }

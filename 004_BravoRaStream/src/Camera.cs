@@ -34,17 +34,19 @@ namespace BravoRa.Stream
 
         /// <summary>
         /// Moves the offset 1/100 of the third-person offset per call, so a full change takes about
-        /// 100 calls. Steps can overshoot the target length by up to one step.
+        /// 100 calls. Pulling back can overshoot the target length by up to one step.
         /// </summary>
         private void GetOffset(bool fpvEnabled)
         {
             if (fpvEnabled)
             {
-                // The first-person offset is zero, so this steps toward the origin until the
-                // length stops exceeding zero.
+                // Steps straight toward the first-person offset, whatever direction the offset
+                // was set in, and stops on it.
                 if (offset.Length() > firstPersonOffset.Length())
                 {
-                    offset -= thirdPersonOffset / 100.0f;
+                    Vector3 toFirstPerson = firstPersonOffset - offset;
+                    float step = thirdPersonOffset.Length() / 100.0f;
+                    offset = toFirstPerson.Length() > step ? offset + toFirstPerson * (step / toFirstPerson.Length()) : firstPersonOffset;
                 }
             }
             else

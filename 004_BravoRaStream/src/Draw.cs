@@ -163,13 +163,19 @@ namespace BravoRa.Stream
                     DrawAnimation();
                     break;
             }
+            // An instanced draw leaves stream 0 repeating and stream 1 bound; both are put back so
+            // the next ordinary draw reads one vertex stream once.
+            gd.Vertices[0].SetFrequency(1);
+            gd.Vertices[1].SetSource(null, 0, 0);
 
         }
       
         private void DrawTerrain()
         {
             // The buffer is rebuilt from instanceDataFBTD on every call, so edits to that array
-            // show up on the next frame. The array must be non-null.
+            // show up on the next frame; the one it replaces is released. The array must be non-null.
+            if (vertexBuffer != null)
+                vertexBuffer.Dispose();
             vertexBuffer = new VertexBuffer(gd, typeof(VertexFogBinormalTangentDepth), instanceDataFBTD.Length, BufferUsage.WriteOnly);
             vertexBuffer.SetData(instanceDataFBTD);
 
@@ -321,10 +327,12 @@ namespace BravoRa.Stream
                         primCount = mesh.IndexBuffer.SizeInBytes / sizeof(short);
                     else
                         primCount = mesh.IndexBuffer.SizeInBytes / sizeof(int);
-                    // A strip of n indices yields n - 2 triangles, and n here is every index in
-                    // the mesh's buffer, not this part's own PrimitiveCount. For example, a 16-bit
-                    // buffer of 200 bytes holds 100 indices, which gives 98 triangles.
-                    primCount -= 2;
+                    // A strip of n indices yields n - 2 triangles, and n here is this part's own
+                    // indices: from its StartIndex to the next part's, or to the end of the buffer.
+                    // For example, one part over a 16-bit buffer of 200 bytes holds 100 indices,
+                    // which gives 98 triangles.
+                    int next = mesh.MeshParts.IndexOf(meshPart) + 1;
+                    primCount = (next < mesh.MeshParts.Count ? mesh.MeshParts[next].StartIndex : primCount) - meshPart.StartIndex - 2;
                     meshPart.Effect.Begin();
                     foreach (EffectPass pass in meshPart.Effect.CurrentTechnique.Passes)
                     {
@@ -375,8 +383,9 @@ namespace BravoRa.Stream
                     primCount = mesh.IndexBuffer.SizeInBytes / sizeof(short);
                 else
                     primCount = mesh.IndexBuffer.SizeInBytes / sizeof(int);
-                // As in TriStrips, the triangle count covers the whole index buffer. A 32-bit
-                // buffer of 400 bytes holds 100 indices and draws 98 strip triangles.
+                // As in TriStrips, each part's triangle count covers its own indices, up to the
+                // next part's StartIndex or the end of the buffer. One part over a 32-bit buffer
+                // of 400 bytes holds 100 indices and draws 98 strip triangles.
                 primCount -= 2;
                 // The stride comes from stream 0 of the declaration the caller set, and the offset
                 // is 0 rather than the part's StreamOffset. The mesh vertices must therefore match
@@ -384,6 +393,8 @@ namespace BravoRa.Stream
                 gd.Vertices[0].SetSource(mesh.VertexBuffer, 0, gd.VertexDeclaration.GetVertexStrideSize(0));
                 foreach (ModelMeshPart meshPart in mesh.MeshParts)
                 {
+                    int next = mesh.MeshParts.IndexOf(meshPart) + 1;
+                    int partPrimCount = (next < mesh.MeshParts.Count ? mesh.MeshParts[next].StartIndex - 2 : primCount) - meshPart.StartIndex;
                     meshPart.Effect.CurrentTechnique = meshPart.Effect.Techniques[technique];
                     meshPart.Effect.Begin();
                     for (int i = 0; i < meshPart.Effect.CurrentTechnique.Passes.Count; i++)
@@ -394,7 +405,7 @@ namespace BravoRa.Stream
                         // states. Setting it here lets the global fill mode win over any fill mode
                         // the effect sets.
                         gd.RenderState.FillMode = Statics_Stream.RenderSettings.fillMode;
-                        gd.DrawIndexedPrimitives(PrimitiveType.TriangleStrip, meshPart.BaseVertex, 0, meshPart.NumVertices, meshPart.StartIndex, primCount);
+                        gd.DrawIndexedPrimitives(PrimitiveType.TriangleStrip, meshPart.BaseVertex, 0, meshPart.NumVertices, meshPart.StartIndex, partPrimCount);
                         pass.End();
                     }
                     meshPart.Effect.End();

@@ -1283,8 +1283,8 @@ FragmentOutput FS_Toon(FragmentInput IN, FragmentOutput OUT)
 		OUT.color = float4(0.8,0.1,0.1,1.0);
 		
 
-    //get our colour
-    OUT.color = tex2D(modelTextureSampler1, IN.texCoord);
+    //get our colour, tinted by the band
+    OUT.color *= tex2D(modelTextureSampler1, IN.texCoord);
 
     //return final pixel colour
 	return OUT;
@@ -1406,6 +1406,7 @@ FragmentOutput InstancedParticleFragmentMain(FragmentInput FS_IN)
 {
     FragmentOutput FS_OUT = (FragmentOutput)0;
     //FS_AlphaClip(FS_IN);
+    FS_DistanceAlphaClip(FS_IN);
 	FS_OUT = FS_InstancedParticle(FS_IN, FS_OUT);	
 	FS_OUT = FS_ParticleBumpMapping(FS_IN, FS_OUT);
 	FS_OUT = FS_BasicLighting(FS_IN, FS_OUT);
@@ -1795,7 +1796,7 @@ technique TerrainNoBumpsShaderMain
 	pass Pass0
 	{
 		VertexShader  = compile vs_3_0 TerrainVertexMain();
-		PixelShader =  compile ps_3_0 TerrainFragmentMain();
+		PixelShader =  compile ps_3_0 TerrainNoBumpsFragmentMain();
 		
 		// Alpha blending
         AlphaBlendEnable = true; SrcBlend = SrcAlpha; DestBlend = InvSrcAlpha;
@@ -2382,7 +2383,7 @@ float4 ObjObjCollision(float mass2, float3 mass2Velocity, float4 mass2CurrentPos
 		// HACK - This condition needs to be put back in when we start using more than one spatmap
 		//if (distance(normalVectorOfImpact, zeroVector) != 0.0f)
 		//{
-			normalize(normalVectorOfImpact);
+			normalVectorOfImpact = normalize(normalVectorOfImpact);
 		//}
 
 		// Calculate Mass1's normal velocity component

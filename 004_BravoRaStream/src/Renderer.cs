@@ -104,14 +104,10 @@ namespace BravoRa.Stream
             List<Draw> objectLibrary = new List<Draw>();
             for (int i = 0; i < Statics_Stream.RenderSettings.cameraList.Count; i++)
             {
-                // Every camera is stretched to the full window size before drawing.
-                Statics_Stream.RenderSettings.cameraList[i].viewport.Width = Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH;
-                Statics_Stream.RenderSettings.cameraList[i].viewport.Height = Statics_Stream.RenderSettings.GAME_WINDOW_HEIGHT;
-
+                // Each camera draws into its own part of the target, as ResetViewports laid it out.
                 graphicsDevice.Viewport = Statics_Stream.RenderSettings.cameraList[i].viewport;
                 graphicsDevice.Clear(new Color(15,25,20));
-                // Always asks for camera 0, whatever camera index the loop is on.
-                objectLibrary = drawObjectLibrary.Invoke(0);
+                objectLibrary = drawObjectLibrary.Invoke(i);
 
                 foreach (Draw draw in objectLibrary)
                 {
@@ -132,8 +128,7 @@ namespace BravoRa.Stream
             {
                 Statics_Stream.RenderSettings.graphics.GraphicsDevice.Viewport = Statics_Stream.RenderSettings.cameraList[i].viewport;
 
-                // Always asks for player 0, whatever camera index the loop is on.
-                List<Draw> sprites = drawSprites.Invoke(0);
+                List<Draw> sprites = drawSprites.Invoke(i);
 
                 foreach (Draw draw in sprites)
                 {
@@ -175,7 +170,7 @@ namespace BravoRa.Stream
             {
                 spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 graphicsDevice.Viewport = Statics_Stream.RenderSettings.cameraList[i].viewport;
-                drawHUD.Invoke(0, spriteBatch);
+                drawHUD.Invoke(i, spriteBatch);
                 spriteBatch.End();
             }
         }
@@ -279,7 +274,8 @@ namespace BravoRa.Stream
 
         public static void ResetViewports(int numPlayers)
         {
-            // Creates the list and one camera if missing, so index 0 is always valid.
+            // Creates the list and one camera if missing, so index 0 is always valid; each player
+            // gets a camera of its own.
             if (Statics_Stream.RenderSettings.cameraList == null)
                 Statics_Stream.RenderSettings.cameraList = new List<Camera>();
 
@@ -311,9 +307,13 @@ namespace BravoRa.Stream
                 viewportHeight = Statics_Stream.RenderSettings.clientHeight;
             }
 
-            // Each pass overwrites camera 0, so only the last player's layout remains.
+            // Player i's layout goes to camera i.
             for (int i = 0; i < numPlayers; i++)
             {
+                if (i == Statics_Stream.RenderSettings.cameraList.Count)
+                    Statics_Stream.RenderSettings.cameraList.Add(new Camera());
+                camera = Statics_Stream.RenderSettings.cameraList[i];
+
                 if (numPlayers > 2)
                 {
                     camera.viewport.X = (i % 2) * viewportWidth;
@@ -330,7 +330,7 @@ namespace BravoRa.Stream
                 camera.viewport.MinDepth = Statics_Stream.RenderSettings.clientMinDepth;
                 camera.viewport.MaxDepth = Statics_Stream.RenderSettings.clientMaxDepth;
 
-                Statics_Stream.RenderSettings.cameraList[0] = camera;
+                Statics_Stream.RenderSettings.cameraList[i] = camera;
             }
         }
 

@@ -110,7 +110,11 @@ namespace BravoRa.Stream
             device.SetRenderTarget(0, null);
             device.DepthStencilBuffer = oldDepthBuffer; 
 
-            normalMap = this.renderTarget1.GetTexture();
+            // The target's texture goes with the target, so the caller gets a copy of its own.
+            Vector4[] normals = new Vector4[heightMap.Width * heightMap.Height];
+            this.renderTarget1.GetTexture().GetData<Vector4>(normals);
+            normalMap = new Texture2D(device, heightMap.Width, heightMap.Height, 1, TextureUsage.None, SurfaceFormat.Vector4);
+            normalMap.SetData<Vector4>(normals);
 
             this.renderTarget1.Dispose();
             this.depthBuff.Dispose();

@@ -202,9 +202,9 @@ namespace BravoRa.Stream.PhysicsGpu
                 texValues[texIndex].Y = properties[x].Y / scaleRange;
                 texValues[texIndex].Z = properties[x].Z / scaleRange;
                 texValues[texIndex].W = properties[x].W / scaleRange;
-                // The row width is fixed at 256, so texel 300 is at column 44, row 1. This only
-                // matches when the target side is 256.
-                Rectangle newRect = new Rectangle(texIndex % 256, texIndex / 256, 1, 1);
+                // Rows are the texture's width, so on a 256-wide target texel 300 is at column 44,
+                // row 1.
+                Rectangle newRect = new Rectangle(texIndex % read.Width, texIndex / read.Width, 1, 1);
                 read.SetData<Vector4>(0, newRect, texValues, texIndex, 1, SetDataOptions.Discard);
                 write.SetData<Vector4>(0, newRect, texValues, texIndex, 1, SetDataOptions.Discard);
                 texIndex++;
@@ -214,9 +214,9 @@ namespace BravoRa.Stream.PhysicsGpu
 
         public virtual void UnScale()
         {
-            // The read-back buffer is always sized for INDEXED_TARGET_SIZE, whatever the mode, and
-            // GetData needs it to match the texture's texel count.
-            Vector4[] tmp = new Vector4[Statics_Stream.GPU_ProcessorSettings.INDEXED_TARGET_SIZE * Statics_Stream.GPU_ProcessorSettings.INDEXED_TARGET_SIZE];
+            // The read-back buffer holds every texel of the mode's target, as GetData needs it to
+            // match the texture's texel count.
+            Vector4[] tmp = new Vector4[maxCount];
             write.GetData<Vector4>(tmp);
             // Only the first properties.Count texels are read back, assuming entry x sits at texel
             // x as SetTexData lays them out.
