@@ -76,6 +76,20 @@ namespace BravoRa.Tests
             GameTests.RunWand(lib);
             Assert.True(lib.terrain.GetTerrainHeight(25, 30) > onPath);
             Assert.Equal(offPath, lib.terrain.GetTerrainHeight(25, 40));
+
+            // An empty amount changes nothing, and a decimal radius is taken in whole cells
+            onPath = lib.terrain.GetTerrainHeight(25, 30);
+            tool.Controls.Find("amountBox", true)[0].Text = "";
+            tool.Controls.Find("radiusBox", true)[0].Text = "";
+            Click(tool, "Enter");
+            GameTests.RunWand(lib);
+            Assert.Equal(onPath, lib.terrain.GetTerrainHeight(25, 30));
+            tool.Controls.Find("amountBox", true)[0].Text = "3";
+            tool.Controls.Find("radiusBox", true)[0].Text = "1.5";
+            Click(tool, "Enter");
+            GameTests.RunWand(lib);
+            Assert.True(lib.terrain.GetTerrainHeight(25, 30) > onPath);
+            Assert.Equal(offPath, lib.terrain.GetTerrainHeight(25, 40));
         }
 
         [Fact]
@@ -225,10 +239,18 @@ namespace BravoRa.Tests
             Click(library, "buttonSceneLibraryClone");
             Assert.Equal(2, library.panelContent.Count);
             Assert.Equal(new object[] { "coin", "coin" }, library.listBoxSceneLibrary.Items.Cast<object>());
+            library.listBoxSceneLibrary.SelectedIndex = 1;
+            Assert.Same(library.panelContent[1], library.Controls.OfType<ContentPanel>().Single());
             library.listBoxSceneLibrary.SelectedIndex = 0;
             Click(library, "buttonSceneLibraryDelete");
             Assert.Single(library.panelContent);
             Assert.Equal("7", library.panelContent[0].attributeNodes[1].textBox.Text);
+            Assert.Empty(library.Controls.OfType<ContentPanel>());
+
+            TemplatesPanel templates = new TemplatesPanel();
+            templates.listBoxTemplates.Items.Add("coin");
+            templates.listBoxTemplates.SelectedIndex = 0;
+            Assert.Empty(templates.Controls.OfType<ContentPanel>());
         }
 
         [Fact]
@@ -258,7 +280,7 @@ namespace BravoRa.Tests
             }
             Dictionary<string, byte[]> files = new Dictionary<string, byte[]>
             {
-                { "/Content.contentproj", Encoding.ASCII.GetBytes("<Project><ItemGroup><Compile Include=\"readme.txt\" /><Compile Include=\"Docs\\ContentReadme.txt\" /></ItemGroup></Project>") },
+                { "/Content.contentproj", Encoding.ASCII.GetBytes("<Project><ItemGroup><Compile Include=\"readme.txt\" /><Compile Include=\"Docs\\ContentReadme.txt\" /><Compile Include=\"Missing.txt\" /></ItemGroup></Project>") },
                 { "/readme.txt", Encoding.ASCII.GetBytes("root") },
                 { "/Docs/ContentReadme.txt", Encoding.ASCII.GetBytes("content") },
                 { "/G2L.zip", zip.ToArray() },
@@ -266,10 +288,11 @@ namespace BravoRa.Tests
             foreach (string folder in new[] { "Demo", "Docs" })
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
 
+            // The server asks for an account, and has no Missing.txt
             HttpListener server = new HttpListener();
             server.Prefixes.Add(prefix);
             server.Start();
-            List<string> requested = new List<string>();
+            List<string> requested = new List<string>(), accounts = new List<string>();
             Thread serverThread = new Thread(() =>
             {
                 while (server.IsListening)
@@ -277,10 +300,24 @@ namespace BravoRa.Tests
                     try
                     {
                         HttpListenerContext context = server.GetContext();
+                        string account = context.Request.Headers["Authorization"];
+                        if (account == null)
+                        {
+                            context.Response.StatusCode = 401;
+                            context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"content\"");
+                            context.Response.Close();
+                            continue;
+                        }
                         lock (requested) requested.Add(context.Request.Url.AbsolutePath);
-                        byte[] body = files[context.Request.Url.AbsolutePath];
-                        context.Response.ContentLength64 = body.Length;
-                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        lock (accounts) accounts.Add(account);
+                        byte[] body;
+                        if (!files.TryGetValue(context.Request.Url.AbsolutePath, out body))
+                            context.Response.StatusCode = 404;
+                        else
+                        {
+                            context.Response.ContentLength64 = body.Length;
+                            context.Response.OutputStream.Write(body, 0, body.Length);
+                        }
                         context.Response.Close();
                     }
                     catch (Exception) { }
@@ -288,6 +325,9 @@ namespace BravoRa.Tests
             });
             serverThread.Start();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            TextWriter console = Console.Out;
+            StringWriter report = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(report));
             try
             {
                 new ContentCompilerControl();
@@ -298,14 +338,18 @@ namespace BravoRa.Tests
                 Assert.True(WaitFor(() => File.Exists("Docs/ContentReadme.txt") && File.ReadAllText("Docs/ContentReadme.txt") == "content"));
                 Assert.True(WaitFor(() => File.Exists("readme.txt") && File.ReadAllText("readme.txt") == "root"));
                 Assert.Equal("<level />", File.ReadAllText("Demo/Level1.xml"));
-                lock (requested) Assert.Equal(files.Keys.OrderBy(k => k), requested.OrderBy(k => k));
+                Assert.True(WaitFor(() => report.ToString().Contains("(404)")));
+                lock (requested) Assert.Equal(files.Keys.Concat(new[] { "/Missing.txt" }).OrderBy(k => k), requested.OrderBy(k => k));
+                lock (accounts) Assert.Single(accounts.Distinct());
             }
             finally
             {
+                Console.SetOut(console);
                 server.Stop();
                 SynchronizationContext.SetSynchronizationContext(null);
                 File.Delete("Content.contentproj");
                 File.Delete("readme.txt");
+                File.Delete("Missing.txt");
                 foreach (string folder in new[] { "Demo", "Docs" })
                     if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }

@@ -150,6 +150,8 @@ namespace BravoRa.App
         public static void DownLoadFileInBackground(string serverAddress, string localAddress)
         {
            WebClient webClient = new WebClient();
+           // Each file is fetched with the account the project download uses
+           webClient.Credentials = new NetworkCredential(userName, password);
 
            Uri uri = new Uri(serverAddress);
 
@@ -162,13 +164,14 @@ namespace BravoRa.App
 
         private static void DownloadFileCallback(object sender, AsyncCompletedEventArgs e)
         {
-            progress.BackColor = Color.LightGreen;
-
+            // A failed download reports its error and leaves the bar as it is
             if (e.Error != null)
             {
-                throw new Exception("Error Downloading File");
+                Console.WriteLine("Error Downloading File: {0}", e.Error);
+                return;
             }
-            
+
+            progress.BackColor = Color.LightGreen;
             Console.WriteLine("Download Complete");
 
             // The package is unzipped once its own download is complete

@@ -19,6 +19,8 @@ namespace BravoRa.App
         private Label labelNextButton;
         private Button continueDialogue;
         private RichTextBox dialogueTextBox;
+        // One font for every scroll, so each dialogue advance makes no new font
+        private static Font scrollFont = new Font("Courier New", 20, FontStyle.Bold);
 
         public InstructionControl()
         {
@@ -52,7 +54,7 @@ namespace BravoRa.App
             dialogTextBoxPointer.SelectionStart     = dialogTextBoxPointer.Text.Length;
             dialogTextBoxPointer.SelectionLength    = dialogTextBoxPointer.Text.Length;
             dialogTextBoxPointer.SelectionColor     = Color.Red;
-            dialogTextBoxPointer.SelectionFont      = new Font("Courier New", 20, FontStyle.Bold);
+            dialogTextBoxPointer.SelectionFont      = scrollFont;
             dialogTextBoxPointer.ScrollToCaret();
             dialogTextBoxPointer.Select();
         }

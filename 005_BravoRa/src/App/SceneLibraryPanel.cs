@@ -128,6 +128,7 @@ namespace BravoRa.App
                 // only the entries read before the failure.
                 panelContent = new List<ContentPanel>();
                 listBoxSceneLibrary.Items.Clear();
+                ObjectLibrary_SelectedIndexChanged(sender, e); // the panel shown for an old entry goes with it
 
                 try
                 {
@@ -207,6 +208,10 @@ namespace BravoRa.App
         private void ObjectLibrary_SelectedIndexChanged(object sender, EventArgs e)
         {
             currentContentPanel = listBoxSceneLibrary.SelectedIndex;
+            // The panel shown for the previous selection goes, so only the selected entry's shows.
+            for (int i = Controls.Count - 1; i >= 0; i--)
+                if (Controls[i] is ContentPanel)
+                    Controls.RemoveAt(i);
             // SelectedIndex is -1 when nothing is selected, for example after the list is cleared
             // or the selected item is deleted.
             if (currentContentPanel != -1)

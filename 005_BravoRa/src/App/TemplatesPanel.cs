@@ -14,7 +14,7 @@ namespace BravoRa.App
         /// <summary>
         /// Indexed in step with listBoxTemplates rows: entry i belongs to row i.
         /// </summary>
-        List<ContentPanel> panelTemplate;
+        List<ContentPanel> panelTemplate = new List<ContentPanel>();
         int currentTemplatePanel;
 
         Label                   lableTemplates;
@@ -220,10 +220,14 @@ namespace BravoRa.App
         private void listBoxTemplateObjects_SelectedIndexChanged(object sender, EventArgs e)
         {
             currentTemplatePanel = listBoxTemplates.SelectedIndex;
+            // The panel shown for the previous selection goes, so only the selected row's shows.
+            for (int i = Controls.Count - 1; i >= 0; i--)
+                if (Controls[i] is ContentPanel)
+                    Controls.RemoveAt(i);
 
             // SelectedIndex is -1 when nothing is selected, for example after the items are
-            // cleared.
-            if (currentTemplatePanel != -1)
+            // cleared; a row added without a panel shows none.
+            if (currentTemplatePanel != -1 && currentTemplatePanel < panelTemplate.Count)
             {
                 // The list box index is used directly as an index into panelTemplate, so both must
                 // hold the same entries in the same order.

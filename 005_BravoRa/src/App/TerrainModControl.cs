@@ -22,6 +22,8 @@ namespace BravoRa.App
 
         private void Enter_Click(object sender, EventArgs e)
         {
+            if (amountBox.Text == "")//check if nothing was entered in the amount box
+                amountBox.Text = "0";
             float amount = float.Parse(amountBox.Text);//get the amount of mod 
             if (positionBox1.Text == "")//check if nothing was entered in one textbox
                 positionBox1.Text = "0";
@@ -37,7 +39,9 @@ namespace BravoRa.App
             end3.Text = "0";
             Vector3 position = new Vector3(float.Parse(positionBox1.Text), float.Parse(positionBox2.Text), float.Parse(positionBox3.Text));//the position for the modification, maded from 3 textboxes
             Vector3 endPos = new Vector3(float.Parse(end1.Text), float.Parse(end2.Text), float.Parse(end3.Text));//the end position for the modification, maded from 3 textboxes
-            int viewDist = int.Parse(radiusBox.Text);//get the radius which to change
+            if (radiusBox.Text == "")//check if nothing was entered in the radius box
+                radiusBox.Text = "0";
+            int viewDist = (int)float.Parse(radiusBox.Text);//get the radius which to change, a decimal one cut to whole cells
             TerrainModRequest request = new TerrainModRequest(amount, position,endPos, viewDist, Enums_Engine.TerrainModType.ADDITIVE);//make a terrain mod request
             GameController.NonControllerBasedTerrainMod(request);//call the non-controller based method
         }
