@@ -44,6 +44,8 @@ namespace BravoRa.Tests
             new ShaderParameters(content);
             Statics_Stream.Fonts.Arial = content.Load<SpriteFont>("Content/_fonts/Arial");
             Statics_Stream.RenderSettings.cameraList = new List<Camera>();
+            Statics_Stream.RenderSettings.clientWidth = Statics_Stream.RenderSettings.GAME_WINDOW_WIDTH = 800; // the renderer's window at start
+            Statics_Stream.RenderSettings.clientHeight = Statics_Stream.RenderSettings.GAME_WINDOW_HEIGHT = 600;
             Renderer.ResetViewports(1);
             AudioSystem.Initialize();
             XML.gameObjectTypes = new List<GameObjectTypes> { new GameObjectTypes(), new UserDefinedTypes() };
@@ -54,6 +56,7 @@ namespace BravoRa.Tests
             Statics_Game.GameSettings.currentChallengeNumber = 0;
             Statics_Game.GameSettings.coinsCollected = 0;
             BravoRaEngine.objectLibrary = new ObjectLibrary();
+            BravoRaEngine.gameControllers = new List<BravoRa.Game.Controllers.GameController> { new BravoRa.Game.Controllers.GameController(0) }; // keyboard and mouse, as at start
             BravoRaEngine.majikWand = new MajikWand(); // no stroke of another test left to run or undo
             BravoRaEngine.HUD = null;
             BravoRaEngine.onLevelChange -= LevelChanged;
@@ -106,6 +109,11 @@ namespace BravoRa.Tests
             Assert.Equal(2, GameEventHandler.GameEvents.Count);
             Assert.Equal("dialogueBox", BravoRaEngine.HUD.imageDisplays[0].name);
             Assert.Equal(new[] { "speakerText", "dialogueText" }, BravoRaEngine.HUD.textDisplays.Select(t => t.name));
+
+            // The player's own HUD: the health bar and the mode icons have a size in its viewport.
+            var healthBar = human.HUD.imageDisplays[(int)typeof(Human).GetField("healthIndex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(human)];
+            Assert.True(healthBar.width > 0 && healthBar.height > 0);
+            Assert.All(human.HUD.imageSpinners[0].images, icon => Assert.True(icon.width > 0 && icon.height > 0));
         }
 
         // J8: arrows are named by number in the level; a FogOfWar event shows the ones it names.
@@ -191,6 +199,16 @@ namespace BravoRa.Tests
             Assert.Equal(2, Statics_Game.GameSettings.currentChallengeNumber);
             Assert.False(Statics_Game.GameSettings.isProblemFinished);
             Assert.DoesNotContain(trigger, lib.gameObjectList);
+
+            // A pad player hit on the left rumbles the left motor for 50 ms.
+            BravoRaEngine.gameControllers[0] = new BravoRa.Game.Controllers.GameController(0, PlayerIndex.One);
+            FieldInfo leftRumble = typeof(Human).GetField("leftRumbleAmount", BindingFlags.NonPublic | BindingFlags.Instance);
+            human.hitWhere.Add(Enums_Engine.HitWhere.LEFT);
+            Frame(lib);
+            Assert.Equal(0.5f, leftRumble.GetValue(human));
+            Thread.Sleep(60);
+            Frame(lib);
+            Assert.Equal(0f, leftRumble.GetValue(human));
         }
 
         [Fact]
@@ -250,6 +268,14 @@ namespace BravoRa.Tests
                 Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = true;
                 Frame(lib);
                 Assert.NotEqual(Vector4.Zero, lib.terrain.drawAIVision.instanceDataFBTD[0].Depth);
+
+                // Attacking a target within its attack radius, it attacks with one of its modes.
+                Statics_Game.AISettings.aiSwitches.enableAIVisionSearch = false;
+                typeof(AI).GetField("playerToAttack", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bot, new Vector3(bot.mass.currentPosition.X + 50, 0, bot.mass.currentPosition.Z));
+                state.SetValue(bot, Enums_Engine.AIState.ATTACK);
+                for (int i = 0; i < 10 && bot.attackAmount == 0; i++) Frame(lib);
+                Assert.Equal(1, bot.attackAmount);
+                Assert.NotEqual(Enums_Engine.AttackType.NONE, bot.lastModeSelected);
             }
             finally
             {

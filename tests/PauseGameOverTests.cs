@@ -33,8 +33,9 @@ namespace BravoRa.Tests
             return doc.DocumentElement[name].Attributes["value"].Value;
         }
 
-        // J9: the pause key pauses as player 0; arrows turn ShadowMap1 and Music off; Enter commits
-        // and resumes; on EXIT the preferences are saved, and the next start reads them back.
+        // J9: the pause key pauses as player 0; arrows turn ShadowMap1 and Music off and pick one
+        // light source; Enter commits and resumes, one light source with ShadowMap2 off; on EXIT the
+        // preferences are saved, and the next start reads them back.
         [Fact]
         public void PauseMenu_ChangesOptions_SavedOnExit_ReadAtStart()
         {
@@ -47,6 +48,7 @@ namespace BravoRa.Tests
                     BravoRaGame game = EngineCoreTests.StartGame(form);
                     Assert.True(Statics_Engine.SystemSettings.enableShadowMap1);
                     Assert.True(Statics_Engine.SystemSettings.music);
+                    Assert.True(Statics_Engine.SystemSettings.enableShadowMap2);
                     EngineCoreTests.WalkToGame(game);
 
                     EngineCoreTests.Press(game, XKeys.Escape);
@@ -54,7 +56,7 @@ namespace BravoRa.Tests
                     Assert.Equal(0, Statics_Engine.PlayerSettings.playerThatPaused);
 
                     // Invert, Rumble, ShadowMap1 ... Light Sources, Music
-                    foreach (XKeys key in new[] { XKeys.Down, XKeys.Down, XKeys.Right, XKeys.Down, XKeys.Down, XKeys.Down, XKeys.Down, XKeys.Down, XKeys.Right })
+                    foreach (XKeys key in new[] { XKeys.Down, XKeys.Down, XKeys.Right, XKeys.Down, XKeys.Down, XKeys.Down, XKeys.Down, XKeys.Right, XKeys.Down, XKeys.Right })
                     {
                         EngineCoreTests.Press(game, key);
                     }
@@ -65,6 +67,14 @@ namespace BravoRa.Tests
                     Assert.False(Statics_Engine.SystemSettings.enableShadowMap1);
                     Assert.False(Statics_Engine.SystemSettings.music);
                     Assert.True(Statics_Engine.SystemSettings.soundFX);
+                    Assert.True(Statics_Engine.SystemSettings.singleLightSource);
+                    Assert.False(Statics_Engine.SystemSettings.enableShadowMap2);
+
+                    // The game's own pause screen, registered after the engine's, commits alike.
+                    Statics_Engine.SystemSettings.enableShadowMap2 = true;
+                    Statics_Engine.PlayerSettings.playerThatPaused = 0;
+                    new BravoRa.Game.Menus.PauseScreen(EngineState.GAME_PAUSE).MenuStart(BravoRaEngine.objectLibrary);
+                    Assert.False(Statics_Engine.SystemSettings.enableShadowMap2);
 
                     Statics_Engine.SystemSettings.gameState = EngineState.EXIT;
                     game.RunOneFrame();
@@ -73,15 +83,17 @@ namespace BravoRa.Tests
                 Assert.Equal("No", Preference("EnableShadowMap1"));
                 Assert.Equal("No", Preference("MusicEnabled"));
                 Assert.Equal("Yes", Preference("SoundEffects"));
+                Assert.Equal("No", Preference("EnableShadowMap2"));
 
                 Statics_Engine.SystemSettings.enableShadowMap1 = true;
                 Statics_Engine.SystemSettings.music = true;
+                Statics_Engine.SystemSettings.enableShadowMap2 = true;
                 using (Form form = new Form())
                 {
                     EngineCoreTests.StartGame(form);
                     Assert.False(Statics_Engine.SystemSettings.enableShadowMap1);
                     Assert.False(Statics_Engine.SystemSettings.music);
-                    Assert.True(Statics_Engine.SystemSettings.enableShadowMap2);
+                    Assert.False(Statics_Engine.SystemSettings.enableShadowMap2);
                 }
             }
             finally

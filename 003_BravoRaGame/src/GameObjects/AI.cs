@@ -397,8 +397,8 @@ namespace BravoRa.Game.GameObjects
             if (playerToAttack != new Vector3(-1))
             {
                 Vector3 vecToPlayer = playerToAttack - mass.currentPosition;
-                // Nothing in this class sets FinishMove or Destroy, so from here it only leaves
-                // TurnToFace if other code changes aiAttackState.
+                // Pursue turns toward the target and, once it is within ATTACK_RADIUS, hands over
+                // to Destroy, which goes back to Pursue when the target is farther again.
                 if (aiAttackState == Enums_Engine.AIAttackState.NONE)
                 {
                     turnDirection = Enums_Engine.TurnDirection.NOT_SET;
@@ -407,6 +407,10 @@ namespace BravoRa.Game.GameObjects
                 else if (aiAttackState == Enums_Engine.AIAttackState.PURSUE)
                 {
                     MoveTowardDirection(vecToPlayer);
+                    if (vecToPlayer.Length() <= ATTACK_RADIUS)
+                    {
+                        aiAttackState = Enums_Engine.AIAttackState.DESTROY;
+                    }
                 }
                 else if (aiAttackState == Enums_Engine.AIAttackState.DESTROY)
                 {

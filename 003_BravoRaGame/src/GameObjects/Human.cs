@@ -214,6 +214,8 @@ namespace BravoRa.Game.GameObjects
 
             UpdateIndicators();
 
+            UpdateRumble();
+
             UpdateKillInfo();
         }
 
@@ -689,6 +691,8 @@ namespace BravoRa.Game.GameObjects
             // example, in a 1280 wide window earthHUDX is 748.
             scaleX = GameWindowWidth / 1280;
             scaleY = GameWindowHeight / 1024;
+            sizeRatioW = ((float)viewport.Width) / GameWindowWidth;
+            sizeRatioH = ((float)viewport.Height) / GameWindowHeight;
 
             int earthHUDX = (int)(748 * scaleX);
             int earthHUDY = (int)(817 * scaleY);

@@ -201,8 +201,8 @@ namespace BravoRa.Game.Menus
             else
                 Statics_Engine.SystemSettings.enableTerrainMultiTexturing = false;
 
-            // ShadowMap2 was committed above, so advancing its menu choice here only affects the
-            // setting on the next Commit.
+            // One light source switches ShadowMap2 off, in the menu (its last choice, "No") and
+            // in the setting committed above.
             option = (GameMenuOption)playerPauseMenu.GetMenuElement("Light Sources");
             if (option.GetActiveOption() == "1")
             {
@@ -210,6 +210,7 @@ namespace BravoRa.Game.Menus
                 // also switch the ShadowMap2 option
                 option = (GameMenuOption)playerPauseMenu.GetMenuElement("ShadowMap2");
                 option.NextOption();
+                Statics_Engine.SystemSettings.enableShadowMap2 = false;
             }
             else
                 Statics_Engine.SystemSettings.singleLightSource = false;

@@ -189,11 +189,11 @@ namespace BravoRa.Engine.Menus.GameScreens
             {
                 Statics_Engine.SystemSettings.singleLightSource = true;
 
-                // Choosing one light source also advances the ShadowMap2 option one step. The
-                // enableShadowMap2 flag was already written from its earlier value above, so this
-                // change only shows in the menu and is applied on the next resume.
+                // Choosing one light source switches ShadowMap2 off: the option advances to its
+                // last choice, "No", and the flag written above is cleared now.
                 option = (GameMenuOption)playerPauseMenu.GetMenuElement("ShadowMap2");
                 option.NextOption();
+                Statics_Engine.SystemSettings.enableShadowMap2 = false;
             }
             else
             {
