@@ -75,7 +75,7 @@ namespace BravoRa.Game.GameObjects
 
             // Height comes from the raw y attribute multiplied by the terrain scale, so y=2 with
             // scale 10 places the bomb at 20.
-            float height = float.Parse(load.node.Attributes["y"].Value) * Statics_Engine.TerrainSettings.terrainScaleFactor;
+            float height = float.Parse(load.node.Attributes["y"].Value, System.Globalization.CultureInfo.InvariantCulture) * Statics_Engine.TerrainSettings.terrainScaleFactor;
             Vector3 position = new Vector3(load.startPosition.X, height, load.startPosition.Z);
             // Looks one unit toward negative Z at the same height, so the bomb faces straight
             // along that axis.

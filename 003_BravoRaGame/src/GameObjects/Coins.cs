@@ -56,7 +56,7 @@ namespace BravoRa.Game.GameObjects
 
             // The "y" attribute is scaled into world height. A missing or non-numeric value throws
             // here.
-            float gameObjectHeight = float.Parse(load.node.Attributes["y"].Value) * Statics_Engine.TerrainSettings.terrainScaleFactor;
+            float gameObjectHeight = float.Parse(load.node.Attributes["y"].Value, System.Globalization.CultureInfo.InvariantCulture) * Statics_Engine.TerrainSettings.terrainScaleFactor;
 
             Vector3 newPosition = new Vector3(load.startPosition.X, gameObjectHeight, load.startPosition.Z);
             Vector3 newPositionPrev = new Vector3(load.startPosition.X, gameObjectHeight,

@@ -343,17 +343,20 @@ namespace BravoRa.Game.GameObjects
             rumbleEventList[rumbleEventList.Count - 1].Activate(left, right, duration);
 
             // Totals are clamped to MAX_RUMBLE_VALUE (1.0) after adding. For example, 0.5 + 0.5 +
-            // 0.5 on the left gives 1.0.
+            // 0.5 on the left gives 1.0, and the third event keeps only the 0 it added, so its
+            // expiry takes back no more than that.
             leftRumbleAmount += left;
             rightRumbleAmount += right;
 
             if (leftRumbleAmount > MAX_RUMBLE_VALUE)
             {
+                rumbleEventList[rumbleEventList.Count - 1].leftRumbleAmount -= leftRumbleAmount - MAX_RUMBLE_VALUE;
                 leftRumbleAmount = MAX_RUMBLE_VALUE;
             }
 
             if (rightRumbleAmount > MAX_RUMBLE_VALUE)
             {
+                rumbleEventList[rumbleEventList.Count - 1].rightRumbleAmount -= rightRumbleAmount - MAX_RUMBLE_VALUE;
                 rightRumbleAmount = MAX_RUMBLE_VALUE;
             }
             

@@ -61,7 +61,7 @@ namespace BravoRa.Game.GameObjects
 
             // The "y" attribute is read in terrain units and scaled to world height. It must be
             // present and parse as a float, or loading throws.
-            float gameObjectHeight = float.Parse(load.node.Attributes["y"].Value) * Statics_Engine.TerrainSettings.terrainScaleFactor;
+            float gameObjectHeight = float.Parse(load.node.Attributes["y"].Value, System.Globalization.CultureInfo.InvariantCulture) * Statics_Engine.TerrainSettings.terrainScaleFactor;
 
             Vector3 newPosition = new Vector3(load.startPosition.X, gameObjectHeight, load.startPosition.Z);
             // The previous position sits one unit behind along Z, at the same height as the

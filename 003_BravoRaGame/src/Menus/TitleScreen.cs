@@ -77,6 +77,7 @@ namespace BravoRa.Game.Menus
             // Motion advances once per Draw call, so its speed follows the frame rate.
             location.Y += 1.1f;
             rotation += 0.01f;
+            spriteBatch.Draw(snowFlake, location, null, Color.White, rotation, new Vector2(snowFlake.Width / 2, snowFlake.Height / 2), scale, SpriteEffects.None, frontBack);
             menu.Draw(spriteBatch);
                        
            
