@@ -108,15 +108,14 @@ namespace BravoRa.Tests
             Assert.Equal(new[] { "speakerText", "dialogueText" }, BravoRaEngine.HUD.textDisplays.Select(t => t.name));
         }
 
-        // J8: arrows are named by number in the level; a FogOfWar event shows the ones it names.
+        // J8: arrows are named by number in the level, after its other objects; a FogOfWar event
+        // shows the ones it names, or each one named in its range.
         [Fact]
         public void FogOfWarShowsTheArrowsNamedInTheLevel()
         {
             ObjectLibrary lib = LoadShippedLevel();
             XmlDocument level = new XmlDocument();
             level.Load(Statics_Engine.levelInfo[0].filepath);
-            foreach (XmlNode node in level.SelectNodes("/level/*[name() != 'Terrain' and @type != 'Sky']"))
-                level.DocumentElement.RemoveChild(node);
             for (int name = 1; name <= 3; name++)
                 level.DocumentElement.InnerXml += "<GameObject type=\"Portal\" name=\"" + name + "\" x=\"" + name * 100 + "\" z=\"300\" y=\"0\" model=\"Content/_models/arrow\" texture=\"a\" bumpTexture=\"b\" maxScale=\"1\" mass=\"1\" isCollectable=\"false\" isKey=\"false\" />";
             string file = Path.Combine(Path.GetTempPath(), "arrows-level.xml");
@@ -126,7 +125,12 @@ namespace BravoRa.Tests
             XmlDocument events = new XmlDocument();
             events.LoadXml("<GameEvent typeID=\"FogOfWarEvent\" objectID=\"1\" objectID2=\"3\" isRange=\"false\"/>");
             new FogOfWarEvent(events.DocumentElement).FireEvent();
-            Assert.Equal(new[] { true, false, true }, lib.gameObjectList.Skip(1).Select(o => o.toDraw));
+            IEnumerable<GameObject> arrows = lib.gameObjectList.Where(o => o.model == "Content/_models/arrow");
+            Assert.Equal(new[] { true, false, true }, arrows.Select(o => o.toDraw));
+
+            events.LoadXml("<GameEvent typeID=\"FogOfWarEvent\" objectID=\"1\" objectID2=\"3\" isRange=\"true\"/>");
+            new FogOfWarEvent(events.DocumentElement).FireEvent();
+            Assert.Equal(new[] { true, true, true }, arrows.Select(o => o.toDraw));
         }
 
         [Fact]
@@ -191,6 +195,39 @@ namespace BravoRa.Tests
             Assert.Equal(2, Statics_Game.GameSettings.currentChallengeNumber);
             Assert.False(Statics_Game.GameSettings.isProblemFinished);
             Assert.DoesNotContain(trigger, lib.gameObjectList);
+
+            // A bullet that hits the player is removed and the player's pass goes on: the coin it
+            // stands on counts in the same frame, though the bot beside it was met first.
+            coin = One<Coins>(lib);
+            Bullet bullet = new Bullet(null);
+            foreach (Mass mass in new[] { human.mass, lib.bots[0].mass, bullet.mass })
+            {
+                mass.SetPosition(coin.mass.currentPosition, Vector3.Zero);
+                mass.boundingVolume.UpdateSphere(coin.mass.currentPosition);
+            }
+            new Collision().UpdateCollision(ref lib, new List<Mass> { human.mass, lib.bots[0].mass, bullet.mass, coin.mass });
+            Assert.Equal(2, Statics_Game.GameSettings.coinsCollected);
+            Assert.True(bullet.mass.deadObject);
+
+            // A mass without a game object takes no part, not even in the terrain check.
+            new Collision().UpdateCollision(ref lib, new List<Mass> { new Mass(), human.mass });
+
+            // Two bullets of equal mass meeting head on leave with their velocities swapped.
+            Bullet left = new Bullet(null), right = new Bullet(null);
+            left.mass.SetPosition(new Vector3(500, 300, 500), Vector3.Zero);
+            right.mass.SetPosition(new Vector3(501, 300, 500), Vector3.Zero);
+            left.mass.velocity = new Vector3(10, 0, 0);
+            right.mass.velocity = new Vector3(-10, 0, 0);
+            foreach (Mass mass in new[] { left.mass, right.mass })
+            {
+                mass.movementType = Enums_Engine.MovementType.HOVER;
+                mass.boundingVolume = new BoundingVolume(new BoundingSphere(mass.currentPosition, 2));
+            }
+            new Collision().UpdateCollision(ref lib, new List<Mass> { left.mass, right.mass });
+            left.mass.Update();
+            right.mass.Update();
+            Assert.Equal(-10, left.mass.velocity.X, 3);
+            Assert.Equal(10, right.mass.velocity.X, 3);
         }
 
         [Fact]
@@ -263,21 +300,40 @@ namespace BravoRa.Tests
         {
             ObjectLibrary lib = LoadShippedLevel();
             Terrain terrain = lib.terrain;
+            float raised = 6 / 25.5f * terrain.terrainScaleMaxY;
 
             MajikWand.TerrainMod(new TerrainModRequest(0, 6, new Vector3(10, 0, 20), new Vector3(40, 0, 20), 2, Enums_Engine.TerrainModType.EQUALTO));
             RunWand(lib);
             for (int x = 14; x <= 40; x += 2)
             {
-                Assert.Equal(6 / 25.5f * terrain.terrainScaleMaxY, terrain.GetTerrainHeight(x, 20), 3);
+                Assert.Equal(raised, terrain.GetTerrainHeight(x, 20), 3);
             }
             Assert.Equal(0, terrain.GetTerrainHeight(25, 30));
 
+            // A stroke that ends where it starts (a click) raises that spot; halfway to the next,
+            // unraised, point the ground is half as high.
+            MajikWand.TerrainMod(new TerrainModRequest(0, 6, new Vector3(60, 0, 60), new Vector3(60, 0, 60), 1, Enums_Engine.TerrainModType.EQUALTO));
+            RunWand(lib);
+            Assert.Equal(raised, terrain.GetTerrainHeight(60, 60), 3);
+            Assert.Equal(raised / 2, terrain.GetTerrainHeight(61.5f, 60), 3);
+            Assert.Equal(0, terrain.GetTerrainHeight(0, 0));
+
+            // Each undo takes back one stroke, the last first.
+            MajikWand.ReverseTerrainMod(0);
+            RunWand(lib);
+            Assert.Equal(0, terrain.GetTerrainHeight(60, 60));
+            Assert.Equal(raised, terrain.GetTerrainHeight(20, 20), 3);
             MajikWand.ReverseTerrainMod(0);
             RunWand(lib);
             for (int x = 14; x <= 40; x += 2)
             {
                 Assert.Equal(0, terrain.GetTerrainHeight(x, 20));
             }
+
+            // A brush at the map's far corner stays on the map.
+            int last = Statics_Engine.TerrainSettings.vertexMapSize - 1;
+            terrain.ModifyTerrain(6, new Vector3(last, 0, last), 0, Enums_Engine.TerrainModType.EQUALTO);
+            Assert.Equal(raised, terrain.GetTerrainHeight(last, last), 3);
         }
 
         // Steps the queued strokes, as the engine does each frame, until none is left.

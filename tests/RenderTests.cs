@@ -1,4 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using BravoRa.Engine.GameObjects;
+using BravoRa.Engine.Globals;
+using BravoRa.Engine.Init;
+using BravoRa.Engine.ObjectLib;
+using BravoRa.Engine.Physics;
+using BravoRa.Game.GameObjects;
 using BravoRa.Stream;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
@@ -7,7 +15,8 @@ using Xunit;
 
 namespace BravoRa.Tests
 {
-    // Renderer (004) through the device stand-in (J15): a frame of Renderer.Draw, the terrain normal pass.
+    // Renderer (004) through the device stand-in (J15): a frame of Renderer.Draw, the terrain normal pass,
+    // shots' draw records, the GPU object list.
     public class RenderTests
     {
         // The device and shaders as BravoRaEngine sets them up, with a back buffer of the given size.
@@ -95,6 +104,59 @@ namespace BravoRa.Tests
             Assert.Same(depth, device.DepthStencilBuffer);
             Assert.Equal(640, device.Viewport.Width);
             normalMap.GetData(new Vector4[heightMap.Width * heightMap.Height]);
+        }
+
+        // A loaded bullet or particle draws with the lighting shader and its own textures; drawing
+        // its bounding sphere leaves the record the renderer has taken untouched.
+        [Fact]
+        public void ShotsDrawWithTheLightingShaderApartFromTheirBoundingSphere()
+        {
+            ObjectLibrary lib = GameTests.LoadShippedLevel();
+            XmlDocument node = new XmlDocument();
+            node.LoadXml("<GameObject name=\"shot\" model=\"Content/_models/shot\" texture=\"Content/_textures/shot\" bumpTexture=\"Content/_textures/shot_bump\" maxScale=\"3\" mass=\"1\" isCollectable=\"false\" isKey=\"false\" />");
+            Bullet bullet = new Bullet(new Load(node.DocumentElement, Vector4.Zero));
+            Particle particle = new Particle(new Load(node.DocumentElement, Vector4.Zero));
+            bullet.Load(lib);
+            particle.Load(lib);
+
+            Draw bulletDrawn = bullet.Draw(), particleDrawn = particle.Draw();
+            Matrix bulletMatrix = bulletDrawn.matrix, particleMatrix = particleDrawn.matrix;
+            bullet.DrawBoundingSphere();
+            particle.DrawBoundingSphere();
+            foreach (Draw drawn in new[] { bulletDrawn, particleDrawn })
+            {
+                Assert.Equal("BasicLightingShaderMain", drawn.technique);
+                Assert.DoesNotContain(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/whitesquare"), drawn.textureList);
+            }
+            Assert.Equal(bulletMatrix, bulletDrawn.matrix);
+            Assert.Equal(particleMatrix, particleDrawn.matrix);
+        }
+
+        // Masses added in a batch are each drawn once; a removed mass's slot is cleared at its own
+        // texel while the others keep theirs, and a new mass takes the next slot.
+        [Fact]
+        public void GpuObjectListDrawsEachMassOnceAndKeepsEachSlotAtItsTexel()
+        {
+            ObjectLibrary lib = GameTests.LoadShippedLevel();
+            XmlDocument node = new XmlDocument();
+            node.LoadXml("<GpuObjectList windMap=\"Content/_textures/wind\" />");
+            GpuObjectList list = new GpuObjectList(new Load(node.DocumentElement, Vector4.Zero));
+            List<Mass> coins = lib.gameObjectList.OfType<Coins>().Select(c => c.mass).ToList();
+            list.AddMass(coins);
+            list.Update(lib);
+            Assert.Equal(3, list.Draw().instanceDataFBTD.Length);
+
+            GameObject bomb = lib.gameObjectList.OfType<Bomb>().First();
+            Vector4[] positions = new Vector4[Statics_Stream.GPU_ProcessorSettings.INDEXED_TARGET_SIZE * Statics_Stream.GPU_ProcessorSettings.INDEXED_TARGET_SIZE];
+            float range = list.variables[4].scaleRange;
+            list.RemoveMass(coins[0]);
+            list.AddNewObject(bomb, true);
+            list.variables[4]._read.GetData(positions);
+            Assert.Equal(new Vector4(-1), positions[0]);
+            Assert.Equal(coins[2].currentPosition.Z / range, positions[2].Z, 5);
+            Assert.Equal(bomb.mass.currentPosition.Z / range, positions[3].Z, 5);
+            Assert.Equal(3 / 256f, bomb.staticObjectValues.Depth.X);
+            Assert.Equal(3, list.Draw().instanceDataFBTD.Length);
         }
     }
 }

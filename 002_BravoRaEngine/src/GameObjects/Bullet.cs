@@ -92,9 +92,9 @@ namespace BravoRa.Engine.GameObjects
             if (!returnValue)
             { return false; }
             draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
-            // drawBoundingVolume shares the draw object, so textures added in PrepAttack also go
-            // to the bounding volume.
-            drawBoundingVolume = draw;
+            // drawBoundingVolume draws the same model with its own technique, textures and matrix.
+            drawBoundingVolume = new Draw(draw.drawMethod, draw.technique);
+            drawBoundingVolume.model = draw.model;
             draw.technique = "BasicLightingShaderMain";
             drawBoundingVolume.technique = "ShieldShaderMain";
 

@@ -82,9 +82,9 @@ namespace BravoRa.Engine.GameObjects
             if (!returnValue)
             { return false; }
             draw.drawMethod = Stream.Enums_Stream.DrawMethod.BasicGameObject_Draw;
-            // drawBoundingVolume refers to the same object as draw, so the technique and textures
-            // set below land on one shared draw.
-            drawBoundingVolume = draw;
+            // drawBoundingVolume draws the same model with its own technique, textures and matrix.
+            drawBoundingVolume = new Draw(draw.drawMethod, draw.technique);
+            drawBoundingVolume.model = draw.model;
             draw.technique = "BasicLightingShaderMain";
             drawBoundingVolume.technique = "ShieldShaderMain";
 
@@ -240,9 +240,8 @@ namespace BravoRa.Engine.GameObjects
             if (angle > 2 * Math.PI)
                 angle = 0;
 
-            // Both X and Z use the cosine, so the offset swings along a diagonal line rather than
-            // a circle.
-            Vector3 randomPerturb = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Cos(angle)));
+            // X takes the cosine and Z the sine, so the offset runs round a circle.
+            Vector3 randomPerturb = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Sin(angle)));
 
             // The first 10 calls build the pool; after that billboards are recycled instead of
             // created.

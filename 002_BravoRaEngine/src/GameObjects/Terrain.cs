@@ -388,10 +388,8 @@ namespace BravoRa.Engine.GameObjects {
                     }
                     heights.Add(heightData[((x) + (y * Statics_Engine.TerrainSettings.vertexMapSize))]);
 
-                    // Only the vertex one column to the right of (x, y) takes the new height,
-                    // while heightData is written at (x, y). When x is the last column, x + 1
-                    // reaches into the next row.
-                    vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position.Y = (heights[heights.Count - 1].X * terrainHeightScale) + terrainScaleMinY;
+                    // The vertex at (x, y) takes the new height written to heightData there.
+                    vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position.Y = (heights[heights.Count - 1].X * terrainHeightScale) + terrainScaleMinY;
                 }
             }
             if (heights.Count > 0) {
@@ -581,28 +579,14 @@ namespace BravoRa.Engine.GameObjects {
             float xDist = x - x1;
             float zDist = z - z1;
 
-            // Both lerps run between the same diagonal corners, (x1, z1) and (x2, z2). The first
-            // uses the X fraction as its weight and the second uses the Z fraction.
-            float firstHeight = MathHelper.Lerp(heightData[z1 + (x1 * Statics_Engine.TerrainSettings.vertexMapSize)].X, heightData[z2 + (x2 * Statics_Engine.TerrainSettings.vertexMapSize)].X, xDist);
-            float secondHeight = MathHelper.Lerp(heightData[z1 + (x1 * Statics_Engine.TerrainSettings.vertexMapSize)].X, heightData[z2 + (x2 * Statics_Engine.TerrainSettings.vertexMapSize)].X, zDist);
-
-            float direction;
-            // diff is the distance from the cell's diagonal. Example: x = 3.7, z = 3.2 gives diff
-            // = 0.5 and a weight of 0.5. On the diagonal itself the weight is 0.5.
-            float diff = x - x1 - (z - z1);
-            if (diff > 0f) {
-                // Halve
-                direction = 1 - diff;
-            } else if (diff < 0f) {
-                // Half Other
-                direction = 1 + diff;
-            } else {
-                direction = 0.5f;
-            }
+            // The two lerps run along X on the cell's edges at z1 and at z2; the Z fraction then
+            // blends them, so all four corners count.
+            float firstHeight = MathHelper.Lerp(heightData[z1 + (x1 * Statics_Engine.TerrainSettings.vertexMapSize)].X, heightData[z1 + (x2 * Statics_Engine.TerrainSettings.vertexMapSize)].X, xDist);
+            float secondHeight = MathHelper.Lerp(heightData[z2 + (x1 * Statics_Engine.TerrainSettings.vertexMapSize)].X, heightData[z2 + (x2 * Statics_Engine.TerrainSettings.vertexMapSize)].X, xDist);
 
             // The blended texel value in 0..1 is mapped back to world height, using the same
             // formula as the vertex build.
-            float height = (MathHelper.Lerp(firstHeight, secondHeight, direction) * terrainHeightScale) + terrainScaleMinY;
+            float height = (MathHelper.Lerp(firstHeight, secondHeight, zDist) * terrainHeightScale) + terrainScaleMinY;
 
             return height;
         }

@@ -82,6 +82,7 @@ namespace BravoRa.Engine.ObjectLib
         private void DrawBillboard(float width, float height)
         {
             GraphicsDevice device = Statics_Stream.RenderSettings.graphics.GraphicsDevice;
+            device.VertexDeclaration = vertexDeclSprites;
             ShaderParameters.DrawFX.effect.Begin();
             foreach (EffectPass pass in ShaderParameters.DrawFX.effect.CurrentTechnique.Passes)
             {

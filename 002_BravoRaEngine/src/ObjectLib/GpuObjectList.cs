@@ -133,6 +133,9 @@ namespace BravoRa.Engine.ObjectLib
                 draw.instanceDataFBTD =
                     new VertexFogBinormalTangentDepth[instanceList.Count];
                 instanceList.CopyTo(draw.instanceDataFBTD);
+                // The queued additions and removals are in the list just built.
+                storeObjects.Clear();
+                removeObjects.Clear();
 
                 // The buffer holds exactly one entry per mass. It is rebuilt, not resized,
                 // whenever that count changes.
@@ -193,8 +196,9 @@ namespace BravoRa.Engine.ObjectLib
             variables[7].AddProperty(gameObject.mass.scale);
             variables[8].AddProperty(gameObject.mass.mass);
 
-            // Set the objects shader variables and object properties
-            int index = masses.Count - 1;
+            // Set the objects shader variables and object properties; a removed mass keeps its
+            // cleared slot, so the new one's slot is the last one added.
+            int index = variables[0].properties.Count - 1;
             // Scale is applied before rotation. Rows 1 to 3 of the result go into Fog, Binormal
             // and Tangent, and M44 goes into Depth.w.
             Matrix rotation = Matrix.CreateScale(gameObject.mass.scale) *
@@ -209,9 +213,8 @@ namespace BravoRa.Engine.ObjectLib
                 new Vector4(rotation.M31, rotation.M32, rotation.M33, rotation.M34); 
             // Depth carries the instance index in base 256. Index 300 gives x = 44/256 and y =
             // 1/256, because index / 256 is integer division, so indices up to 65535 stay
-            // distinct. It is written through the mass's gameObjectPointer, which must therefore
-            // point back to gameObject.
-            masses[index].gameObjectPointer.staticObjectValues.Depth = // index     / Unused
+            // distinct.
+            gameObject.staticObjectValues.Depth = // index     / Unused
                 new Vector4((index % 256f) / 256f, (index / 256 / 256f),  
                 0, rotation.M44);  
 
@@ -242,7 +245,7 @@ namespace BravoRa.Engine.ObjectLib
                 runLoad = true;
             }
 
-            int start = masses.Count;
+            int start = variables[0].properties.Count;
             int count = massList.Count;
 
             for (int e = 0; e < massList.Count; e++)
@@ -261,7 +264,7 @@ namespace BravoRa.Engine.ObjectLib
                 variables[8].AddProperty(massList[e].mass);
 
                 // Set the objects shader variables and object properties
-                int index = masses.Count - 1;
+                int index = variables[0].properties.Count - 1;
                 Matrix rotation = Matrix.CreateScale(massList[e].scale) *
                                     Matrix.CreateFromQuaternion(massList[e].currentRotation);
 
@@ -301,7 +304,9 @@ namespace BravoRa.Engine.ObjectLib
             variables[6].ClearProperty(index);
             variables[7].ClearProperty(index);
             variables[8].ClearProperty(index);
-            ConvertSubsetToVariables(index, 1);
+            // The cleared slot stays in place and later slots keep theirs, so every slot is
+            // uploaded again at its own texel.
+            ConvertToVariables();
         }
 
         private void ConvertToVariables()

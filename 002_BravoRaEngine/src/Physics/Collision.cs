@@ -46,6 +46,7 @@ namespace BravoRa.Engine.Physics
                     do
                     {
                         Mass tempMass = current.Value;
+                        LinkedListNode<Mass> next = current.Next;
                         if (tempMass.collisionChecked == false && tempMass.gameObjectPointer != null)
                         {
                             // A mass always intersects its own bounding volume, hence the self
@@ -80,8 +81,10 @@ namespace BravoRa.Engine.Physics
                                     else if (collisionCleaned == Enums_Engine.CollisionCleanup.REMOVEMASS2)
                                     {
                                         Mass deadMass1 = tempMass;
-                                        // Removing only the inner mass does not shift the outer
-                                        // index, so the walk continues without stepping back.
+                                        // Removing only the inner mass shifts the outer index only
+                                        // when it sits before it; the walk goes on at the next node.
+                                        if (dynamicMasses.IndexOf(deadMass1) < i)
+                                            i--;
                                         dynamicMasses.Remove(deadMass1);
                                         dynamicMassesLinkedList.Remove(deadMass1);
                                         objectLibrary.RemoveGameObject(deadMass1.gameObjectPointer);
@@ -92,9 +95,11 @@ namespace BravoRa.Engine.Physics
                                     {
                                         Mass deadMass1 = tempMass;
                                         Mass deadMass2 = dynamicMasses[i];
-                                        // The inner mass is removed first; both removals sit at or
-                                        // before index i, so a single step back is taken after the
-                                        // break.
+                                        // The inner mass is removed first; one step back is taken
+                                        // after the break for the outer mass, and one more here when
+                                        // the inner mass sits before it.
+                                        if (dynamicMasses.IndexOf(deadMass1) < i)
+                                            i--;
                                         dynamicMasses.Remove(deadMass1);
                                         dynamicMassesLinkedList.Remove(deadMass1);
                                         objectLibrary.RemoveGameObject(deadMass1.gameObjectPointer);
@@ -111,11 +116,11 @@ namespace BravoRa.Engine.Physics
                                 }
                             }
                         }
-                        current = current.Next;
+                        current = next;
                     }
                     while (current != null);
                     // With an empty list, or a mass without a gameObjectPointer, the inner pass is
-                    // skipped and only the terrain check runs.
+                    // skipped; the terrain check runs only for a mass with a game object.
                     if (removalFound)
                     {
                         removalFound = false;
@@ -125,7 +130,8 @@ namespace BravoRa.Engine.Physics
                         continue;
                     }
                 }
-                ObjectTerrainCollision(dynamicMasses[i], objectLibrary.terrain);
+                if (dynamicMasses[i].gameObjectPointer != null)
+                    ObjectTerrainCollision(dynamicMasses[i], objectLibrary.terrain);
             }
         }
         /// <summary>
@@ -223,10 +229,10 @@ namespace BravoRa.Engine.Physics
 
             CalculateNormalForces(mass1.mass, mass2.mass, normalVelocity1, normalVelocity2, 1f);
 
-            // Subtracting twice the incoming momentum rate, added to the post-impact rate, gives
-            // the change applied to each mass.
-            normalForce1 -= 2 * normalVelocity1 * mass1.mass / Statics_Engine.SystemSettings.dt;
-            normalForce2 -= 2 * normalVelocity2 * mass2.mass / Statics_Engine.SystemSettings.dt;
+            // Subtracting the incoming momentum rate from the post-impact rate gives the change
+            // applied to each mass.
+            normalForce1 -= normalVelocity1 * mass1.mass / Statics_Engine.SystemSettings.dt;
+            normalForce2 -= normalVelocity2 * mass2.mass / Statics_Engine.SystemSettings.dt;
 
             // Both responses always run before the result is chosen, so each object sees the hit
             // even if the other is destroyed.

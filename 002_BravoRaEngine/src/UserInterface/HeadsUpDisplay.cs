@@ -693,7 +693,7 @@ namespace BravoRa.Engine.UserInterface
                                     imageDisplay.Source, imageDisplay.color,
                                     imageDisplay.rotation,
                                     new Vector2(
-                                        imageDisplay.Size.Height / 2, imageDisplay.Size.Width / 2),
+                                        imageDisplay.Size.Width / 2, imageDisplay.Size.Height / 2),
                                         SpriteEffects.None, 1);
                         }
                         else

@@ -30,6 +30,7 @@ namespace BravoRa.Engine.Utilities
         public float numberOfSteps;
         public Vector3 currPosition;
         public Stopwatch stopWatch;
+        public bool isUndo = false;
 
         public TerrainModRequest(int timer, float modificationValue, Vector3 startingPosition, Vector3 endingPosition, int modificationRadius, Enums_Engine.TerrainModType blendType)
         {
@@ -41,10 +42,11 @@ namespace BravoRa.Engine.Utilities
             modRadius = modificationRadius;
             type = blendType;
 
-            // Equal start and end points make direction zero-length, and normalizing it yields NaN
-            // components.
+            // Equal start and end points keep direction zero-length, as normalizing it would yield
+            // NaN components; the one step then lands on startPos.
             direction = endingPosition - startingPosition;
-            direction.Normalize();
+            if (direction != Vector3.Zero)
+                direction.Normalize();
             // Adding the up axis before the cross product gives a horizontal perpendicular; a
             // purely vertical direction gives the same result since adding up keeps it parallel.
             Vector3 tempVector = direction + new Vector3(0.0f, 1.0f, 0.0f);
@@ -65,8 +67,8 @@ namespace BravoRa.Engine.Utilities
 
         public Vector3 calculatePosition()
         {
-            // The first call already moves one step past startPos, so startPos itself is never
-            // modified.
+            // The first call already moves one step past startPos, so startPos itself is only
+            // modified by a stroke whose end equals its start.
             currPosition += blockLength;
             currentStep++;
             return currPosition;
@@ -91,13 +93,14 @@ namespace BravoRa.Engine.Utilities
         {
             for (int i = 0; i < activeRequests.Count; i++)
             {
-                // A finished request is moved to the undo list; continue skips the rest for this
-                // frame.
+                // A finished request is moved to the undo list, unless it was an undo itself;
+                // continue skips the rest for this frame.
                 if (activeRequests[i].currentStep > activeRequests[i].numberOfSteps)
                 {
                     // Goes through the engine's shared instance, so this only behaves as intended
                     // when that instance is this one.
-                    BravoRaEngine.majikWand.undoRequests.Add(activeRequests[i]);
+                    if (!activeRequests[i].isUndo)
+                        BravoRaEngine.majikWand.undoRequests.Add(activeRequests[i]);
                     // Removing at i shifts the next request into slot i, which this loop then
                     // skips until the next frame.
                     activeRequests.RemoveAt(i);
@@ -146,10 +149,12 @@ namespace BravoRa.Engine.Utilities
                 int index = BravoRaEngine.majikWand.undoRequests.Count - 1;
                 TerrainModRequest tempRequest = BravoRaEngine.majikWand.undoRequests[index];
                 // Rewinding position and step count lets Update run the stroke again from the
-                // start.
+                // start; it leaves the undo list, so the next undo reaches the stroke before it.
                 tempRequest.currPosition = tempRequest.startPos;
                 tempRequest.currentStep = 0;
                 tempRequest.modValue = value;
+                tempRequest.isUndo = true;
+                BravoRaEngine.majikWand.undoRequests.RemoveAt(index);
                 MajikWand.TerrainMod(tempRequest);
             }
 
@@ -228,7 +233,8 @@ namespace BravoRa.Engine.Utilities
             {
                 if (player.terrainModTarget == Vector3.Zero)
                 {
-                    player.terrainModTarget = terrainPoint;
+                    // A miss (-1) is not locked in.
+                    player.terrainModTarget = terrainPoint.X < 0 ? Vector3.Zero : terrainPoint;
                 }
                 else
                 {

@@ -59,24 +59,23 @@ namespace BravoRa.Engine.EventControl.EventTypes
 
             if (this.isRange)
             {
-                // The range is inclusive and uses list positions: 3 and 5 show entries 3, 4 and 5.
+                // The range is inclusive and goes by arrow names: 3 and 5 show arrows 3, 4 and 5.
                 for (int x = this.nameID; x < this.nameID2 + 1; x++)
                 {
-                    BravoRaEngine.objectLibrary.gameObjectList[x].toDraw = true;
+                    objectList.FindAll(arrow => int.Parse(arrow.name) == x).ForEach(arrow => arrow.toDraw = true);
                 }
             }
 
             for (int i = 0; i < objectList.Count; i++)
             {
-                // Arrow names must parse as integers. A match shows gameObjectList[i + 1], where i
-                // is the arrow's position in objectList.
+                // Arrow names must parse as integers. A match shows that arrow.
                 if (int.Parse(objectList[i].name) == this.nameID)
                 {
-                    BravoRaEngine.objectLibrary.gameObjectList[i + 1].toDraw = true;
+                    objectList[i].toDraw = true;
                 }
                 if (int.Parse(objectList[i].name) == this.nameID2)
                 {
-                    BravoRaEngine.objectLibrary.gameObjectList[i + 1].toDraw = true;
+                    objectList[i].toDraw = true;
                 }
             }
 
