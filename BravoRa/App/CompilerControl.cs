@@ -65,7 +65,7 @@ namespace BravoRa.App
             compilerControl = this;
 
             //Adjust the numberLabel to match the font of codeTextBox
-            numberLabel.Font = new Font(codeTextBox.Font.FontFamily, codeTextBox.Font.Size - 0f);
+            numberLabel.Font = new Font(codeTextBox.Font.FontFamily, codeTextBox.Font.Size);
         }
 
         //Event which is thrown if we move levels
