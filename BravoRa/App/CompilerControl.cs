@@ -138,7 +138,7 @@ namespace BravoRa.App
                 // Set on every failed compile.
                 GameEventHandler.CurrentGameConditions.triggerSanity = 11;
 
-                outputTextBox.Text = buffer.ToString(); ;
+                outputTextBox.Text = buffer.ToString();
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Error Message] There were errors in the code [End Error Message] ");
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(buffer.ToString());
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(" [Record Message] This is the " + unsuccessfulCompiles + " attempt at this problem. [End Record Message] ");
