@@ -144,7 +144,7 @@ namespace BravoRa.App
             this.codeTextBox.Text = "";
             this.codeTextBox.VScroll += new System.EventHandler(this.codeTextBox_VScroll);
             this.codeTextBox.Resize += new System.EventHandler(this.codeTextBox_Resize);
-            this.codeTextBox.FontChanged += new System.EventHandler(this.richTextBox1_FontChanged);
+            this.codeTextBox.FontChanged += new System.EventHandler(this.codeTextBox_FontChanged);
             this.codeTextBox.TextChanged += new System.EventHandler(this.codeTextBox_TextChanged);
             // 
             // numberLabel

@@ -389,7 +389,7 @@ namespace BravoRa.App
             //Just calls the load vscroll function.
         }
 
-        private void richTextBox1_FontChanged(object sender, EventArgs e)
+        private void codeTextBox_FontChanged(object sender, EventArgs e)
         {
             updateNumberLabel();
             codeTextBox_VScroll(null, null);
