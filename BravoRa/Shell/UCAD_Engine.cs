@@ -91,9 +91,9 @@ namespace BravoRa.Shell
                 {
                     // A missing or non-boolean initLoad attribute is logged and the control is not
                     // shown at startup.
-                    bool bal = Boolean.Parse(node.Attributes["initLoad"].Value);
+                    bool initLoad = Boolean.Parse(node.Attributes["initLoad"].Value);
 
-                    if (bal)
+                    if (initLoad)
                     {
 
                         // Only "Main", "Side" and "Bottom" are matched, case-sensitively; any
