@@ -161,7 +161,7 @@ namespace BravoRa.Shell
 
     }
 
-#if false // duplicate of 002 BravoRa/Shell/UCAD_MenuStrip.cs, which builds
+#if false // duplicate of BravoRa/Shell/UCAD_MenuStrip.cs, which builds
     public class UCAD_MenuStrip : MenuStrip
     {
         public UCAD_MenuStrip(XmlNode node)
