@@ -65,7 +65,7 @@ namespace BravoRa.App
             compilerControl = this;
 
             //Adjust the numberLabel to match the font of codeTextBox
-            numberLabel.Font = new Font(codeTextBox.Font.FontFamily, codeTextBox.Font.Size - 0f);
+            numberLabel.Font = new Font(codeTextBox.Font.FontFamily, codeTextBox.Font.Size);
         }
 
         //Event which is thrown if we move levels
@@ -138,7 +138,7 @@ namespace BravoRa.App
                 // Set on every failed compile.
                 GameEventHandler.CurrentGameConditions.triggerSanity = 11;
 
-                outputTextBox.Text = buffer.ToString(); ;
+                outputTextBox.Text = buffer.ToString();
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Error Message] There were errors in the code [End Error Message] ");
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(buffer.ToString());
                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(" [Record Message] This is the " + unsuccessfulCompiles + " attempt at this problem. [End Record Message] ");
@@ -389,7 +389,7 @@ namespace BravoRa.App
             //Just calls the load vscroll function.
         }
 
-        private void richTextBox1_FontChanged(object sender, EventArgs e)
+        private void codeTextBox_FontChanged(object sender, EventArgs e)
         {
             updateNumberLabel();
             codeTextBox_VScroll(null, null);

@@ -91,9 +91,9 @@ namespace BravoRa.Shell
                 {
                     // A missing or non-boolean initLoad attribute is logged and the control is not
                     // shown at startup.
-                    bool bal = Boolean.Parse(node.Attributes["initLoad"].Value);
+                    bool initLoad = Boolean.Parse(node.Attributes["initLoad"].Value);
 
-                    if (bal)
+                    if (initLoad)
                     {
 
                         // Only "Main", "Side" and "Bottom" are matched, case-sensitively; any
@@ -161,7 +161,7 @@ namespace BravoRa.Shell
 
     }
 
-#if false // duplicate of 002 BravoRa/Shell/UCAD_MenuStrip.cs, which builds
+#if false // duplicate of BravoRa/Shell/UCAD_MenuStrip.cs, which builds
     public class UCAD_MenuStrip : MenuStrip
     {
         public UCAD_MenuStrip(XmlNode node)
