@@ -89,7 +89,7 @@ namespace BravoRa.Engine
             for (int i = 0; i < GraphicsAdapter.Adapters.Count; ++i)
             {
                 // Check if this adapter supports 3.0 Profiles
-                GraphicsDeviceCapabilities capabilities = (GraphicsAdapter.Adapters[i].GetCapabilities(DeviceType.Hardware));
+                GraphicsDeviceCapabilities capabilities = GraphicsAdapter.Adapters[i].GetCapabilities(DeviceType.Hardware);
 
                 if (capabilities.MaxPixelShaderProfile < ShaderProfile.PS_3_0)
                 {

@@ -378,7 +378,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("SingleLightSource");
-            if ((Statics_Engine.SystemSettings.singleLightSource))
+            if (Statics_Engine.SystemSettings.singleLightSource)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
@@ -388,7 +388,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("MusicEnabled");
-            if ((Statics_Engine.SystemSettings.music))
+            if (Statics_Engine.SystemSettings.music)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
@@ -398,7 +398,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("SoundEffects");
-            if ((Statics_Engine.SystemSettings.soundFX))
+            if (Statics_Engine.SystemSettings.soundFX)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
