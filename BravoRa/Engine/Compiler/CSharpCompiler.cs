@@ -61,9 +61,8 @@ namespace BravoRa.Engine.Compiler
                     // Only the type's own public methods: inherited ones such as ToString and
                     // GetHashCode are never run in place of the plugin's method.
                     MethodInfo[] mi = myType.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
-                    foreach (MethodInfo method in mi)
+                    foreach (MethodInfo methodInfo in mi)
                     {
-                        var methodInfo = method;
                         ParameterInfo[] methodParams = methodInfo.GetParameters();
                         if (methodInfo.GetParameters().Length == 0)
                         {
@@ -158,8 +157,7 @@ namespace BravoRa.Engine.Compiler
             //Set optimizations
             cp.CompilerOptions = "/optimize";
             
-            CompilerResults results = p.CompileAssemblyFromSource(cp, source);
-            return results;
+            return p.CompileAssemblyFromSource(cp, source);
         }
     }
 }//end namespace BravoRa.Engine.Compiler

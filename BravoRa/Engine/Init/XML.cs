@@ -50,8 +50,7 @@ namespace BravoRa.Engine.Init
         */
         public static string GetWorkingDirectory()
         {
-            string currentDir = Directory.GetCurrentDirectory();
-            return currentDir;
+            return Directory.GetCurrentDirectory();
         }
 
         /*
@@ -115,8 +114,7 @@ namespace BravoRa.Engine.Init
         */
         public static string GetSolutionDirectory()
         {
-            string currentDir = Directory.GetCurrentDirectory();
-            return currentDir + "\\";
+            return Directory.GetCurrentDirectory() + "\\";
         }
 
         /*
