@@ -509,9 +509,9 @@ namespace BravoRa.Engine
             {
                 foreach (GameController g in gameControllers)
                 {
-                    // playerNumber is cast to an index into humans, so each controller's player
+                    // playerNumber is an index into humans, so each controller's player
                     // number must match a human slot.
-                    if (objectLibrary.humans[(int)g.playerNumber].IsAlive())
+                    if (objectLibrary.humans[g.playerNumber].IsAlive())
                     {
                         g.Update(ref objectLibrary, ref menuSystem);
                     }
