@@ -18,7 +18,7 @@ namespace BravoRa.Engine.Init
 		public Load( XmlNode objectNode, Vector4 startingLocation)
 		{
             this.node = objectNode.Clone();
-            this.startPosition = startingLocation + Vector4.Zero;
+            this.startPosition = startingLocation;
             // This replaces the clone with the original node.
             node = objectNode;
 		}
