@@ -29,7 +29,7 @@ namespace BravoRa.Engine.Audio
         /// quietly.
         /// </summary>
         public static float SOUND_CUTOFF_DISTANCE = 1500;
-        private static XmlNode backgoundAudioNode;
+        private static XmlNode backgroundAudioNode;
         private static List<Cue> cues;
 
         /// <summary>
@@ -56,9 +56,9 @@ namespace BravoRa.Engine.Audio
 
             // Clearing the previous level's music node lets a reinitialise start from an empty
             // music description.
-            if (backgoundAudioNode != null)
+            if (backgroundAudioNode != null)
             {
-                backgoundAudioNode.RemoveAll();
+                backgroundAudioNode.RemoveAll();
             }
             cues = new List<Cue>();
         }
@@ -68,14 +68,14 @@ namespace BravoRa.Engine.Audio
         /// </summary>
         public static void LoadXML(XmlNode musicNode)
         {
-            backgoundAudioNode = musicNode;
-            if (backgoundAudioNode.Name == "Music")
+            backgroundAudioNode = musicNode;
+            if (backgroundAudioNode.Name == "Music")
             {
                 try
                 {
                     // A missing background attribute throws here, and the catch only logs it, so
                     // the level runs without music.
-                    PlayLevelSong(backgoundAudioNode.Attributes["background"].Value);
+                    PlayLevelSong(backgroundAudioNode.Attributes["background"].Value);
                 }
                 catch
                 {
