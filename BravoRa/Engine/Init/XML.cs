@@ -132,8 +132,8 @@ namespace BravoRa.Engine.Init
                 XmlDocument gameOptions = new XmlDocument();
                 // No resolver, so external DTDs and entities in the file are not fetched.
                 gameOptions.XmlResolver = null;
-                string currentDir = "_xml/EventSettings/WhileLoops.xml";
-                gameOptions.Load(currentDir);
+                string filePath = "_xml/EventSettings/WhileLoops.xml";
+                gameOptions.Load(filePath);
                 XmlNodeList gameSettingsList = gameOptions.ChildNodes;
 
                 //load quests from the xml doc
