@@ -36,11 +36,11 @@ namespace BravoRa.Engine.Menus
             gameScreens.Add(new SorryScreen(Enums_Engine.EngineState.NOT_SUPPORTED));
             gameScreens.Add(new OpeningCreditScreen(Enums_Engine.EngineState.CREDIT_SCREEN));
             gameScreens.Add(new Game.Menus.TitleScreen(Enums_Engine.EngineState.TITLE_SCREEN));
-            gameScreens.Add(new Cera1(Enums_Engine.EngineState.INSTRUCT_1));
-            gameScreens.Add(new Cera2(Enums_Engine.EngineState.INSTRUCT_2));
-            gameScreens.Add(new Cera3(Enums_Engine.EngineState.INSTRUCT_3));
-            gameScreens.Add(new Cera4(Enums_Engine.EngineState.INSTRUCT_4));
-            gameScreens.Add(new Cera5(Enums_Engine.EngineState.INSTRUCT_5));
+            gameScreens.Add(new InstructionPage1(Enums_Engine.EngineState.INSTRUCT_1));
+            gameScreens.Add(new InstructionPage2(Enums_Engine.EngineState.INSTRUCT_2));
+            gameScreens.Add(new InstructionPage3(Enums_Engine.EngineState.INSTRUCT_3));
+            gameScreens.Add(new InstructionPage4(Enums_Engine.EngineState.INSTRUCT_4));
+            gameScreens.Add(new InstructionPage5(Enums_Engine.EngineState.INSTRUCT_5));
             gameScreens.Add(new InstructionScreen(Enums_Engine.EngineState.INSTRUCTION_SCREEN));
             gameScreens.Add(new LoadingScreen(Enums_Engine.EngineState.LOAD_LEVEL));
             gameScreens.Add(new PauseScreen(Enums_Engine.EngineState.GAME_PAUSE));

@@ -7,15 +7,15 @@ using BravoRa.Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens
 {
-    public class Cera2 : GameScreen
+    public class InstructionPage3 : GameScreen
     {
         private Vector2 backgroundLocation, backgroundOrigin;
-        public Cera2(Enums_Engine.EngineState GameEngineState)
+        public InstructionPage3(Enums_Engine.EngineState GameEngineState)
             : base(GameEngineState)
         {
             // Menu at the origin with no title; the screen shows only its background.
             menu = new GameMenu("", 0, 0);
-            SetBackground(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/Screen2"));
+            SetBackground(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/Screen3"));
         }
 
         public override void Draw(SpriteBatch spriteBatch)

@@ -7,15 +7,15 @@ using BravoRa.Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens
 {
-    public class Cera3 : GameScreen
+    public class InstructionPage2 : GameScreen
     {
         private Vector2 backgroundLocation, backgroundOrigin;
-        public Cera3(Enums_Engine.EngineState GameEngineState)
+        public InstructionPage2(Enums_Engine.EngineState GameEngineState)
             : base(GameEngineState)
         {
             // Menu at the origin with no title; the screen shows only its background.
             menu = new GameMenu("", 0, 0);
-            SetBackground(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/Screen3"));
+            SetBackground(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/Screen2"));
         }
 
         public override void Draw(SpriteBatch spriteBatch)

@@ -7,9 +7,9 @@ namespace BravoRa.Engine.Menus.GameScreens
     /// <summary>
     /// Instruction page 1: a full-screen picture, Start moves on.
     /// </summary>
-    public class Cera1 : GameScreen
+    public class InstructionPage1 : GameScreen
     {
-        public Cera1(Enums_Engine.EngineState GameEngineState)
+        public InstructionPage1(Enums_Engine.EngineState GameEngineState)
             : base(GameEngineState)
         {
             menu = new GameMenu("", 0, 0);

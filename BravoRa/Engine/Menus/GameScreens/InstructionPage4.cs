@@ -11,13 +11,14 @@ using BravoRa.Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens {
     /// <summary>
-    /// Title screen that centres its background texture in the game window.
+    /// Instruction page 4: a full-screen picture, Start moves on. The centres worked out below
+    /// are not used in drawing.
     /// </summary>
-    public class Cera4 : GameScreen {
+    public class InstructionPage4 : GameScreen {
         private Vector2 backgroundLocation;
         private Vector2 backgroundOrigin;
 
-        public Cera4(Enums_Engine.EngineState GameEngineState)
+        public InstructionPage4(Enums_Engine.EngineState GameEngineState)
             : base(GameEngineState) {
             menu = new GameMenu("", 0, 0);
             SetBackground(Statics_Engine.SystemSettings.content.Load<Texture2D>("Content/_textures/Screen4"));
@@ -32,5 +33,5 @@ namespace BravoRa.Engine.Menus.GameScreens {
         public override void Draw(SpriteBatch spriteBatch) {
             base.Draw(spriteBatch);
         }
-    }//end class Cera4
+    }//end class InstructionPage4
 }//end namespace Menus.GameScreens

@@ -7,9 +7,9 @@ namespace BravoRa.Engine.Menus.GameScreens
     /// <summary>
     /// Instruction page 5: a full-screen picture, Start moves on.
     /// </summary>
-    public class Cera5 : GameScreen
+    public class InstructionPage5 : GameScreen
     {
-        public Cera5(Enums_Engine.EngineState GameEngineState)
+        public InstructionPage5(Enums_Engine.EngineState GameEngineState)
             : base(GameEngineState)
         {
             menu = new GameMenu("", 0, 0);
