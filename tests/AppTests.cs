@@ -69,7 +69,7 @@ namespace BravoRa.Tests
         {
             return (string)ui(() =>
             {
-                IUCAD shell = UCADInterfaceControl._UCAD_Inteface;
+                IUCAD shell = UCADInterfaceControl._UCAD_Interface;
                 ToolStripItem undock = CompilerControl.menuStripPointer.Items["undockToolStripMenuItem"];
                 undock.PerformClick();
                 string result = (CompilerControl.compilerControl.Parent == shell.UCAD_ChildForm) + " " + shell.UCAD_ChildForm.Visible + " " + shell.UCAD_Left_Panel.Visible + " " + undock.Text + "|";

@@ -430,29 +430,29 @@ namespace BravoRa.App
             {
                 // Clear empties the child form. Adding this control then takes it out of the left
                 // panel.
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Controls.Clear();
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Controls.Add(this);
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Name = "CompilerForm";
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Text = "Compiler Form";
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.WindowState = FormWindowState.Maximized;
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.ControlBox = false;
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.MaximizeBox = false;
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.MinimizeBox = false;
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Controls.Clear();
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Controls.Add(this);
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Name = "CompilerForm";
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Text = "Compiler Form";
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.WindowState = FormWindowState.Maximized;
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.ControlBox = false;
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.MaximizeBox = false;
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.MinimizeBox = false;
                 
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.ResumeLayout(false);
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Show();
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.ResumeLayout(false);
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Show();
                 
-                UCADInterfaceControl._UCAD_Inteface.LeftPanelCollapse();
+                UCADInterfaceControl._UCAD_Interface.LeftPanelCollapse();
                 undockToolStripMenuItem.Text = "Dock";
                 docked = false;
             }
             else
             {
                 // Everything else in the left panel is removed before the control returns.
-                UCADInterfaceControl._UCAD_Inteface.UCAD_Left_Panel.Controls.Clear();
-                UCADInterfaceControl._UCAD_Inteface.UCAD_Left_Panel.Controls.Add(this);
-                UCADInterfaceControl._UCAD_Inteface.UCAD_ChildForm.Hide();
-                UCADInterfaceControl._UCAD_Inteface.LeftPanelExpand();
+                UCADInterfaceControl._UCAD_Interface.UCAD_Left_Panel.Controls.Clear();
+                UCADInterfaceControl._UCAD_Interface.UCAD_Left_Panel.Controls.Add(this);
+                UCADInterfaceControl._UCAD_Interface.UCAD_ChildForm.Hide();
+                UCADInterfaceControl._UCAD_Interface.LeftPanelExpand();
                 undockToolStripMenuItem.Text = "Undock";
                 docked = true;
             }

@@ -8,6 +8,6 @@ namespace BravoRa.Engine
     /// </summary>
     public static class UCADInterfaceControl
     {
-        public static IUCAD _UCAD_Inteface;
+        public static IUCAD _UCAD_Interface;
     }
 }

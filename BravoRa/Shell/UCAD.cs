@@ -32,7 +32,7 @@ namespace BravoRa.Shell
             UCAD_Bottom_Panel.Dock = DockStyle.Bottom;
             UCAD_Bottom_Panel.Height = 200;
             UCAD_ChildForm = GameForm.childForm;
-            UCADInterfaceControl._UCAD_Inteface = this;
+            UCADInterfaceControl._UCAD_Interface = this;
 
             // Docked last to first: the menu (added on load) on top, then the bottom and left panels, Main fills the rest.
             Controls.Add(UCAD_Main_Panel);
