@@ -89,7 +89,7 @@ namespace BravoRa.Engine
             for (int i = 0; i < GraphicsAdapter.Adapters.Count; ++i)
             {
                 // Check if this adapter supports 3.0 Profiles
-                GraphicsDeviceCapabilities capabilities = (GraphicsAdapter.Adapters[i].GetCapabilities(DeviceType.Hardware));
+                GraphicsDeviceCapabilities capabilities = GraphicsAdapter.Adapters[i].GetCapabilities(DeviceType.Hardware);
 
                 if (capabilities.MaxPixelShaderProfile < ShaderProfile.PS_3_0)
                 {
@@ -509,9 +509,9 @@ namespace BravoRa.Engine
             {
                 foreach (GameController g in gameControllers)
                 {
-                    // playerNumber is cast to an index into humans, so each controller's player
+                    // playerNumber is an index into humans, so each controller's player
                     // number must match a human slot.
-                    if (objectLibrary.humans[(int)g.playerNumber].IsAlive())
+                    if (objectLibrary.humans[g.playerNumber].IsAlive())
                     {
                         g.Update(ref objectLibrary, ref menuSystem);
                     }

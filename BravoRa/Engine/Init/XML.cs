@@ -50,8 +50,7 @@ namespace BravoRa.Engine.Init
         */
         public static string GetWorkingDirectory()
         {
-            string currentDir = Directory.GetCurrentDirectory();
-            return currentDir;
+            return Directory.GetCurrentDirectory();
         }
 
         /*
@@ -115,8 +114,7 @@ namespace BravoRa.Engine.Init
         */
         public static string GetSolutionDirectory()
         {
-            string currentDir = Directory.GetCurrentDirectory();
-            return currentDir + "\\";
+            return Directory.GetCurrentDirectory() + "\\";
         }
 
         /*
@@ -134,8 +132,8 @@ namespace BravoRa.Engine.Init
                 XmlDocument gameOptions = new XmlDocument();
                 // No resolver, so external DTDs and entities in the file are not fetched.
                 gameOptions.XmlResolver = null;
-                string currentDir = "_xml/EventSettings/WhileLoops.xml";
-                gameOptions.Load(currentDir);
+                string filePath = "_xml/EventSettings/WhileLoops.xml";
+                gameOptions.Load(filePath);
                 XmlNodeList gameSettingsList = gameOptions.ChildNodes;
 
                 //load quests from the xml doc
@@ -378,7 +376,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("SingleLightSource");
-            if ((Statics_Engine.SystemSettings.singleLightSource))
+            if (Statics_Engine.SystemSettings.singleLightSource)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
@@ -388,7 +386,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("MusicEnabled");
-            if ((Statics_Engine.SystemSettings.music))
+            if (Statics_Engine.SystemSettings.music)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
@@ -398,7 +396,7 @@ namespace BravoRa.Engine.Init
             }
             gameInfoWriter.WriteEndElement();
             gameInfoWriter.WriteStartElement("SoundEffects");
-            if ((Statics_Engine.SystemSettings.soundFX))
+            if (Statics_Engine.SystemSettings.soundFX)
             {
                 gameInfoWriter.WriteAttributeString("value", "Yes");
             }
