@@ -169,8 +169,8 @@ namespace BravoRa.Engine.UserInterface
         /// </summary>
         private void LoadImageDisplays(XmlNode node)
         {
-            nameID = (string)node.Attributes["nameID"].Value;
-            texturePath = (string)node.Attributes["texturePath"].Value;
+            nameID = node.Attributes["nameID"].Value;
+            texturePath = node.Attributes["texturePath"].Value;
             textureImage = Globals.Statics_Engine.SystemSettings.content.Load<Texture2D>(texturePath);
             displayLocation = new Vector2(
                 int.Parse(node.Attributes["posX"].Value),
@@ -181,15 +181,15 @@ namespace BravoRa.Engine.UserInterface
                 byte.Parse(node.Attributes["colorB"].Value),
                 byte.Parse(node.Attributes["colorA"].Value));
             toDraw = bool.Parse(node.Attributes["toDraw"].Value);
-            quadrant = (string)node.Attributes["quadrant"].Value;
+            quadrant = node.Attributes["quadrant"].Value;
 
             // The literal string "null" means no quadrant; any other value lets the quadrant
             // replace posX and posY.
             if (quadrant != "null")
                 QuadrantLocationsTranslationImage();
 
-            imageReference = (string)node.Attributes["imageReference"].Value;
-            imageAttribute = (string)node.Attributes["imageAttribute"].Value;
+            imageReference = node.Attributes["imageReference"].Value;
+            imageAttribute = node.Attributes["imageAttribute"].Value;
             modifier = int.Parse(node.Attributes["modifier"].Value);
             // Runs after the quadrant step, so it adjusts the quadrant result or posX/posY.
             if (imageReference != "null")
@@ -207,8 +207,8 @@ namespace BravoRa.Engine.UserInterface
         /// </summary>
         private void LoadTextDisplays(XmlNode node)
         {
-            nameID = (string)node.Attributes["nameID"].Value;
-            textToScreen = (string)node.Attributes["text"].Value;
+            nameID = node.Attributes["nameID"].Value;
+            textToScreen = node.Attributes["text"].Value;
             displayLocation = new Vector2(
                 int.Parse(node.Attributes["posX"].Value),
                 int.Parse(node.Attributes["posY"].Value));
@@ -219,11 +219,11 @@ namespace BravoRa.Engine.UserInterface
                 byte.Parse(node.Attributes["colorA"].Value));
             toDraw = bool.Parse(node.Attributes["toDraw"].Value);
 
-            imageReference = (string)node.Attributes["imageReference"].Value;
-            operation = (string)node.Attributes["operation"].Value;
+            imageReference = node.Attributes["imageReference"].Value;
+            operation = node.Attributes["operation"].Value;
             offset = new Vector2(int.Parse(node.Attributes["offsetX"].Value),
                                 int.Parse(node.Attributes["offsetY"].Value));
-            quadrant = (string)node.Attributes["quadrant"].Value;
+            quadrant = node.Attributes["quadrant"].Value;
 
             if (quadrant != "null")
                 QuadrantLocationsTranslationText();
