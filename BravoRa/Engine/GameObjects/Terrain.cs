@@ -182,7 +182,7 @@ namespace BravoRa.Engine.GameObjects {
                     // Height-map texels hold a 0..1 value in X, so height runs from
                     // terrainScaleMinY (X = 0) to terrainScaleMaxY (X = 1). Example: min -100, max
                     // 300, X = 0.25 gives 0.25 * 400 - 100 = 0.
-                    height = ((float)heightData[arrayPos].X * terrainHeightScale) + terrainScaleMinY;
+                    height = (heightData[arrayPos].X * terrainHeightScale) + terrainScaleMinY;
                     // The outer loop index y becomes world X and the inner index x becomes world
                     // Z, so a vertex at array index x + y * size sits at (y, height, x).
                     // GetTerrainHeight reads heightData in the same swapped order.
