@@ -130,9 +130,9 @@ namespace BravoRa.Engine.GameObjects
 
             direction.Normalize();
 
-            mass.normalVector = Vector3.Zero + direction;
+            mass.normalVector = direction;
             mass.SetPosition(initialPosition + Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE * direction, initialPosition + (Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE + 10) * direction);
-            mass.lastPosition = Vector3.Zero + initialPosition;
+            mass.lastPosition = initialPosition;
             // A fresh radius-2 sphere replaces the one from construction, at the new position.
             mass.boundingVolume = new BoundingVolume( new BoundingSphere(mass.currentPosition, 2)); 
 

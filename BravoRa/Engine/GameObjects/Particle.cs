@@ -124,13 +124,13 @@ namespace BravoRa.Engine.GameObjects
             // stronger launch.
             mass.AddForce(direction * Statics_Engine.PlayerSettings.DIRECT_ATTACK_FORCE);
             mass.SetPosition(initialPosition + Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE * direction, initialPosition + (Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE + 10) * direction);
-            mass.lastPosition = Vector3.Zero + initialPosition;
+            mass.lastPosition = initialPosition;
 
             ownerID = playerID;
 
             direction.Normalize();
 
-            mass.normalVector = Vector3.Zero + direction;
+            mass.normalVector = direction;
             // Scale grows with mass value; e.g. 2250 gives 1 + 3 = 4, and 0 gives the minimum of
             // 3.
             mass.scale = new Vector3(particleMassValue / 2250f + 3);

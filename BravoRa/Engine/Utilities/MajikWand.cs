@@ -171,8 +171,8 @@ namespace BravoRa.Engine.Utilities
             Vector3 lastPosition = new Vector3(-1);
             Vector3 normal = new Vector3();
             Vector3 terrainPoint = new Vector3(-1);
-            normal = player.mass.normalVector + Vector3.Zero;
-            currentPosition = player.mass.currentPosition + Vector3.Zero;
+            normal = player.mass.normalVector;
+            currentPosition = player.mass.currentPosition;
             player.targetObject = Enums_Engine.ObjectType.NONE;
 
             for (int i = 0; i < Statics_Engine.PlayerSettings.TERRAIN_MOD_RANGE; i++)
@@ -256,8 +256,8 @@ namespace BravoRa.Engine.Utilities
             Vector3 lastPosition = new Vector3(-1);
             Vector3 normal = new Vector3();
             Vector3 pickedVector = new Vector3(-1);
-            currentPosition = player.mass.currentPosition + Vector3.Zero;
-            normal = player.mass.normalVector + Vector3.Zero;
+            currentPosition = player.mass.currentPosition;
+            normal = player.mass.normalVector;
             player.targetObject = Enums_Engine.ObjectType.NONE;
 
             for (int i = 0; i < Statics_Engine.PlayerSettings.TERRAIN_MOD_RANGE; i++)
