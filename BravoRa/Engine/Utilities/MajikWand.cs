@@ -288,9 +288,8 @@ namespace BravoRa.Engine.Utilities
                         index++;
                     }
                 }
-                foreach (Player hum in objectLibrary.humans)
+                foreach (Player human in objectLibrary.humans)
                 {
-                    Player human = hum;
                     // The looking player is excluded so it cannot pick itself.
                     if (human.IsAlive() && human != player)
                     {
@@ -302,9 +301,8 @@ namespace BravoRa.Engine.Utilities
                         }
                     }
                 }
-                foreach (Player bot in objectLibrary.bots)
+                foreach (Player robot in objectLibrary.bots)
                 {
-                    Player robot = bot;
                     if (robot.IsAlive())
                     {
                         if (Vector3.Distance(robot.mass.currentPosition, currentPosition) <= robot.mass.boundingVolume.radius)
