@@ -241,14 +241,14 @@ namespace BravoRa.Engine.GameObjects
                 angle = 0;
 
             // X takes the cosine and Z the sine, so the offset runs round a circle.
-            Vector3 randomPerturb = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Sin(angle)));
+            Vector3 smokeOffset = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Sin(angle)));
 
             // The first 10 calls build the pool; after that billboards are recycled instead of
             // created.
             if (billboards.Count < 10)
             {
                 Billboard tempBillboard = new Billboard(null);
-                tempBillboard.Load(mass.currentPosition + randomPerturb, Vector3.Zero, 15, 15, draw.textureList[0]);
+                tempBillboard.Load(mass.currentPosition + smokeOffset, Vector3.Zero, 15, 15, draw.textureList[0]);
                 billboards.Add(tempBillboard);
             }
             else
@@ -262,7 +262,7 @@ namespace BravoRa.Engine.GameObjects
                 if (smokeCounter == 5)
                     smokeCounter = 0;
 
-                tempBillboard.SetPosition(mass.currentPosition + randomPerturb);
+                tempBillboard.SetPosition(mass.currentPosition + smokeOffset);
                 billboards.Add(tempBillboard);
             }
 
