@@ -140,14 +140,14 @@ namespace BravoRa.Engine.GameObjects {
             }
             // This must run after terrainHeightScale and terrainScaleMinY are set, because it uses
             // them to build vertex heights.
-            CreateTerrainNNormalMap();
+            CreateTerrainAndNormalMap();
 
             return true;
         }
         //----------------------------------
-        // CreateTerrainNNormalMap
+        // CreateTerrainAndNormalMap
         //----------------------------------
-        private void CreateTerrainNNormalMap() {
+        private void CreateTerrainAndNormalMap() {
             terrainNormalGen = new TerrainNormalStuff(heightMapTexture.Width, heightMapTexture.Height);
             normalMapTexture = new Texture2D(Statics_Stream.RenderSettings.graphics.GraphicsDevice,
                                                 heightMapTexture.Width, heightMapTexture.Height,
