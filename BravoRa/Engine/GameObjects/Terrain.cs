@@ -431,21 +431,21 @@ namespace BravoRa.Engine.GameObjects {
                     if (y == startX || y == endX - 1 || x == startZ || x == endZ - 1) {
                         Vector3 vecA = vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
                         Vector3 vecB = vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
-                        Vector3 v4 = Vector3.Cross(vecB, vecA);
-                        v4.Normalize();
+                        Vector3 faceNormal = Vector3.Cross(vecB, vecA);
+                        faceNormal.Normalize();
 
-                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
+                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
 
                         vecA = vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
                         vecB = vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
-                        v4 = Vector3.Cross(vecB, vecA);
-                        v4.Normalize();
+                        faceNormal = Vector3.Cross(vecB, vecA);
+                        faceNormal.Normalize();
 
-                        vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
+                        vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
                     }
                 }
             }
