@@ -374,17 +374,17 @@ namespace BravoRa.Engine.GameObjects {
                     }
                     // Components are capped at 3.0 from above only. Nothing stops a value from
                     // going below zero in this method.
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W = MaxHeight;
                     }
                     heights.Add(heightData[((x) + (y * Statics_Engine.TerrainSettings.vertexMapSize))]);
 
