@@ -413,18 +413,18 @@ namespace BravoRa.Engine.UserInterface
         /// component gives an infinite or NaN coordinate, and unknown operations leave the position
         /// unchanged.
         /// </summary>
-        private void LocationBasedOnReference(int x)
+        private void LocationBasedOnReference(int index)
         {
             if (operation != "null")
             {
                 if (operation == "add")
-                    displayLocation = imageDisplays[x].position + offset;
+                    displayLocation = imageDisplays[index].position + offset;
                 else if (operation == "subtract")
-                    displayLocation = imageDisplays[x].position - offset;
+                    displayLocation = imageDisplays[index].position - offset;
                 else if (operation == "multiply")
-                    displayLocation = imageDisplays[x].position * offset;
+                    displayLocation = imageDisplays[index].position * offset;
                 else if (operation == "divide")
-                    displayLocation = imageDisplays[x].position / offset;
+                    displayLocation = imageDisplays[index].position / offset;
             }
         }
         
