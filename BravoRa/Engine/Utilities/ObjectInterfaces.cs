@@ -47,6 +47,6 @@ namespace BravoRa.Engine.Utilities
         /// <summary>
         /// Lets a control call back into its host window, such as to collapse or expand a panel.
         /// </summary>
-        IUCAD UCAD_Inteface { get; set; }
+        IUCAD UCAD_Interface { get; set; }
     } 
 }
