@@ -124,13 +124,13 @@ namespace BravoRa.Engine.GameObjects
             // stronger launch.
             mass.AddForce(direction * Statics_Engine.PlayerSettings.DIRECT_ATTACK_FORCE);
             mass.SetPosition(initialPosition + Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE * direction, initialPosition + (Statics_Engine.PlayerSettings.PARTICLE_START_DISTANCE + 10) * direction);
-            mass.lastPosition = Vector3.Zero + initialPosition;
+            mass.lastPosition = initialPosition;
 
             ownerID = playerID;
 
             direction.Normalize();
 
-            mass.normalVector = Vector3.Zero + direction;
+            mass.normalVector = direction;
             // Scale grows with mass value; e.g. 2250 gives 1 + 3 = 4, and 0 gives the minimum of
             // 3.
             mass.scale = new Vector3(particleMassValue / 2250f + 3);
@@ -241,14 +241,14 @@ namespace BravoRa.Engine.GameObjects
                 angle = 0;
 
             // X takes the cosine and Z the sine, so the offset runs round a circle.
-            Vector3 randomPerturb = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Sin(angle)));
+            Vector3 smokeOffset = new Vector3((float)(radius * Math.Cos(angle)), 0, (float)(radius * Math.Sin(angle)));
 
             // The first 10 calls build the pool; after that billboards are recycled instead of
             // created.
             if (billboards.Count < 10)
             {
                 Billboard tempBillboard = new Billboard(null);
-                tempBillboard.Load(mass.currentPosition + randomPerturb, Vector3.Zero, 15, 15, draw.textureList[0]);
+                tempBillboard.Load(mass.currentPosition + smokeOffset, Vector3.Zero, 15, 15, draw.textureList[0]);
                 billboards.Add(tempBillboard);
             }
             else
@@ -262,7 +262,7 @@ namespace BravoRa.Engine.GameObjects
                 if (smokeCounter == 5)
                     smokeCounter = 0;
 
-                tempBillboard.SetPosition(mass.currentPosition + randomPerturb);
+                tempBillboard.SetPosition(mass.currentPosition + smokeOffset);
                 billboards.Add(tempBillboard);
             }
 

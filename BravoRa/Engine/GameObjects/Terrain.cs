@@ -140,14 +140,14 @@ namespace BravoRa.Engine.GameObjects {
             }
             // This must run after terrainHeightScale and terrainScaleMinY are set, because it uses
             // them to build vertex heights.
-            CreateTerrainNNormalMap();
+            CreateTerrainAndNormalMap();
 
             return true;
         }
         //----------------------------------
-        // CreateTerrainNNormalMap
+        // CreateTerrainAndNormalMap
         //----------------------------------
-        private void CreateTerrainNNormalMap() {
+        private void CreateTerrainAndNormalMap() {
             terrainNormalGen = new TerrainNormalStuff(heightMapTexture.Width, heightMapTexture.Height);
             normalMapTexture = new Texture2D(Statics_Stream.RenderSettings.graphics.GraphicsDevice,
                                                 heightMapTexture.Width, heightMapTexture.Height,
@@ -182,7 +182,7 @@ namespace BravoRa.Engine.GameObjects {
                     // Height-map texels hold a 0..1 value in X, so height runs from
                     // terrainScaleMinY (X = 0) to terrainScaleMaxY (X = 1). Example: min -100, max
                     // 300, X = 0.25 gives 0.25 * 400 - 100 = 0.
-                    height = ((float)heightData[arrayPos].X * terrainHeightScale) + terrainScaleMinY;
+                    height = (heightData[arrayPos].X * terrainHeightScale) + terrainScaleMinY;
                     // The outer loop index y becomes world X and the inner index x becomes world
                     // Z, so a vertex at array index x + y * size sits at (y, height, x).
                     // GetTerrainHeight reads heightData in the same swapped order.
@@ -374,17 +374,17 @@ namespace BravoRa.Engine.GameObjects {
                     }
                     // Components are capped at 3.0 from above only. Nothing stops a value from
                     // going below zero in this method.
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].X = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Y = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].Z = MaxHeight;
                     }
-                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W > 3.0f) {
-                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W = 3.0f;
+                    if (heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W > MaxHeight) {
+                        heightData[(x + y * Statics_Engine.TerrainSettings.vertexMapSize)].W = MaxHeight;
                     }
                     heights.Add(heightData[((x) + (y * Statics_Engine.TerrainSettings.vertexMapSize))]);
 
@@ -431,21 +431,21 @@ namespace BravoRa.Engine.GameObjects {
                     if (y == startX || y == endX - 1 || x == startZ || x == endZ - 1) {
                         Vector3 vecA = vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
                         Vector3 vecB = vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
-                        Vector3 v4 = Vector3.Cross(vecB, vecA);
-                        v4.Normalize();
+                        Vector3 faceNormal = Vector3.Cross(vecB, vecA);
+                        faceNormal.Normalize();
 
-                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
+                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
 
                         vecA = vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
                         vecB = vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position - vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Position;
-                        v4 = Vector3.Cross(vecB, vecA);
-                        v4.Normalize();
+                        faceNormal = Vector3.Cross(vecB, vecA);
+                        faceNormal.Normalize();
 
-                        vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
-                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += v4;
+                        vertices[(x + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[(x + (y * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
+                        vertices[((x + 1) + ((y + 1) * Statics_Engine.TerrainSettings.vertexMapSize))].Normal += faceNormal;
                     }
                 }
             }

@@ -171,8 +171,8 @@ namespace BravoRa.Engine.Utilities
             Vector3 lastPosition = new Vector3(-1);
             Vector3 normal = new Vector3();
             Vector3 terrainPoint = new Vector3(-1);
-            normal = player.mass.normalVector + Vector3.Zero;
-            currentPosition = player.mass.currentPosition + Vector3.Zero;
+            normal = player.mass.normalVector;
+            currentPosition = player.mass.currentPosition;
             player.targetObject = Enums_Engine.ObjectType.NONE;
 
             for (int i = 0; i < Statics_Engine.PlayerSettings.TERRAIN_MOD_RANGE; i++)
@@ -256,8 +256,8 @@ namespace BravoRa.Engine.Utilities
             Vector3 lastPosition = new Vector3(-1);
             Vector3 normal = new Vector3();
             Vector3 pickedVector = new Vector3(-1);
-            currentPosition = player.mass.currentPosition + Vector3.Zero;
-            normal = player.mass.normalVector + Vector3.Zero;
+            currentPosition = player.mass.currentPosition;
+            normal = player.mass.normalVector;
             player.targetObject = Enums_Engine.ObjectType.NONE;
 
             for (int i = 0; i < Statics_Engine.PlayerSettings.TERRAIN_MOD_RANGE; i++)
@@ -288,9 +288,8 @@ namespace BravoRa.Engine.Utilities
                         index++;
                     }
                 }
-                foreach (Player hum in objectLibrary.humans)
+                foreach (Player human in objectLibrary.humans)
                 {
-                    Player human = hum;
                     // The looking player is excluded so it cannot pick itself.
                     if (human.IsAlive() && human != player)
                     {
@@ -302,9 +301,8 @@ namespace BravoRa.Engine.Utilities
                         }
                     }
                 }
-                foreach (Player bot in objectLibrary.bots)
+                foreach (Player robot in objectLibrary.bots)
                 {
-                    Player robot = bot;
                     if (robot.IsAlive())
                     {
                         if (Vector3.Distance(robot.mass.currentPosition, currentPosition) <= robot.mass.boundingVolume.radius)
