@@ -616,8 +616,8 @@ namespace BravoRa.Game.GameObjects
         public void ResizeHUD() {
             /* Calculate the ratios of the viewport dimensions to the game window */
             
-            sizeRatioW = ((float)originalViewport.Width) / GameWindowWidth/ 2;
-            sizeRatioH = ((float)originalViewport.Height) / GameWindowHeight / 2;
+            sizeRatioW = originalViewport.Width / GameWindowWidth/ 2;
+            sizeRatioH = originalViewport.Height / GameWindowHeight / 2;
             scaleX             = GameWindowWidth / originalViewport.Width;
             scaleY              = GameWindowHeight / originalViewport.Height;
         
@@ -643,8 +643,8 @@ namespace BravoRa.Game.GameObjects
         /// 1280x1024 reference.
         /// </summary>
         public void RevertHUD() {
-            sizeRatioW = ((float)originalViewport.Width) / GameWindowWidth;
-            sizeRatioH = ((float)originalViewport.Height) / GameWindowHeight;
+            sizeRatioW = originalViewport.Width / GameWindowWidth;
+            sizeRatioH = originalViewport.Height / GameWindowHeight;
             scaleX             = GameWindowWidth / 1280;
             scaleY              = GameWindowHeight / 1024;
 
@@ -694,8 +694,8 @@ namespace BravoRa.Game.GameObjects
             // example, in a 1280 wide window earthHUDX is 748.
             scaleX = GameWindowWidth / 1280;
             scaleY = GameWindowHeight / 1024;
-            sizeRatioW = ((float)viewport.Width) / GameWindowWidth;
-            sizeRatioH = ((float)viewport.Height) / GameWindowHeight;
+            sizeRatioW = viewport.Width / GameWindowWidth;
+            sizeRatioH = viewport.Height / GameWindowHeight;
 
             int earthHUDX = (int)(748 * scaleX);
             int earthHUDY = (int)(817 * scaleY);
@@ -766,7 +766,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = earthHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - (int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - earthHUDX * sizeRatioW -
                                                 borderTexture_side.Width, borderTexture_side.Width +
                                                 earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -779,7 +779,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image      = fireHUDTexture;
             modeIndicator.width      = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height     = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position   = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW - 
+            modeIndicator.position   = new Vector2(viewport.Width - (earthHUDX * sizeRatioW - 
                                             (modeIndicator.width + 2)) - borderTexture_side.Width, 
                                             borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -794,7 +794,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = waterHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 2) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -807,7 +807,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = airHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 3) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -820,7 +820,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = terrainModHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 4) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
