@@ -67,8 +67,7 @@ namespace BravoRa.Game.GameObjects
             src2.Normalize();
             // Acos of the dot of two unit vectors gives the unsigned angle in radians, 0 to pi. A
             // zero-length input normalizes to NaN, which callers must handle.
-            double num = Math.Acos((Vector2.Dot(src1, src2)));
-            return (float)num;
+            return (float)Math.Acos(Vector2.Dot(src1, src2));
         }
 
         private Enums_Engine.TurnDirection DirectionToOrientation(Vector3 direction)
@@ -483,7 +482,7 @@ namespace BravoRa.Game.GameObjects
             // distance left.
             Translate(new Vector2(tryToGoTo.X, tryToGoTo.Z));
             // Arrival means within 5 units on both X and Z, a square rather than a circle.
-            if ((Math.Abs(tryToGoTo.X) < 5 && Math.Abs(tryToGoTo.Z) < 5))
+            if (Math.Abs(tryToGoTo.X) < 5 && Math.Abs(tryToGoTo.Z) < 5)
             {
                 aiState = Enums_Engine.AIState.IDLE;
             }

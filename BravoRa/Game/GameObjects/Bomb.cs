@@ -135,7 +135,7 @@ namespace BravoRa.Game.GameObjects
             if (heightDifference < 0)
             {
                 // Off the ground, only gravity acts on the bomb.
-                mass.AddForce((mass.mass * Statics_Engine.GameSettings.accelDueToGravity));
+                mass.AddForce(mass.mass * Statics_Engine.GameSettings.accelDueToGravity);
             }
             //// something it under the ground, so apply a corrective force
             else if (heightDifference > 0)
@@ -157,7 +157,7 @@ namespace BravoRa.Game.GameObjects
                 //// force other objects to be on top of the terrain
                 if (heightDifference < 0)
                 {
-                    mass.AddForce((mass.mass * Statics_Engine.GameSettings.accelDueToGravity));
+                    mass.AddForce(mass.mass * Statics_Engine.GameSettings.accelDueToGravity);
                 }
                 else if (heightDifference > 0)
                 {
