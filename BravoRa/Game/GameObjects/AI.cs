@@ -61,26 +61,26 @@ namespace BravoRa.Game.GameObjects
 
         private float AngleToDirection(Vector3 direction)
         {
-            Vector2 src1 = new Vector2(direction.X, direction.Z);
-            src1.Normalize();
-            Vector2 src2 = new Vector2(mass.normalVector.X, mass.normalVector.Z);
-            src2.Normalize();
+            Vector2 target = new Vector2(direction.X, direction.Z);
+            target.Normalize();
+            Vector2 facing = new Vector2(mass.normalVector.X, mass.normalVector.Z);
+            facing.Normalize();
             // Acos of the dot of two unit vectors gives the unsigned angle in radians, 0 to pi. A
             // zero-length input normalizes to NaN, which callers must handle.
-            return (float)Math.Acos(Vector2.Dot(src1, src2));
+            return (float)Math.Acos(Vector2.Dot(target, facing));
         }
 
         private Enums_Engine.TurnDirection DirectionToOrientation(Vector3 direction)
         {
-            Vector3 direction2 = new Vector3(direction.X, 0, direction.Z);
-            direction2.Normalize();
+            Vector3 target = new Vector3(direction.X, 0, direction.Z);
+            target.Normalize();
             Vector3 normalDir = new Vector3(mass.normalVector.X, 0, mass.normalVector.Z);
             normalDir.Normalize();
 
             // The sign of the cross product's Y tells which side the target lies on. Anything
             // below 0.01, including a target dead ahead or behind, counts as Left.
-            Vector3 src = Vector3.Cross(direction2,normalDir);
-            if(src.Y < 0.01)
+            Vector3 cross = Vector3.Cross(target,normalDir);
+            if(cross.Y < 0.01)
             {
                 return Enums_Engine.TurnDirection.LEFT;
             }
