@@ -88,7 +88,7 @@ namespace BravoRa.Game.GameObjects
                           waterHUDTexture,
                           terrainModHUDTexture,
                           dialogueBoxTexture;
-        private int playerNameInt;
+        private int playerNameIndex;
         private int dialogueBoxIndex;
         private int dialogueIndex;
         private int moveInstructionIndex;
@@ -515,16 +515,16 @@ namespace BravoRa.Game.GameObjects
 
             int seconds;
             int minutes;
-            string p;
+            string secondsText;
 
             // Update Game Timer
             seconds = ((int)Statics_Engine.LevelSettings.gameTimer.Elapsed.TotalSeconds) % 60;
             minutes = (int)Statics_Engine.LevelSettings.gameTimer.Elapsed.TotalSeconds / 60;
-            p = seconds.ToString();
+            secondsText = seconds.ToString();
             if (seconds < 10) {
-                p = "0" + seconds.ToString();
+                secondsText = "0" + seconds.ToString();
             }
-            timing = minutes.ToString() + ":" + p;
+            timing = minutes.ToString() + ":" + secondsText;
             // seconds is the value within the current minute, so the compiler hint hides at
             // seconds 0 and 1 of every minute and also while the compiler is open.
             if (seconds > 1 && Statics_Game.GameSettings.isCompilerOpen == false)
@@ -555,7 +555,7 @@ namespace BravoRa.Game.GameObjects
             HUD.UpdateImageHeight(plungerMana, (int)(200 * sizeRatioH - (1f - manna / 100) * 40 * sizeRatioH));
 
             sName = Statics_Engine.PlayerSettings.studentName;
-            HUD.UpdateTextVis(playerNameInt, "Name: " + sName, true, Color.AliceBlue);
+            HUD.UpdateTextVis(playerNameIndex, "Name: " + sName, true, Color.AliceBlue);
             HUD.UpdateTextVis(experiencePointsIndex, "Experience: " + Statics_Game.GameSettings.experiencePoints, true, Color.LightGreen);
             HUD.UpdateTextVis(coinsCollectedIndex, "Coins: " + Statics_Game.GameSettings.coinsCollected, true, Color.Yellow);
            
@@ -728,7 +728,7 @@ namespace BravoRa.Game.GameObjects
             dialogueBoxIndex = HUD.AddImageDisplay(dialogueBoxTexture, "", centerLocation, dialogueBoxTexture.Width, dialogueBoxTexture.Height + 20,
                                                    new Color((byte)255, (byte)255, (byte)255, (byte)100), false);
 
-            playerNameInt = HUD.AddTextDisplay("", "Name: " + sName, new Vector2(25 + 10, 25), Color.Blue, true);
+            playerNameIndex = HUD.AddTextDisplay("", "Name: " + sName, new Vector2(25 + 10, 25), Color.Blue, true);
             experiencePointsIndex = HUD.AddTextDisplay("", "Experience: " + Statics_Game.GameSettings.experiencePoints, new Vector2(25 + 10, 45), Color.LightGreen, true);
             coinsCollectedIndex = HUD.AddTextDisplay("", "Coins: " + Statics_Game.GameSettings.coinsCollected, new Vector2(25 + 10, 65), Color.Yellow, true);
             hudGameTimer = HUD.AddTextDisplay("", "Time: ", new Vector2 (25 + 10, 85), Color.White, true);
