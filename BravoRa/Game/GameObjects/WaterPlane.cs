@@ -119,29 +119,29 @@ namespace BravoRa.Game.GameObjects
 
                 // The respawn point depends on the current challenge. Any challenge number other
                 // than 0 to 3 leaves the spawn point unchanged.
-                Player h = collidedObject as Player;
+                Player player = collidedObject as Player;
 
                 if(Globals.Statics_Game.GameSettings.currentChallengeNumber == 0)
                 {
                     Vector3 pos = new Vector3(1000, Statics_Engine.PlayerSettings.spawnPosYStorage, 1000);
-                    h.SetSpawnPoint(pos);
+                    player.SetSpawnPoint(pos);
                 }
                 else if (Globals.Statics_Game.GameSettings.currentChallengeNumber == 1)
                 {
                     Vector3 pos = new Vector3(1000, Statics_Engine.PlayerSettings.spawnPosYStorage, 6500);
-                    h.SetSpawnPoint(pos);
+                    player.SetSpawnPoint(pos);
 
                 }
                 else if (Globals.Statics_Game.GameSettings.currentChallengeNumber == 2)
                 {
                     Vector3 pos = new Vector3(6350, Statics_Engine.PlayerSettings.spawnPosYStorage, 6400);
-                    h.SetSpawnPoint(pos);
+                    player.SetSpawnPoint(pos);
 
                 }
                 else if (Globals.Statics_Game.GameSettings.currentChallengeNumber == 3)
                 {
                     Vector3 pos = new Vector3(6300, Statics_Engine.PlayerSettings.spawnPosYStorage, 1100);
-                    h.SetSpawnPoint(pos);
+                    player.SetSpawnPoint(pos);
                 }
 
                 
