@@ -99,7 +99,7 @@ namespace BravoRa.Game.GameObjects
             }
             else
             {
-                // The turn side is chosen only once and kept until something resets it to None, so
+                // The turn side is chosen only once and kept until something resets it to NOT_SET, so
                 // the opponent does not flip back and forth while crossing the target line.
                 if (turnDirection == Enums_Engine.TurnDirection.NOT_SET)
                 {

@@ -444,7 +444,7 @@ namespace BravoRa.Game.GameObjects
 
                         break;
 
-                    // Lava uses a band: above 0.3 is hot, below -0.3 is cold, and anything in
+                    // Water uses a band: above 0.3 is hot, below -0.3 is cold, and anything in
                     // between gets the third message.
                     case Enums_Engine.ParticleType.Water:
 
