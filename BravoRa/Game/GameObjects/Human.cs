@@ -88,7 +88,7 @@ namespace BravoRa.Game.GameObjects
                           waterHUDTexture,
                           terrainModHUDTexture,
                           dialogueBoxTexture;
-        private int playerNameInt;
+        private int playerNameIndex;
         private int dialogueBoxIndex;
         private int dialogueIndex;
         private int moveInstructionIndex;
@@ -444,7 +444,7 @@ namespace BravoRa.Game.GameObjects
 
                         break;
 
-                    // Lava uses a band: above 0.3 is hot, below -0.3 is cold, and anything in
+                    // Water uses a band: above 0.3 is hot, below -0.3 is cold, and anything in
                     // between gets the third message.
                     case Enums_Engine.ParticleType.Water:
 
@@ -515,16 +515,16 @@ namespace BravoRa.Game.GameObjects
 
             int seconds;
             int minutes;
-            string p;
+            string secondsText;
 
             // Update Game Timer
             seconds = ((int)Statics_Engine.LevelSettings.gameTimer.Elapsed.TotalSeconds) % 60;
             minutes = (int)Statics_Engine.LevelSettings.gameTimer.Elapsed.TotalSeconds / 60;
-            p = seconds.ToString();
+            secondsText = seconds.ToString();
             if (seconds < 10) {
-                p = "0" + seconds.ToString();
+                secondsText = "0" + seconds.ToString();
             }
-            timing = minutes.ToString() + ":" + p;
+            timing = minutes.ToString() + ":" + secondsText;
             // seconds is the value within the current minute, so the compiler hint hides at
             // seconds 0 and 1 of every minute and also while the compiler is open.
             if (seconds > 1 && Statics_Game.GameSettings.isCompilerOpen == false)
@@ -555,7 +555,7 @@ namespace BravoRa.Game.GameObjects
             HUD.UpdateImageHeight(plungerMana, (int)(200 * sizeRatioH - (1f - manna / 100) * 40 * sizeRatioH));
 
             sName = Statics_Engine.PlayerSettings.studentName;
-            HUD.UpdateTextVis(playerNameInt, "Name: " + sName, true, Color.AliceBlue);
+            HUD.UpdateTextVis(playerNameIndex, "Name: " + sName, true, Color.AliceBlue);
             HUD.UpdateTextVis(experiencePointsIndex, "Experience: " + Statics_Game.GameSettings.experiencePoints, true, Color.LightGreen);
             HUD.UpdateTextVis(coinsCollectedIndex, "Coins: " + Statics_Game.GameSettings.coinsCollected, true, Color.Yellow);
            
@@ -616,8 +616,8 @@ namespace BravoRa.Game.GameObjects
         public void ResizeHUD() {
             /* Calculate the ratios of the viewport dimensions to the game window */
             
-            sizeRatioW = ((float)originalViewport.Width) / GameWindowWidth/ 2;
-            sizeRatioH = ((float)originalViewport.Height) / GameWindowHeight / 2;
+            sizeRatioW = originalViewport.Width / GameWindowWidth/ 2;
+            sizeRatioH = originalViewport.Height / GameWindowHeight / 2;
             scaleX             = GameWindowWidth / originalViewport.Width;
             scaleY              = GameWindowHeight / originalViewport.Height;
         
@@ -643,8 +643,8 @@ namespace BravoRa.Game.GameObjects
         /// 1280x1024 reference.
         /// </summary>
         public void RevertHUD() {
-            sizeRatioW = ((float)originalViewport.Width) / GameWindowWidth;
-            sizeRatioH = ((float)originalViewport.Height) / GameWindowHeight;
+            sizeRatioW = originalViewport.Width / GameWindowWidth;
+            sizeRatioH = originalViewport.Height / GameWindowHeight;
             scaleX             = GameWindowWidth / 1280;
             scaleY              = GameWindowHeight / 1024;
 
@@ -694,8 +694,8 @@ namespace BravoRa.Game.GameObjects
             // example, in a 1280 wide window earthHUDX is 748.
             scaleX = GameWindowWidth / 1280;
             scaleY = GameWindowHeight / 1024;
-            sizeRatioW = ((float)viewport.Width) / GameWindowWidth;
-            sizeRatioH = ((float)viewport.Height) / GameWindowHeight;
+            sizeRatioW = viewport.Width / GameWindowWidth;
+            sizeRatioH = viewport.Height / GameWindowHeight;
 
             int earthHUDX = (int)(748 * scaleX);
             int earthHUDY = (int)(817 * scaleY);
@@ -728,7 +728,7 @@ namespace BravoRa.Game.GameObjects
             dialogueBoxIndex = HUD.AddImageDisplay(dialogueBoxTexture, "", centerLocation, dialogueBoxTexture.Width, dialogueBoxTexture.Height + 20,
                                                    new Color((byte)255, (byte)255, (byte)255, (byte)100), false);
 
-            playerNameInt = HUD.AddTextDisplay("", "Name: " + sName, new Vector2(25 + 10, 25), Color.Blue, true);
+            playerNameIndex = HUD.AddTextDisplay("", "Name: " + sName, new Vector2(25 + 10, 25), Color.Blue, true);
             experiencePointsIndex = HUD.AddTextDisplay("", "Experience: " + Statics_Game.GameSettings.experiencePoints, new Vector2(25 + 10, 45), Color.LightGreen, true);
             coinsCollectedIndex = HUD.AddTextDisplay("", "Coins: " + Statics_Game.GameSettings.coinsCollected, new Vector2(25 + 10, 65), Color.Yellow, true);
             hudGameTimer = HUD.AddTextDisplay("", "Time: ", new Vector2 (25 + 10, 85), Color.White, true);
@@ -766,7 +766,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = earthHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - (int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - earthHUDX * sizeRatioW -
                                                 borderTexture_side.Width, borderTexture_side.Width +
                                                 earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -779,7 +779,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image      = fireHUDTexture;
             modeIndicator.width      = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height     = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position   = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW - 
+            modeIndicator.position   = new Vector2(viewport.Width - (earthHUDX * sizeRatioW - 
                                             (modeIndicator.width + 2)) - borderTexture_side.Width, 
                                             borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -794,7 +794,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = waterHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 2) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -807,7 +807,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = airHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 3) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
@@ -820,7 +820,7 @@ namespace BravoRa.Game.GameObjects
             modeIndicator.image = terrainModHUDTexture;
             modeIndicator.width = (int)(60 * scaleX * sizeRatioW);
             modeIndicator.height = (int)(72 * scaleY * sizeRatioW);
-            modeIndicator.position = new Vector2(viewport.Width - ((int)(earthHUDX) * sizeRatioW -
+            modeIndicator.position = new Vector2(viewport.Width - (earthHUDX * sizeRatioW -
                                                     (modeIndicator.width + 2) * 4) - borderTexture_side.Width,
                                                     borderTexture_side.Width + earthHUDY * sizeRatioH + 75);
             modeIndicator.color = Color.White;
