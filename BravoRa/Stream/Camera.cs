@@ -90,7 +90,7 @@ namespace BravoRa.Stream
         {
             // Viewport height must be non-zero. The constructor sets an empty Viewport, so fields
             // must be filled before this is called.
-            return Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, ((float)viewport.Width / viewport.Height), 0.3f, 100000.0f);
+            return Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, (float)viewport.Width / viewport.Height, 0.3f, 100000.0f);
         }
     }
   }

@@ -149,15 +149,15 @@ namespace BravoRa.Stream
                 // The zoomed translation moves by the full size instead of half, so the quad is
                 // shifted as well as scaled.
                 Statics_Stream.RenderSettings.matrixProjection = Matrix.CreateOrthographic(graphicsDevice.Viewport.Width, graphicsDevice.Viewport.Height, 1f, 10000f);
-                Statics_Stream.RenderSettings.matrixPosition = Matrix.CreateScale((float)graphicsDevice.Viewport.Width * Statics_Stream.RenderSettings.zoomFactor, (float)graphicsDevice.Viewport.Height * Statics_Stream.RenderSettings.zoomFactor, 1f)
-                                                                                  * Matrix.CreateTranslation((float)(-(float)graphicsDevice.Viewport.Width), (float)(-(float)graphicsDevice.Viewport.Height), 0f);
+                Statics_Stream.RenderSettings.matrixPosition = Matrix.CreateScale(graphicsDevice.Viewport.Width * Statics_Stream.RenderSettings.zoomFactor, graphicsDevice.Viewport.Height * Statics_Stream.RenderSettings.zoomFactor, 1f)
+                                                                                  * Matrix.CreateTranslation(-graphicsDevice.Viewport.Width, -graphicsDevice.Viewport.Height, 0f);
             }
             else
             {
                 Statics_Stream.RenderSettings.matrixProjection = Matrix.CreateOrthographic(graphicsDevice.Viewport.Width, graphicsDevice.Viewport.Height, 1f, 10000f);
                 // Scales the unit quad to the viewport and moves it by half, so it covers the
                 // orthographic view centred on the origin.
-                Statics_Stream.RenderSettings.matrixPosition = Matrix.CreateScale((float)graphicsDevice.Viewport.Width, (float)graphicsDevice.Viewport.Height, 1f) * Matrix.CreateTranslation((float)(-(float)graphicsDevice.Viewport.Width) / 2f, (float)(-(float)graphicsDevice.Viewport.Height) / 2f, 0f);
+                Statics_Stream.RenderSettings.matrixPosition = Matrix.CreateScale(graphicsDevice.Viewport.Width, graphicsDevice.Viewport.Height, 1f) * Matrix.CreateTranslation(-graphicsDevice.Viewport.Width / 2f, -graphicsDevice.Viewport.Height / 2f, 0f);
             }
         }
 
