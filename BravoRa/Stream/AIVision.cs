@@ -95,7 +95,6 @@ namespace BravoRa.Stream
                 for (int x = 0; x <= tsize; x++)
                 {
                     Vector3 pos = new Vector3(x / tsize, z / tsize, 0f);
-                    Vector3 pos2 = new Vector3(x / tsize, z / tsize, 1f);
                     Vector2 tex = new Vector2(x / tsize, z / tsize);
                     vertices[i++] = new VertexPositionTexture(pos, tex);
                 }

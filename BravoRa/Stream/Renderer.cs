@@ -78,7 +78,7 @@ namespace BravoRa.Stream
                 AutoDetectResolution();
             }
 
-            List<Stream.Draw> objectLibrary = Draw_ObjectLibrary(graphicsDevice);
+            Draw_ObjectLibrary(graphicsDevice);
 
             Draw_Sprites(graphicsDevice);
 
