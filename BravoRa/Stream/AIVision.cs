@@ -115,10 +115,10 @@ namespace BravoRa.Stream
             graphicsDevice.VertexDeclaration = vertexDeclaration;
 
             Matrix view = Matrix.CreateLookAt(currentPosition, currentPosition + normalVector, upVector);
-            Matrix view2 = view;
+            Matrix sceneView = view;
             // The aspect uses integer division; with both sides 256 it is exactly 1.
             Matrix projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, AI_Vision_Viewport.Width / AI_Vision_Viewport.Height, 0.3f, 10000f);
-            Matrix projection2 = projection;
+            Matrix sceneProjection = projection;
             ShaderParameters.DrawFX.ViewProj.SetValue(view * projection);
             // Must be set before the draw callback runs, since the callback draws with these
             // shader values.
@@ -184,7 +184,7 @@ namespace BravoRa.Stream
                     // Unprojects with the saved scene matrices and the scene viewport, because
                     // view, projection and the device viewport now hold the scan's.
                     Vector3 trueVec = AI_Vision_Viewport.Unproject(new Vector3(aiVisionCoords_Packed[i].X, aiVisionCoords_Packed[i].Y, aiVisionCoords_Packed[i].Z), 
-                                                                        projection2, view2, Matrix.Identity);
+                                                                        sceneProjection, sceneView, Matrix.Identity);
                     foundPlayers.Add(trueVec);
                 }
             }

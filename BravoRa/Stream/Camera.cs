@@ -36,7 +36,7 @@ namespace BravoRa.Stream
         /// Moves the offset 1/100 of the third-person offset per call, so a full change takes about
         /// 100 calls. Pulling back can overshoot the target length by up to one step.
         /// </summary>
-        private void GetOffset(bool fpvEnabled)
+        private void UpdateOffset(bool fpvEnabled)
         {
             if (fpvEnabled)
             {
@@ -59,7 +59,7 @@ namespace BravoRa.Stream
         }
 
         /// <summary>
-        /// Overrides the shared offset directly; GetOffset then eases it back toward the mode's
+        /// Overrides the shared offset directly; UpdateOffset then eases it back toward the mode's
         /// target on later calls.
         /// </summary>
         public static void SetCameraLocation(Vector3 cameraLocation)
@@ -69,7 +69,7 @@ namespace BravoRa.Stream
 
         public Matrix GetViewMatrix(Vector3 currentPosition, Vector3 normalVector, Vector3 upVector, bool fpvEnabled)
         {
-            GetOffset(fpvEnabled);
+            UpdateOffset(fpvEnabled);
                    
             // Component-wise product: each axis of the offset scales the matching axis of the
             // facing direction.

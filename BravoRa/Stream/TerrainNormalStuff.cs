@@ -65,9 +65,9 @@ namespace BravoRa.Stream
             Matrix projection = Matrix.CreateOrthographic(this.generateNormalsViewport.Width, this.generateNormalsViewport.Height, 1f, 5f);
             // Scales the unit quad up to viewport size, then shifts it by half so it centres on
             // the origin. For 512x512 the quad runs from -256 to 256 on both axes.
-            Matrix view = Matrix.CreateScale(generateNormalsViewport.Width, generateNormalsViewport.Height, 1) *                    
+            Matrix world = Matrix.CreateScale(generateNormalsViewport.Width, generateNormalsViewport.Height, 1) *                    
                            Matrix.CreateTranslation(-generateNormalsViewport.Width / 2f, -generateNormalsViewport.Height / 2f, 0f);
-            Matrix world = Matrix.CreateLookAt(Vector3.Backward, Vector3.Zero, Vector3.Up);
+            Matrix view = Matrix.CreateLookAt(Vector3.Backward, Vector3.Zero, Vector3.Up);
 
             device.Vertices[0].SetSource(this.vertexBuffer, 0, VertexPositionTexture.SizeInBytes);   
           
@@ -86,10 +86,10 @@ namespace BravoRa.Stream
 
             device.RenderState.DepthBufferEnable = false;
 
-            // The parameter names are swapped here: the look-at matrix goes into ViewProj with the
-            // projection, and the scale/translate goes into World.
-            ShaderParameters.TerrainNormalFX.ViewProj.SetValue(world * projection);
-            ShaderParameters.TerrainNormalFX.World.SetValue(view);
+            // The look-at matrix goes into ViewProj with the projection, and the scale/translate
+            // goes into World.
+            ShaderParameters.TerrainNormalFX.ViewProj.SetValue(view * projection);
+            ShaderParameters.TerrainNormalFX.World.SetValue(world);
             ShaderParameters.TerrainNormalFX.heightMapTexture.SetValue(heightMap);
            
             ShaderParameters.TerrainNormalFX.effect.CurrentTechnique = ShaderParameters.TerrainNormalFX.effect.Techniques["GenerateTerrainNormals"];
