@@ -122,7 +122,7 @@ namespace BravoRa.Stream
             ShaderParameters.DrawFX.ViewProj.SetValue(view * projection);
             // Must be set before the draw callback runs, since the callback draws with these
             // shader values.
-            ShaderParameters.DrawFX.EyePostion.SetValue(Matrix.Invert(view));
+            ShaderParameters.DrawFX.EyePosition.SetValue(Matrix.Invert(view));
 
             graphicsDevice.SetRenderTarget(0, renderTarget1);
             graphicsDevice.Clear(ClearOptions.DepthBuffer | ClearOptions.Target, Color.TransparentBlack, 1f, 0);

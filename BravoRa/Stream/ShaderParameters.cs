@@ -72,7 +72,7 @@ namespace BravoRa.Stream
                 DrawFX.shininess = DrawFX.effect.Parameters["shininess"];
                 DrawFX.materialDiffuse = DrawFX.effect.Parameters["materialDiffuse"];
                 DrawFX.materialSpecular = DrawFX.effect.Parameters["materialSpecular"];
-                DrawFX.EyePostion = DrawFX.effect.Parameters["EyePostion"];
+                DrawFX.EyePosition = DrawFX.effect.Parameters["EyePostion"];
                 DrawFX.particleEnergyValue = DrawFX.effect.Parameters["particleEnergyValue"];
                 DrawFX.modelTexture1 = DrawFX.effect.Parameters["modelTexture1"];
                 DrawFX.modelTexture2 = DrawFX.effect.Parameters["modelTexture2"];
@@ -239,7 +239,7 @@ namespace BravoRa.Stream
             public static Effect effect;
             public static EffectParameter ViewProj;
             public static EffectParameter World;
-            public static EffectParameter EyePostion;
+            public static EffectParameter EyePosition;
             public static EffectParameter playerIsDead;
             public static EffectParameter lightPosition0;
             public static EffectParameter lightAmbient0;
