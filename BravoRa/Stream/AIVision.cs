@@ -95,7 +95,6 @@ namespace BravoRa.Stream
                 for (int x = 0; x <= tsize; x++)
                 {
                     Vector3 pos = new Vector3(x / tsize, z / tsize, 0f);
-                    Vector3 pos2 = new Vector3(x / tsize, z / tsize, 1f);
                     Vector2 tex = new Vector2(x / tsize, z / tsize);
                     vertices[i++] = new VertexPositionTexture(pos, tex);
                 }
@@ -116,14 +115,14 @@ namespace BravoRa.Stream
             graphicsDevice.VertexDeclaration = vertexDeclaration;
 
             Matrix view = Matrix.CreateLookAt(currentPosition, currentPosition + normalVector, upVector);
-            Matrix view2 = view;
+            Matrix sceneView = view;
             // The aspect uses integer division; with both sides 256 it is exactly 1.
             Matrix projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, AI_Vision_Viewport.Width / AI_Vision_Viewport.Height, 0.3f, 10000f);
-            Matrix projection2 = projection;
+            Matrix sceneProjection = projection;
             ShaderParameters.DrawFX.ViewProj.SetValue(view * projection);
             // Must be set before the draw callback runs, since the callback draws with these
             // shader values.
-            ShaderParameters.DrawFX.EyePostion.SetValue(Matrix.Invert(view));
+            ShaderParameters.DrawFX.EyePosition.SetValue(Matrix.Invert(view));
 
             graphicsDevice.SetRenderTarget(0, renderTarget1);
             graphicsDevice.Clear(ClearOptions.DepthBuffer | ClearOptions.Target, Color.TransparentBlack, 1f, 0);
@@ -185,7 +184,7 @@ namespace BravoRa.Stream
                     // Unprojects with the saved scene matrices and the scene viewport, because
                     // view, projection and the device viewport now hold the scan's.
                     Vector3 trueVec = AI_Vision_Viewport.Unproject(new Vector3(aiVisionCoords_Packed[i].X, aiVisionCoords_Packed[i].Y, aiVisionCoords_Packed[i].Z), 
-                                                                        projection2, view2, Matrix.Identity);
+                                                                        sceneProjection, sceneView, Matrix.Identity);
                     foundPlayers.Add(trueVec);
                 }
             }
