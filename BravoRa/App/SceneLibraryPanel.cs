@@ -46,11 +46,11 @@ namespace BravoRa.App
             this.Name = "panelSceneLibrary";
             this.Size = new System.Drawing.Size(300, 200);
             this.TabIndex = 1;
-            this.Controls.Add((Control)buttonAddToSubTemplates);
-            this.Controls.Add((Control)lableSceneLibrary);
-			this.Controls.Add((Control)buttonSceneLibraryDelete);
-			this.Controls.Add((Control)listBoxSceneLibrary);
-			this.Controls.Add((Control)buttonSceneLibraryClone);
+            this.Controls.Add(buttonAddToSubTemplates);
+            this.Controls.Add(lableSceneLibrary);
+			this.Controls.Add(buttonSceneLibraryDelete);
+			this.Controls.Add(listBoxSceneLibrary);
+			this.Controls.Add(buttonSceneLibraryClone);
 			// 
             // lableSceneLibrary
             // 
