@@ -23,7 +23,7 @@ namespace BravoRa.App
 
             // rowLocation is static and shared by every AttributeNode, so it is reset here before
             // any row for this panel is created.
-            AttributeNode.rowLocation = 16;
+            AttributeNode.rowLocation = AttributeNode.topOfPage;
 
             panelName   =   node.Name;
             // This header row only adds its label to the panel; it is not kept in attributeNodes,
