@@ -20,7 +20,7 @@ namespace BravoRa.App
         private SaveFileDialog sfdl = new SaveFileDialog();
 
         public ListBox listBoxSceneLibrary;
-        private Label lableSceneLibrary;
+        private Label labelSceneLibrary;
         private Button buttonSceneLibraryDelete;
         private Button buttonSceneLibraryClone;
 		private Button buttonAddToSubTemplates;
@@ -30,7 +30,7 @@ namespace BravoRa.App
             panelContent = new List<ContentPanel>();
 
 			buttonAddToSubTemplates = new Button();
-            lableSceneLibrary = new Label();
+            labelSceneLibrary = new Label();
 			buttonSceneLibraryDelete = new Button();
             listBoxSceneLibrary = new ListBox();
 			buttonSceneLibraryClone = new Button();
@@ -47,20 +47,20 @@ namespace BravoRa.App
             this.Size = new System.Drawing.Size(300, 200);
             this.TabIndex = 1;
             this.Controls.Add(buttonAddToSubTemplates);
-            this.Controls.Add(lableSceneLibrary);
+            this.Controls.Add(labelSceneLibrary);
 			this.Controls.Add(buttonSceneLibraryDelete);
 			this.Controls.Add(listBoxSceneLibrary);
 			this.Controls.Add(buttonSceneLibraryClone);
 			// 
-            // lableSceneLibrary
+            // labelSceneLibrary
             // 
-            lableSceneLibrary.AutoSize = true;
-            lableSceneLibrary.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            lableSceneLibrary.Location = new System.Drawing.Point(6, 10);
-            lableSceneLibrary.Name = "lableSceneLibrary";
-            lableSceneLibrary.Size = new System.Drawing.Size(114, 20);
-            lableSceneLibrary.TabIndex = 13;
-            lableSceneLibrary.Text = "SceneLibrary";
+            labelSceneLibrary.AutoSize = true;
+            labelSceneLibrary.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            labelSceneLibrary.Location = new System.Drawing.Point(6, 10);
+            labelSceneLibrary.Name = "labelSceneLibrary";
+            labelSceneLibrary.Size = new System.Drawing.Size(114, 20);
+            labelSceneLibrary.TabIndex = 13;
+            labelSceneLibrary.Text = "SceneLibrary";
             // 
             // buttonSceneLibraryClone
             // 

@@ -17,7 +17,7 @@ namespace BravoRa.App
         List<ContentPanel> panelTemplate = new List<ContentPanel>();
         int currentTemplatePanel;
 
-        Label                   lableTemplates;
+        Label                   labelTemplates;
         public ListBox          listBoxTemplates;
         private Button          buttonTemplatesNew;
         private Button          buttonTemplatesSave;
@@ -35,7 +35,7 @@ namespace BravoRa.App
         {
             buttonTemplatesSave = new Button();
             buttonSubTemplatesToLibrary = new Button();
-            lableTemplates = new Label();
+            labelTemplates = new Label();
             buttonTemplatesNew = new Button();
             labelSubTemplates = new Label();
             listBoxSubTemplates = new ListBox();
@@ -99,16 +99,16 @@ namespace BravoRa.App
             // This is the only button in this panel given a Click handler.
             buttonSubTemplatesToLibrary.Click += new EventHandler(buttonAddToLibrary_Click);
             // 
-            // lableTemplates
+            // labelTemplates
             // 
-            lableTemplates.AutoSize         = true;
+            labelTemplates.AutoSize         = true;
             // The final byte argument is the GDI character set.
-            lableTemplates.Font             = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            lableTemplates.Location         = new System.Drawing.Point(6, 18);
-            lableTemplates.Name             = "lableTemplates";
-            lableTemplates.Size             = new System.Drawing.Size(92, 20);
-            lableTemplates.TabIndex         = 12;
-            lableTemplates.Text             = "Templates";
+            labelTemplates.Font             = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            labelTemplates.Location         = new System.Drawing.Point(6, 18);
+            labelTemplates.Name             = "labelTemplates";
+            labelTemplates.Size             = new System.Drawing.Size(92, 20);
+            labelTemplates.TabIndex         = 12;
+            labelTemplates.Text             = "Templates";
             // 
             // labelSubTemplates
             //             
@@ -195,7 +195,7 @@ namespace BravoRa.App
             Controls.Add(buttonTemplateDelete);
             Controls.Add(buttonSubTemplatesToLibrary);
             Controls.Add(buttonSubTemplatesNew);
-            Controls.Add(lableTemplates);
+            Controls.Add(labelTemplates);
             Controls.Add(listBoxTemplates);
             Controls.Add(buttonSubTemplatesLoad);
             Controls.Add(buttonTemplateClone);
