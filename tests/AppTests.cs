@@ -125,7 +125,7 @@ namespace BravoRa.Tests
 
         static string BuildBridgesInTheProgram(Func<Func<object>, object> ui)
         {
-            // Middle of each bridge in terrain grid units (Challenge1..3.RunVizualization).
+            // Middle of each bridge in terrain grid units (Challenge1..3.RunVisualization).
             int[,] bridgeMiddle = { { 52, 103 }, { 95, 55 }, { 60, 20 } };
             string result = "";
             LoadLevel(ui);

@@ -202,7 +202,7 @@ namespace BravoRa.App
                             // visualization. resetText clears the flag again for the next problem.
                             if (!Statics_Game.GameSettings.isProblemFinished)
                             {
-                                challengeList[Statics_Game.GameSettings.currentChallengeNumber].RunVizualization();
+                                challengeList[Statics_Game.GameSettings.currentChallengeNumber].RunVisualization();
                                 BravoRa.Engine.Utilities.Logging.G2LLogList.Add(DateTime.Now.ToString() + " - " + "[Success Message] Bridge " + Statics_Game.GameSettings.currentChallengeNumber + " built successfully. [End Success Message]");
                                 // The flag is set only below the last index. With 3 challenges,
                                 // index 2 never marks the problem finished, so Refresh cannot move

@@ -123,7 +123,7 @@ public class Test
                 }
             }
         }
-        public override bool RunVizualization()
+        public override bool RunVisualization()
         {
             float challengeComplete = 6;
             int height = 2;

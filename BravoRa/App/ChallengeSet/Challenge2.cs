@@ -136,7 +136,7 @@ step ++;
                 }
             }
         }
-        public override bool RunVizualization()
+        public override bool RunVisualization()
         {
 
 

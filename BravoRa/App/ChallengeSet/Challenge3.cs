@@ -238,7 +238,7 @@ public class Test
             }
             
         }
-        public override bool RunVizualization()
+        public override bool RunVisualization()
         {
 
 

@@ -50,7 +50,7 @@ class Test
             
             return true;
         }
-        public virtual bool RunVizualization()
+        public virtual bool RunVisualization()
         {
             
 
