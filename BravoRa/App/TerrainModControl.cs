@@ -41,8 +41,8 @@ namespace BravoRa.App
             Vector3 endPos = new Vector3(float.Parse(end1.Text), float.Parse(end2.Text), float.Parse(end3.Text));//the end position for the modification, maded from 3 textboxes
             if (radiusBox.Text == "")//check if nothing was entered in the radius box
                 radiusBox.Text = "0";
-            int viewDist = (int)float.Parse(radiusBox.Text);//get the radius which to change, a decimal one cut to whole cells
-            TerrainModRequest request = new TerrainModRequest(amount, position,endPos, viewDist, Enums_Engine.TerrainModType.ADDITIVE);//make a terrain mod request
+            int radius = (int)float.Parse(radiusBox.Text);//get the radius which to change, a decimal one cut to whole cells
+            TerrainModRequest request = new TerrainModRequest(amount, position,endPos, radius, Enums_Engine.TerrainModType.ADDITIVE);//make a terrain mod request
             GameController.NonControllerBasedTerrainMod(request);//call the non-controller based method
         }
 
