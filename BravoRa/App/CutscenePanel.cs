@@ -28,14 +28,14 @@ namespace BravoRa.App
             panelName   =   node.Name;
             // This header row only adds its label to the panel; it is not kept in attributeNodes,
             // which holds only the attribute rows.
-            AttributeNode an = new AttributeNode(panel, panelName);            
-            panel.Controls.Add(an.label);
+            AttributeNode sectionNode = new AttributeNode(panel, panelName);            
+            panel.Controls.Add(sectionNode.label);
 
             // node must be an element: XmlNode.Attributes is null for other node types.
             for (int i = 0; i < node.Attributes.Count; i++)
             {
-                AttributeNode an2 = new AttributeNode(panel, node.Attributes[i]);
-                attributeNodes.Add(an2);
+                AttributeNode attribute = new AttributeNode(panel, node.Attributes[i]);
+                attributeNodes.Add(attribute);
             }
         }
 
