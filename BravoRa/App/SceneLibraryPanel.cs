@@ -138,15 +138,15 @@ namespace BravoRa.App
                     xDoc.XmlResolver = null;
                     xDoc.Load(fileName);
                     XmlNodeList xDocList = xDoc.ChildNodes;
-                    XmlNodeList xDocList2;
+                    XmlNodeList levelNodes;
                     // Only children of a top-level "level" element become entries. Any other root
                     // yields an empty library.
                     foreach (XmlNode node in xDocList)
                     {
                         if (node.Name == "level")
                         {
-                            xDocList2 = node.ChildNodes;
-                            foreach (XmlNode tempNode in xDocList2)
+                            levelNodes = node.ChildNodes;
+                            foreach (XmlNode tempNode in levelNodes)
                             {
                                 // Skipping comment nodes keeps list items and panels
                                 // index-aligned, one of each per real element.
