@@ -23,19 +23,19 @@ namespace BravoRa.App
 
             // rowLocation is static and shared by every AttributeNode, so it is reset here before
             // any row for this panel is created.
-            AttributeNode.rowLocation = 16;
+            AttributeNode.rowLocation = AttributeNode.topOfPage;
 
             panelName   =   node.Name;
             // This header row only adds its label to the panel; it is not kept in attributeNodes,
             // which holds only the attribute rows.
-            AttributeNode an = new AttributeNode(panel, panelName);            
-            panel.Controls.Add(an.label);
+            AttributeNode sectionNode = new AttributeNode(panel, panelName);            
+            panel.Controls.Add(sectionNode.label);
 
             // node must be an element: XmlNode.Attributes is null for other node types.
             for (int i = 0; i < node.Attributes.Count; i++)
             {
-                AttributeNode an2 = new AttributeNode(panel, node.Attributes[i]);
-                attributeNodes.Add(an2);
+                AttributeNode attribute = new AttributeNode(panel, node.Attributes[i]);
+                attributeNodes.Add(attribute);
             }
         }
 
