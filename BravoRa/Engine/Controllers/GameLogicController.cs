@@ -6,11 +6,9 @@ using Microsoft.Xna.Framework.Graphics;
 using BravoRa.Engine.Init;
 
 using Microsoft.Xna.Framework.Input;
-using BravoRa.Engine.Init;
 
 using BravoRa.Engine.UserInterface;
 using BravoRa.Game.Globals;
-using BravoRa.Stream;
 
 
 namespace BravoRa.Engine.Controllers

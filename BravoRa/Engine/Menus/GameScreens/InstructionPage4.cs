@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 
 using BravoRa.Stream;
 using BravoRa.Engine.Globals;
-using BravoRa.Stream;
 
 namespace BravoRa.Engine.Menus.GameScreens {
     /// <summary>
